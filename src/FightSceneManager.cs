@@ -336,7 +336,6 @@ public class FightSceneManager : MonoBehaviour
 					SynchronousData();
 
                     StartCoroutine("DelayShowEndUI", XJEventType.GAME_END_WIN);
-                    StrategyGameData.Instance.achievementConfig.AddAchievement(AchievementType.Clearance, 1);
                     break;
 				case GameMode.NEVER_END:
 				    // The callback removes itself, so adding it on every cleared endless round
@@ -363,7 +362,6 @@ public class FightSceneManager : MonoBehaviour
                 case GameMode.FOR_GOLD:
                     SynchronousData();
                     StartCoroutine("DelayShowEndUI", XJEventType.GAME_END_WIN);
-                    StrategyGameData.Instance.achievementConfig.AddAchievement(AchievementType.BountyHunter, 1);
                     break;
                 default:
 					break;
@@ -398,7 +396,7 @@ public class FightSceneManager : MonoBehaviour
         yield return new WaitForSeconds( 1F );
 	    if (Timecontinue!=null)
 	    {
-	        StopCoroutine(TimeLoop(0));
+	        StopCoroutine(Timecontinue);
 	    }
 
 	    // In endless mode the fight goes on, so the death listener is kept.

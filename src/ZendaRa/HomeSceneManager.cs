@@ -204,6 +204,10 @@ namespace ZendaRa {
 
             for (int i = 0; i < candidateList.Count; i++)
             {
+                if (candidateList[i] == -1)
+                {
+                    continue;
+                }
                 Character character = CreateCharacter(candidateList[i], new Vector3(startLocation + (i + 1) * interval, 0, 0));
                 // Turns candidates to face the other way from the default spawn direction.
                 character.SwitchDirection();
