@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace ZendaRa
+{
+    /// <summary>
+    /// A screen on the context stack. ContextManager calls InitOnce once per instance, before its first
+    /// OnEnter; OnEnter shows the view and OnExit hides it; OnPause/OnResume leave it as it is
+    /// (overrides hide or refresh it).
+    /// </summary>
+    public abstract class BaseView : MonoBehaviour
+    {
+        /// <summary>Optional full-screen blocker behind a popup, set in the prefab.</summary>
+        public GameObject mask;
+
+        internal bool initialized;
+
+        public virtual void InitOnce()
+        {
+        }
+
+        public virtual void OnEnter(BaseContext context)
+        {
+            gameObject.SetActive(true);
+        }
+
+        public virtual void OnExit(BaseContext context)
+        {
+            gameObject.SetActive(false);
+        }
+
+        public virtual void OnPause(BaseContext context)
+        {
+        }
+
+        public virtual void OnResume(BaseContext context)
+        {
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+namespace ZendaRa
+{
+    /// <summary>
+    /// Localised texts from Resources/Localization/&lt;EN|CN&gt;.json (a flat {"key": "text"} object).
+    /// The language comes from the environment setting GAME_LANGUAGE ("CN" or "EN"); English by default.
+    /// </summary>
+    public static class LTLocalization
+    {
+        private static Dictionary<string, string> texts;
+        private static string textsFile;
+
+        public static LanguageType LanguageType
+        {
+            get
+            {
+                string setting = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
+                return string.Equals(setting, "CN", StringComparison.OrdinalIgnoreCase) ? LanguageType.CN : LanguageType.EN;
+            }
+        }
+
+        /// <summary>The text for the key; the key itself when the file has none.</summary>
+        public static string GetText(string key)
+        {
+            string fileName = LanguageType == LanguageType.CN ? "CN" : "EN";
+            if (fileName != textsFile)
+            {
+                TextAsset file = Resources.Load<TextAsset>("Localization/" + fileName);
+                texts = JsonMapper.ToObject<Dictionary<string, string>>(file.text);
+                textsFile = fileName;
+            }
+            string text;
+            return texts.TryGetValue(key, out text) ? text : key;
+        }
+    }
+}

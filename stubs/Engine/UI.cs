@@ -1,0 +1,169 @@
+// Stand-in for uGUI (UnityEngine.UI, UnityEngine.EventSystems.UIBehaviour), UnityEngine.Events and the loop scroll
+// rect package (LoopScrollRect in UnityEngine.UI). Nothing is drawn; the values are kept for the game and the host.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized]
+        internal List<Delegate> listeners = new List<Delegate>();
+
+        public void RemoveAllListeners() => listeners.Clear();
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray())
+            {
+                call();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+
+        public RectTransform rectTransform => transform as RectTransform;
+
+        public virtual void SetNativeSize() { }
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
+        public Sprite sprite;
+        public float fillAmount = 1;
+        public Type type;
+        public FillMethod fillMethod;
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public Font font;
+        public int fontSize = 14;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        [SerializeField]
+        private Image m_Image;
+
+        /// <summary>The target graphic; by default the Image on the same object.</summary>
+        public Image image { get => m_Image ?? GetComponent<Image>(); set => m_Image = value; }
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField]
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+    }
+
+    public class Slider : Selectable
+    {
+        public float minValue;
+        public float maxValue = 1;
+        [SerializeField]
+        private float m_Value;
+
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+    }
+
+    public class LayoutGroup : UIBehaviour { }
+
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public Vector2 cellSize = new Vector2(100, 100);
+        public Vector2 spacing;
+        public int constraintCount = 2;
+    }
+
+    /// <summary>Builds totalCount cells from the Resources prefab prefabSource under content and sends each
+    /// ScrollCellIndex(i). With no viewport here every cell is built; a changed totalCount refills on the next Update.</summary>
+    public abstract class LoopScrollRect : UIBehaviour
+    {
+        public string prefabSource;
+        public RectTransform content;
+        public int totalCount;
+        private readonly List<GameObject> cells = new List<GameObject>();
+
+        private Transform Content => content ?? (Transform)transform.children.FirstOrDefault(c => c.name == "content" || c.name == "Content") ?? transform;
+
+        public void RefreshCells()
+        {
+            foreach (var cell in cells)
+            {
+                EngineLoop.DestroyNow(cell);
+            }
+            cells.Clear();
+            var template = Resources.Load<GameObject>(prefabSource);
+            if (template is null)
+            {
+                Debug.LogError($"{name}: no cell prefab '{prefabSource}'");
+                return;
+            }
+            for (int i = 0; i < totalCount; i++)
+            {
+                var cell = Object.Instantiate(template, Content);
+                cells.Add(cell);
+                EngineLoop.SendMessage(cell, "ScrollCellIndex", i);
+            }
+        }
+
+        public void RefillCells() => RefreshCells();
+
+        public void ClearCells()
+        {
+            totalCount = 0;
+            RefreshCells();
+        }
+
+        private void Update()
+        {
+            cells.RemoveAll(c => c.destroyed);
+            if (cells.Count != totalCount && Resources.Load<GameObject>(prefabSource) is not null)
+            {
+                RefreshCells();
+            }
+        }
+    }
+
+    public class LoopHorizontalScrollRect : LoopScrollRect { }
+
+    public class LoopVerticalScrollRect : LoopScrollRect { }
+}
