@@ -29,6 +29,7 @@ public class Character : MonoBehaviour
     public Action<Character> MouseDownEvent;
 
     private CharacterMode mode;
+    private float blood;
     private bool fighting;
     private bool frozen;
     private bool walkRight;
@@ -48,7 +49,12 @@ public class Character : MonoBehaviour
 
     public CharacterState State { get; set; }
 
-    public float Blood { get; set; }
+    /// <summary>Health; a dead character keeps 0 (heals and the G key do not raise it).</summary>
+    public float Blood
+    {
+        get { return blood; }
+        set { blood = State == CharacterState.DEAD ? 0f : value; }
+    }
 
     public float MaxBlood { get; private set; }
 
@@ -273,8 +279,8 @@ public class Character : MonoBehaviour
 
     private void Die()
     {
-        Blood = 0;
         State = CharacterState.DEAD;
+        Blood = 0;
         target = null;
         charging = false;
         animationBridge.Play("DEAD", false);

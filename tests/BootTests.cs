@@ -64,9 +64,11 @@ namespace Tests
         [Fact]
         public void StackPausesResumesAndEntersInOrderWhenAViewPushesFromOnEnter()
         {
-            string views = Path.Combine(AppContext.BaseDirectory, "Resources", "View", "UI");
-            File.WriteAllText(Path.Combine(views, "StackOuter.prefab"), ". : StackTestView\n");
-            File.WriteAllText(Path.Combine(views, "StackInner.prefab"), ". : StackTestView\n");
+            // Two test views' prefabs, beside the game's own in the program's Resources.
+            string outerFile = Path.Combine(AppContext.BaseDirectory, "Resources", "View", "UI", "StackOuter.prefab");
+            string innerFile = Path.Combine(AppContext.BaseDirectory, "Resources", "View", "UI", "StackInner.prefab");
+            File.WriteAllText(outerFile, ". : StackTestView\n");
+            File.WriteAllText(innerFile, ". : StackTestView\n");
             using var game = new Harness();
             ContextManager.Instance.Init();
             UIManager.Instance.Init();
@@ -84,6 +86,8 @@ namespace Tests
             }, StackTestView.Log);
             Assert.Same(outer, ContextManager.Instance.PeekOrNull());
             Assert.False(GameObject.Find("Canvas").transform.Find("StackInner").gameObject.activeSelf);
+            File.Delete(outerFile);
+            File.Delete(innerFile);
         }
 
         [Fact]

@@ -76,6 +76,54 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEmptyRolledTierFallsToTheNextTierOfThatPool()
+        {
+            using var game = new Harness();
+            var data = StrategyGameData.Instance;
+            var odds = data.recruitConfig.primaryPoolChanceArray[0];
+            odds.poolChance = 1f;
+            odds.levelChanceArray = new[] { 0f, 0f, 0f, 0f, 1f };
+
+            var list = new Recruit().GetCandidateList();
+
+            // No primary hero is of level 4: the draws wrap to level 0 (two free heroes), then to level 1.
+            Assert.Equal(new[] { HeroLevel.Level0, HeroLevel.Level0, HeroLevel.Level1 },
+                list.Select(id => data.characterDataArray[id].heroLevel));
+            Assert.All(list, id => Assert.Equal(RecruitPoolType.PRIMARY_POOL, data.characterDataArray[id].recruitPoolType));
+        }
+
+        [Fact]
+        public void TheBoughtChanceProductRaisesTheTopTierAfterARestart()
+        {
+            using var game = new Harness();
+            float[] before = (float[])StrategyGameData.Instance.recruitConfig.primaryPoolChanceArray[0].levelChanceArray.Clone();
+            StrategyGameData.Instance.recruitConfig.BuyIncreaseChanceProduct = true;
+
+            game.Reboot();
+
+            float[] after = StrategyGameData.Instance.recruitConfig.primaryPoolChanceArray[0].levelChanceArray;
+            Assert.Equal(before[4] * 3 + 0.02f, after[4], 4);
+            Assert.Equal(before[0] - before[4] * 2 - 0.02f, after[0], 4);
+        }
+
+        [Fact]
+        public void ASkillGroupIsOfferedOnlyForTheSlotThatHoldsIt()
+        {
+            using var game = new Harness();
+            var skills = StrategyGameData.Instance.skillArray;
+            var hero = StrategyGameData.Instance.characterDataArray[1];
+            int held = skills[hero.Skill0].groupId;
+            var replace = new SkillReplace();
+
+            replace.RefreshSkillReplaceList(hero, -1);
+            Assert.NotEmpty(replace.SkillReplaceIdList);
+            Assert.DoesNotContain(replace.SkillReplaceIdList, id => skills[id].groupId == held);
+
+            replace.RefreshSkillReplaceList(hero, hero.Skill0);
+            Assert.Contains(replace.SkillReplaceIdList, id => skills[id].groupId == held);
+        }
+
+        [Fact]
         public void SaveSurvivesARestart()
         {
             using var game = new Harness();

@@ -23,6 +23,7 @@ namespace Tests
         /// <param name="withServer">false: no server answers at GAME_SERVER_URL.</param>
         public Harness(bool withServer = true)
         {
+            EngineLoop.Reset();
             DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
@@ -64,8 +65,8 @@ namespace Tests
 
         public void Dispose()
         {
-            server?.Stop();
             EngineLoop.Reset();
+            server?.Stop();
             try
             {
                 Directory.Delete(DataDir, true);

@@ -48,8 +48,9 @@ namespace ZendaRa
             AddClick("Clear", () =>
             {
                 StrategyGameData.Instance.ClearGameData();
-                // The loader scene's start makes a new framework (replacing this one), which
-                // loads the cleared save.
+                // The loaded data asset still holds the old values: unloaded, it is read afresh
+                // by the new framework the loader scene's start makes, over the emptied save.
+                Resources.UnloadAsset(StrategyGameData.Instance);
                 SceneManager.LoadScene("LoaderScene");
             });
         }

@@ -5,7 +5,8 @@ namespace ZendaRa
 {
     /// <summary>
     /// Typed event bus. A handler may add or remove listeners while an event is being posted; the
-    /// post goes to the handlers listening when it started.
+    /// post goes to the handlers listening when it started. A handler of a destroyed object is dropped
+    /// instead of called.
     /// </summary>
     public class XJEventManager : Singleton<XJEventManager>
     {
@@ -40,6 +41,12 @@ namespace ZendaRa
             }
             foreach (EventHandler handler in list.ToArray())
             {
+                UnityEngine.Object owner = handler.Target as UnityEngine.Object;
+                if (!ReferenceEquals(owner, null) && owner == null)
+                {
+                    list.Remove(handler);
+                    continue;
+                }
                 handler(sender, e);
             }
         }

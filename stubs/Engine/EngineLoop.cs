@@ -30,12 +30,13 @@ namespace UnityEngine
         /// <summary>The live root objects, in creation order.</summary>
         public static IReadOnlyList<GameObject> RootObjects => roots.Where(r => !r.destroyed).ToList();
 
-        /// <summary>Wipes every object, scene, timer, key, tween and cache, as if the player had just started.</summary>
+        /// <summary>Ends the old run as Unity's quit does (OnDisable and OnDestroy for every object), then wipes every
+        /// object, scene, timer, key, tween and cache, as if the player had just started.</summary>
         public static void Reset()
         {
-            foreach (var root in roots)
+            foreach (var root in roots.ToArray())
             {
-                MarkDestroyed(root);
+                DestroyNow(root);
             }
             roots.Clear();
             behaviours.Clear();

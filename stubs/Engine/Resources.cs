@@ -121,6 +121,15 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
+        /// <summary>Forgets a loaded asset: the next Load reads its file afresh.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (var key in cache.Where(p => ReferenceEquals(p.Value, assetToUnload)).Select(p => p.Key).ToList())
+            {
+                cache.Remove(key);
+            }
+        }
+
         /// <summary>The Resources paths of the prefabs that make up a scene (Resources/Scenes/&lt;name&gt;/).</summary>
         internal static IEnumerable<string> ScenePrefabs(string scene)
         {
@@ -149,7 +158,7 @@ namespace UnityEngine
             return so;
         }
 
-        /// <summary>Finds a class by full or short name in the loaded assemblies (and the game's).</summary>
+        /// <summary>Finds a class derived from baseType by full or short name in the loaded assemblies (and the game's).</summary>
         internal static Type FindType(string name, Type baseType)
         {
             if (string.IsNullOrEmpty(name))
@@ -158,7 +167,7 @@ namespace UnityEngine
             }
             lock (types)
             {
-                if (!types.TryGetValue(name, out var found))
+                if (!types.TryGetValue(baseType.Name + ":" + name, out var found))
                 {
                     try
                     {
@@ -178,14 +187,14 @@ namespace UnityEngine
                         {
                             return e.Types.Where(t => t != null).ToArray();
                         }
-                    }).Where(t => t.IsClass && !t.IsAbstract).ToList();
+                    }).Where(t => t.IsClass && !t.IsAbstract && baseType.IsAssignableFrom(t)).ToList();
                     found = all.FirstOrDefault(t => t.FullName == name) ?? all.FirstOrDefault(t => t.Name == name);
                     if (found != null)
                     {
-                        types[name] = found;
+                        types[baseType.Name + ":" + name] = found;
                     }
                 }
-                return found != null && baseType.IsAssignableFrom(found) ? found : null;
+                return found;
             }
         }
     }

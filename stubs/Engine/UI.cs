@@ -113,52 +113,65 @@ namespace UnityEngine.UI
         public int constraintCount = 2;
     }
 
-    /// <summary>Builds totalCount cells from the Resources prefab prefabSource under content and sends each
-    /// ScrollCellIndex(i). With no viewport here every cell is built; a changed totalCount refills on the next Update.</summary>
+    /// <summary>Keeps totalCount cells, made from the Resources prefab prefabSource, under content and sends cell i
+    /// ScrollCellIndex(i). There is no viewport here, so every cell is made; as in the package, RefreshCells redraws
+    /// the cells of an active rect and a changed totalCount is filled in on the rect's next Update.</summary>
     public abstract class LoopScrollRect : UIBehaviour
     {
         public string prefabSource;
         public RectTransform content;
         public int totalCount;
         private readonly List<GameObject> cells = new List<GameObject>();
+        private string missingSource;
 
         private Transform Content => content ?? (Transform)transform.children.FirstOrDefault(c => c.name == "content" || c.name == "Content") ?? transform;
 
         public void RefreshCells()
         {
-            foreach (var cell in cells)
+            if (isActiveAndEnabled)
             {
-                EngineLoop.DestroyNow(cell);
+                Fill(true);
             }
-            cells.Clear();
-            var template = Resources.Load<GameObject>(prefabSource);
-            if (template is null)
-            {
-                Debug.LogError($"{name}: no cell prefab '{prefabSource}'");
-                return;
-            }
-            for (int i = 0; i < totalCount; i++)
-            {
-                var cell = Object.Instantiate(template, Content);
-                cells.Add(cell);
-                EngineLoop.SendMessage(cell, "ScrollCellIndex", i);
-            }
-        }
-
-        public void RefillCells() => RefreshCells();
-
-        public void ClearCells()
-        {
-            totalCount = 0;
-            RefreshCells();
         }
 
         private void Update()
         {
-            cells.RemoveAll(c => c.destroyed);
-            if (cells.Count != totalCount && Resources.Load<GameObject>(prefabSource) is not null)
+            cells.RemoveAll(c => c == null);
+            if (cells.Count != totalCount)
             {
-                RefreshCells();
+                Fill(false);
+            }
+        }
+
+        private void Fill(bool redraw)
+        {
+            cells.RemoveAll(c => c == null);
+            while (cells.Count > totalCount)
+            {
+                EngineLoop.DestroyNow(cells[cells.Count - 1]);
+                cells.RemoveAt(cells.Count - 1);
+            }
+            var template = Resources.Load<GameObject>(prefabSource);
+            for (int i = 0; i < totalCount; i++)
+            {
+                if (i >= cells.Count)
+                {
+                    if (template is null)
+                    {
+                        if (missingSource != prefabSource)
+                        {
+                            Debug.LogError($"{name}: no cell prefab '{prefabSource}'");
+                        }
+                        missingSource = prefabSource;
+                        return;
+                    }
+                    cells.Add(Object.Instantiate(template, Content));
+                }
+                else if (!redraw)
+                {
+                    continue;
+                }
+                EngineLoop.SendMessage(cells[i], "ScrollCellIndex", i);
             }
         }
     }
