@@ -99,9 +99,9 @@ public class Character : MonoBehaviour
         CharacterId = id;
         this.mode = mode;
         CharacterData = FindData(type, id);
+        State = CharacterState.GROUND;
         MaxBlood = CharacterData.MaxBlood;
         Blood = MaxBlood;
-        State = CharacterState.GROUND;
         gameObject.name = (type == CharacterType.Player ? "Hero" : "Enemy") + id;
 
         BasicAttacks = GetComponent<BasicAttacks>();
@@ -284,6 +284,10 @@ public class Character : MonoBehaviour
         target = null;
         charging = false;
         animationBridge.Play("DEAD", false);
+        if (ParticleManager.Instance != null)
+        {
+            ParticleManager.Instance.PlayEffect(ParticleType.BeAttack_Dead_Physical, transform.position, Quaternion.identity);
+        }
         XJEventManager.Instance.PostNotification(XJEventType.CHARACTER_DEAD, this, EventArgs.Empty);
         Invoke("HideBody", CORPSE_TIME);
     }

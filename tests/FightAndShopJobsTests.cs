@@ -32,6 +32,8 @@ namespace Tests
             return game.Send(command);
         }
 
+        private static string[] Lines(string shown) => shown.Replace("\r", "").Split('\n');
+
         /// <summary>Runs the game a second at a time until `show` prints text (at most limit seconds).</summary>
         private static string WaitFor(Harness game, string text, int limit = 200)
         {
@@ -100,7 +102,8 @@ namespace Tests
         {
             using var game = new Harness();
             const string picker = "Canvas/MissionView/MissionViewBG/BGYellow";
-            string shown = Home(game, $"click {Menu}/mission") + game.Send("show");
+            Home(game, $"click {Menu}/mission");
+            string shown = game.Send("show");
             Assert.Contains($"[{picker}/Bounty] (disabled)", shown);
             Assert.Contains($"[{picker}/Endless] (disabled)", shown);
 
@@ -108,7 +111,7 @@ namespace Tests
             Profile.MissionDay = 9;
             game.Send($"click {Menu}/mission");
             shown = game.Send("show");
-            Assert.Contains($"[{picker}/Bounty]\n", shown.Replace("\r", ""));
+            Assert.Contains($"[{picker}/Bounty]", Lines(shown));
             Assert.Contains($"[{picker}/Endless] (disabled)", shown);
 
             game.Send("click Canvas/MissionView/Quit");
@@ -151,7 +154,7 @@ namespace Tests
             game.Send("click Canvas/EndlessModeView/MissionViewBG/Restart");
             Assert.Contains($"{Combat}/title_bg/title: " + LTLocalization.GetText("32"), game.Send("show"));
             StartFight(game);
-            Assert.DoesNotContain($"{Fight}/TopBar/Time: 0", game.Send("show"));
+            Assert.Contains($"{Fight}/TopBar/Infinity: ", game.Send("show"));
 
             WaitFor(game, "[Canvas/CongratulationView_Endless/continue]");
             game.Send("click Canvas/CongratulationView_Endless/continue");
@@ -212,6 +215,7 @@ namespace Tests
 
             game.Send($"click {Fight}/JumpBar/Nomore");
             Assert.True(PlayerPrefs.HasKey("NeverRemind"));
+            Assert.Contains($"{Fight}/JumpBar/Yes: ", game.Send("show"));
             game.Send("wait 5");
             Assert.DoesNotContain($"{Fight}/JumpBar", game.Send("show"));
         }
@@ -271,8 +275,8 @@ namespace Tests
             StartFight(game);
             string shown = WaitFor(game, "[Canvas/WinView/Quit]");
 
-            Assert.Contains($"Canvas/WinView/BG/Gold/Gold: {Profile.Gold - gold}\n", shown.Replace("\r", ""));
-            Assert.Contains($"Canvas/WinView/BG/Silver/Silver: {Profile.Sliver - silver}\n", shown.Replace("\r", ""));
+            Assert.Contains($"Canvas/WinView/BG/Gold/Gold: {Profile.Gold - gold}", Lines(shown));
+            Assert.Contains($"Canvas/WinView/BG/Silver/Silver: {Profile.Sliver - silver}", Lines(shown));
             Assert.Contains("Canvas/WinView/StarPanel/StaticStar1: ", shown);
             Assert.Contains("[Canvas/WinView/MVP/Statistical]", shown);
             Assert.Equal(1, Achievement(AchievementType.Clearance).AchieveCount);
@@ -291,7 +295,7 @@ namespace Tests
             using var game = new Harness();
             LoseMainMission(game);
             game.Send("click Canvas/FailView/Statistical");
-            string[] rows = game.Send("show").Split('\n').Where(l => l.Contains("/Entry1/Data: ")).ToArray();
+            string[] rows = Lines(game.Send("show")).Where(l => l.Contains("/Entry1/Data: ")).ToArray();
 
             Assert.Equal(CharacterLoader.Instance.PlayerTeamList.Count, rows.Length);
             Assert.All(rows, r => Assert.Matches(@"Data: \d+s", r));
@@ -344,8 +348,8 @@ namespace Tests
             AchievementObject clearance = Achievement(AchievementType.Clearance);
             clearance.AchieveCount = clearance.valueArray[0];
             int gold = Profile.Gold;
-            string shown = Home(game, $"click {Menu}/achievement") + game.Send("show");
-            string title = shown.Split('\n').First(l => l.EndsWith("/title: " + LTLocalization.GetText("182")));
+            Home(game, $"click {Menu}/achievement");
+            string title = Lines(game.Send("show")).First(l => l.EndsWith("/title: " + LTLocalization.GetText("182")));
             string row = title.Substring(0, title.LastIndexOf("/title: "));
 
             game.Send($"click {row}/receive_button");

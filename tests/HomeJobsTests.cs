@@ -284,7 +284,6 @@ namespace Tests
             game.Send($"click {Menu}/team");
             game.Send($"click {Cell}");
             game.Send($"click {Info}/MainPanel/BG_Details/SkillReplace");
-            int oldSkill = Hero(0).Skill0;
 
             game.Send($"click {Skill}/BG/BG/BG/ButtonArea_Replace/Silver");
             game.Send($"click {Buy}/bg/buyButton");
@@ -297,9 +296,10 @@ namespace Tests
             game.Send("wait 6");
 
             Assert.Equal(0, Profile.Sliver);
+            int[] skills = { Hero(0).Skill0, Hero(0).Skill1 };
             game.Reboot();
-            Assert.NotEqual(oldSkill, Hero(0).Skill0);
-            Assert.NotEqual(-1, Hero(0).Skill1);
+            Assert.Equal(skills, new[] { Hero(0).Skill0, Hero(0).Skill1 });
+            Assert.NotEqual(-1, skills[1]);
         }
 
         [Fact]

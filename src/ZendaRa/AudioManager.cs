@@ -43,12 +43,12 @@ namespace ZendaRa
             }
         }
 
-        /// <summary>A sound effect; heard only when SoundStatus is on.</summary>
+        /// <summary>A sound effect (muted by SoundStatus); the sounds do not ship, so none plays.</summary>
         public void PlayTone(ToneType tone)
         {
         }
 
-        /// <summary>Background music, looping; heard only while MusicStatus is on.</summary>
+        /// <summary>Background music, looping while MusicStatus is on; logged, as the music does not ship.</summary>
         public void PlayMusic(MusicType type)
         {
             music = type;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace ZendaRa
 {
@@ -9,13 +10,18 @@ namespace ZendaRa
     /// </summary>
     public abstract class BaseView : MonoBehaviour
     {
-        /// <summary>Optional full-screen blocker behind a popup, set in the prefab.</summary>
+        /// <summary>Optional full-screen blocker behind a popup, set in the prefab; tapping it closes the popup.</summary>
         public GameObject mask;
 
         internal bool initialized;
 
         public virtual void InitOnce()
         {
+            Button maskButton = mask != null ? mask.GetComponent<Button>() : null;
+            if (maskButton != null)
+            {
+                maskButton.onClick.AddListener(() => Singleton<ContextManager>.Instance.Pop());
+            }
         }
 
         public virtual void OnEnter(BaseContext context)

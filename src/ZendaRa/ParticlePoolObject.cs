@@ -10,6 +10,7 @@ namespace ZendaRa
         /// <summary>Seconds the effect runs before it goes back to the pool.</summary>
         public float duration = 1f;
 
+        /// <param name="color">Tint of the effect; particles are art here, so it is not applied.</param>
         public void Play(Vector3 position, Quaternion rotation, Color color, Transform parent = null, bool defaultRotation = false)
         {
             transform.SetParent(parent);

@@ -44,8 +44,8 @@ namespace ZendaRa
         }
 
         /// <summary>
-        /// With toggle true, stops the game when it runs and restarts it at the speed it had when it
-        /// runs no more; FightView pauses and PauseView resumes with the same call.
+        /// With toggle true, pauses a running game (keeping its speed) or resumes a paused one at that
+        /// speed; FightView pauses and PauseView resumes with the same call.
         /// </summary>
         public void TogglePause(bool toggle)
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         private string m_Name = "";
         internal bool destroyed;
-        /// <summary>Resources path this object was loaded from (assets only).</summary>
-        internal string resourcePath;
 
         public virtual string name { get => m_Name; set => m_Name = value; }
 
@@ -39,7 +37,6 @@ namespace UnityEngine
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
         public static void Destroy(Object obj) => EngineLoop.ScheduleDestroy(obj);
-        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -72,14 +69,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -184,7 +177,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvoke(this, methodName);
         public void CancelInvoke() => EngineLoop.CancelInvoke(this, null);
-        public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
     }
 
     public sealed class GameObject : Object
@@ -194,10 +186,6 @@ namespace UnityEngine
         /// <summary>True for objects of the running game; false for prefab templates loaded by Resources.</summary>
         internal bool live;
         internal bool dontDestroy;
-
-        public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true, false) { }
 
@@ -216,7 +204,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent is null || transform.parent.go.activeInHierarchy);
-        public int layer { get; set; }
 
         public void SetActive(bool value)
         {
@@ -395,7 +382,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 
         /// <summary>World position: the parents' positions and scales applied (rotation is not modelled).</summary>
         public Vector3 position
@@ -414,7 +400,6 @@ namespace UnityEngine
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentValue is null ? 0 : parentValue.children.IndexOf(this);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         /// <summary>Finds a descendant by a relative path "a/b/c"; null when absent.</summary>
@@ -506,8 +491,6 @@ namespace UnityEngine
         public Vector2 offsetMin;
         public Vector2 offsetMax;
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition;
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
     }
 
     /// <summary>A running coroutine: a stack of nested enumerators and what the top one waits for.</summary>
@@ -576,11 +559,5 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
     }
 }

@@ -291,8 +291,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) => invokes.Any(i => i.target == target && i.method == method);
-
         internal static void ScheduleDestroy(Object obj)
         {
             if (!(obj is null) && !obj.destroyed && !destroyQueue.Contains(obj))
@@ -382,7 +380,6 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static int frameCount => frame;
@@ -393,24 +390,22 @@ namespace UnityEngine
         internal static void Advance()
         {
             frame++;
-            unscaledDeltaTime = FrameLength;
-            deltaTime = unscaledDeltaTime * timeScale;
+            deltaTime = FrameLength * timeScale;
             time += deltaTime;
-            unscaledTime += unscaledDeltaTime;
+            unscaledTime += FrameLength;
         }
 
         internal static void Reset()
         {
             frame = 0;
             timeScale = 1;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = unscaledTime = 0;
         }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        None = 0, Escape = 27,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     }
 
@@ -443,7 +438,6 @@ namespace UnityEngine
         public static string version => "1.0.0";
         public static string identifier => "com.example.game";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
 
         /// <summary>GAME_DATA_DIR, else a "save" folder beside the program.</summary>
         public static string persistentDataPath

@@ -12,9 +12,9 @@ namespace UnityEngine
     internal static class PrefabLoader
     {
         /// <summary>One line per object: "[!]path : Component {json}, Component, ..."; "." is the root.</summary>
-        internal static GameObject Load(string file, string rootName, string resourcesPath)
+        internal static GameObject Load(string file, string rootName)
         {
-            var root = new GameObject(rootName, false, true) { resourcePath = resourcesPath };
+            var root = new GameObject(rootName, false, true);
             var pending = new List<(Component component, JObject json)>();
             foreach (var line in Lines(file))
             {

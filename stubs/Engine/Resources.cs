@@ -77,12 +77,12 @@ namespace UnityEngine
             string text = files.FirstOrDefault(f => f != prefab && f != asset);
             if (prefab != null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
             {
-                var template = (GameObject)Cached(prefab, () => PrefabLoader.Load(prefab, Path.GetFileNameWithoutExtension(prefab), path));
+                var template = (GameObject)Cached(prefab, () => PrefabLoader.Load(prefab, Path.GetFileNameWithoutExtension(prefab)));
                 return typeof(Component).IsAssignableFrom(type) ? template.GetComponent(type) : template;
             }
             if (asset != null && (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type)))
             {
-                var so = Cached(asset, () => LoadAsset(asset, path));
+                var so = Cached(asset, () => LoadAsset(asset));
                 return type.IsInstanceOfType(so) ? so : null;
             }
             if (text != null && (type == typeof(Object) || type == typeof(TextAsset)))
@@ -106,10 +106,6 @@ namespace UnityEngine
             if (!cache.TryGetValue(key, out var obj))
             {
                 obj = make();
-                if (obj is not null)
-                {
-                    obj.resourcePath = obj.resourcePath ?? key.Split('|')[0];
-                }
                 cache[key] = obj;
             }
             return obj;
@@ -141,7 +137,7 @@ namespace UnityEngine
         }
 
         /// <summary>A data asset: JSON whose "script" names the ScriptableObject class; the rest are its fields.</summary>
-        private static Object LoadAsset(string file, string path)
+        private static Object LoadAsset(string file)
         {
             var json = JObject.Parse(File.ReadAllText(file));
             var type = FindType((string)json["script"], typeof(ScriptableObject));
@@ -152,7 +148,6 @@ namespace UnityEngine
             }
             var so = ScriptableObject.CreateInstance(type);
             so.name = Path.GetFileNameWithoutExtension(file);
-            so.resourcePath = path;
             Serial.Populate(so, json, (t, s) => Load(s, t), true);
             EngineLoop.Send(so, "OnEnable");
             return so;
@@ -208,7 +203,6 @@ namespace UnityEngine
             return so;
         }
 
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 
     public class TextAsset : Object
@@ -220,17 +214,13 @@ namespace UnityEngine
         public string text => content;
     }
 
-    public class Texture : Object
-    {
-        public int width;
-        public int height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
         private Texture2D() { }
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
 
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
@@ -242,7 +232,7 @@ namespace UnityEngine
 
         private RenderTexture() { }
 
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class Sprite : Object { }
@@ -262,43 +252,31 @@ namespace UnityEngine
 
         private Material() { }
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
-        public Shader shader { get; set; }
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class Renderer : Component
     {
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public bool enabled = true;
     }
 
     public class MeshRenderer : Renderer { }
 
     public class Collider2D : Behaviour { }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-        public Vector2 offset;
-    }
+    public class BoxCollider2D : Collider2D { }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
-    /// <summary>Orthographic; Camera.main is the camera on the active object named or tagged "Main Camera".</summary>
+    /// <summary>Orthographic; Camera.main is the enabled camera on the active object named "Main Camera".</summary>
     public class Camera : Behaviour
     {
         public bool orthographic = true;
@@ -313,7 +291,7 @@ namespace UnityEngine
             {
                 foreach (var root in EngineLoop.RootObjects)
                 {
-                    var cam = root.GetComponentsInChildren<Camera>().FirstOrDefault(c => c.enabled && (c.tag == "MainCamera" || c.name == "Main Camera"));
+                    var cam = root.GetComponentsInChildren<Camera>().FirstOrDefault(c => c.enabled && c.name == "Main Camera");
                     if (cam is not null)
                     {
                         return cam;

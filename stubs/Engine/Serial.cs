@@ -221,37 +221,6 @@ namespace UnityEngine
             }
             return obj;
         }
-
-        /// <summary>The serialised fields of an object as JSON; asset references as their Resources path.</summary>
-        internal static JToken ToToken(object value, int depth = 0)
-        {
-            switch (value)
-            {
-                case null:
-                    return JValue.CreateNull();
-                case Object o:
-                    return o.resourcePath == null ? JValue.CreateNull() : new JValue(o.resourcePath);
-                case Enum e:
-                    return new JValue(System.Convert.ToInt64(e));
-                case string _:
-                    return new JValue(value);
-                case IEnumerable items when value.GetType().IsArray || IsList(value.GetType()):
-                    return new JArray(items.Cast<object>().Select(i => ToToken(i, depth)));
-            }
-            if (value.GetType().IsPrimitive || value is decimal)
-            {
-                return new JValue(value);
-            }
-            var jo = new JObject();
-            if (depth <= 7)
-            {
-                foreach (var f in Fields(value.GetType()))
-                {
-                    jo[f.Name] = ToToken(f.GetValue(value), depth + 1);
-                }
-            }
-            return jo;
-        }
     }
 
     /// <summary>Instantiate: a deep copy of the hierarchy, serialised fields copied, inner references remapped.</summary>
@@ -315,8 +284,6 @@ namespace UnityEngine
             var copy = new GameObject(source.name, false, source.transform is RectTransform)
             {
                 activeSelfValue = source.activeSelfValue,
-                tag = source.tag,
-                layer = source.layer,
             };
             map[source] = copy;
             map[source.transform] = copy.transform;
@@ -351,14 +318,6 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 
         public static object FromJson(string json, Type type) => Serial.Convert(JToken.Parse(json), type, (t, s) => Resources.Load(s, t));
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
-            Serial.Populate(objectToOverwrite, JObject.Parse(json), (t, s) => Resources.Load(s, t));
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint) =>
-            Serial.ToToken(obj).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
     }
 
     /// <summary>Kept in playerprefs.json in Application.persistentDataPath, written on every change.</summary>
@@ -400,17 +359,9 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Integer ? (int)v : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v.Type == JTokenType.Float ? (float)v : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v.Type == JTokenType.String ? (string)v : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

@@ -11,9 +11,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Unset, Linear, OutQuad }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     /// <summary>A running tween, advanced each frame in scaled time; it stops when its target is destroyed.</summary>
     public abstract class Tween
@@ -112,13 +112,7 @@ namespace DG.Tweening
 
         private static float Eased(Tween tween, float t)
         {
-            switch (tween.ease)
-            {
-                case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                default: return t * (2 - t);
-            }
+            return tween.ease == Ease.Linear ? t : t * (2 - t);
         }
     }
 
@@ -153,15 +147,6 @@ namespace DG.Tweening
             t.loopsDone = 0;
             t.playing = false;
             t.Apply(0);
-        }
-
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (complete)
-            {
-                t.Apply(1);
-            }
-            t.killed = true;
         }
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
@@ -96,19 +95,17 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue;
-        public float maxValue = 1;
         [SerializeField]
         private float m_Value;
 
-        public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
+        /// <summary>Kept within the default range 0..1.</summary>
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
     }
 
     public class LayoutGroup : UIBehaviour { }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
         public int constraintCount = 2;
     }
