@@ -60,7 +60,7 @@ namespace Run
                     Click(arg);
                     break;
                 case "key":
-                    if (Enum.TryParse(arg, true, out KeyCode key))
+                    if (Enum.TryParse(arg, true, out KeyCode key) && Enum.IsDefined(key))
                     {
                         EngineLoop.PressKey(key);
                     }
@@ -70,8 +70,12 @@ namespace Run
                     }
                     break;
                 case "wait":
-                    int frames = (int)Math.Round(double.Parse(arg, CultureInfo.InvariantCulture) * FrameRate);
-                    for (int i = 0; i < frames && !Finished; i++)
+                    if (!double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
+                    {
+                        output.WriteLine("wait needs seconds: " + arg);
+                        return;
+                    }
+                    for (int i = 0; i < Math.Round(seconds * FrameRate) && !Finished; i++)
                     {
                         EngineLoop.RunFrame();
                     }
@@ -86,7 +90,8 @@ namespace Run
             }
         }
 
-        /// <summary>Every active Text as "path: text", Button as "[path]" and OnMouseDown receiver as "{path}".</summary>
+        /// <summary>Every active Text as "path: text", filled Image as "path: fill 0.50", Button as "[path]" and
+        /// OnMouseDown receiver as "{path}".</summary>
         private void Show()
         {
             foreach (var (path, go) in Walk())
@@ -95,7 +100,11 @@ namespace Run
                 {
                     if (c is Text text && text.enabled)
                     {
-                        output.WriteLine($"{path}: {text.text.Replace("\n", "\\n")}");
+                        output.WriteLine($"{path}: {(text.text ?? "").Replace("\n", "\\n")}");
+                    }
+                    else if (c is Image image && image.enabled && image.type == Image.Type.Filled)
+                    {
+                        output.WriteLine($"{path}: fill {image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)}");
                     }
                     else if (c is Button button && button.enabled)
                     {
@@ -139,9 +148,11 @@ namespace Run
             }
         }
 
+        /// <summary>Behaviours with OnMouseDown on an object that has a collider on it or below (Unity needs one).</summary>
         private static IEnumerable<MonoBehaviour> MouseReceivers(GameObject go) =>
-            go.GetComponents<MonoBehaviour>().Where(b => b.enabled && b.GetType().GetMethod("OnMouseDown",
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+            go.GetComponentInChildren<Collider2D>() == null ? Enumerable.Empty<MonoBehaviour>()
+                : go.GetComponents<MonoBehaviour>().Where(b => b.enabled && b.GetType().GetMethod("OnMouseDown",
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 
         /// <summary>Active objects with their paths; a repeated sibling name gets "#n" (n-th repeat).</summary>
         private static IEnumerable<(string path, GameObject go)> Walk()

@@ -20,6 +20,7 @@ public class BloodProgressBar : MonoBehaviour
     public void Init(Character character)
     {
         this.character = character;
+        gameObject.name = "BloodProgressBar_" + character.name;
         offset = false;
         RefreshProgress();
     }

@@ -325,7 +325,9 @@ public class Character : MonoBehaviour
 
     private void OnMouseDown()
     {
-        if (MouseDownEvent != null)
+        // A screen over the recruit view blocks taps on the scene, as the UI's raycast does in Unity.
+        var recruitView = RecruitingManagerView.Instance;
+        if (MouseDownEvent != null && !(recruitView != null && recruitView.isCloseRayCast))
         {
             MouseDownEvent(this);
         }

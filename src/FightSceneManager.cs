@@ -396,7 +396,7 @@ public class FightSceneManager : MonoBehaviour
         yield return new WaitForSeconds( 1F );
 	    if (Timecontinue!=null)
 	    {
-	        StopCoroutine(TimeLoop(0));
+	        StopCoroutine(Timecontinue);
 	    }
 
 	    // In endless mode the fight goes on, so the death listener is kept.

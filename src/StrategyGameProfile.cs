@@ -104,10 +104,6 @@ public class StrategyGameProfile
 
     private void Save(string key, int value)
     {
-        if (dbAccess.UpdateInto(Table, new string[] { "value" }, new int[] { value }, " key='" + key + "'") == 0)
-        {
-            using (IDataReader reader = dbAccess.InsertIntoSpecific(Table, new string[] { "key", "value" },
-                new string[] { key, value.ToString() })) { }
-        }
+        dbAccess.SetProfileValue(key, value);
     }
 }

@@ -61,6 +61,12 @@ namespace ZendaRa
             return Update(tableName, cols, boxed, condition);
         }
 
+        /// <summary>Saves one value of the profile table, inserting its row when missing.</summary>
+        public void SetProfileValue(string key, int value)
+        {
+            Execute("INSERT INTO profile (key, value) VALUES ($p0, $p1) ON CONFLICT(key) DO UPDATE SET value = $p1", new object[] { key, value });
+        }
+
         /// <summary>Empties every table of the save.</summary>
         public void Clear()
         {

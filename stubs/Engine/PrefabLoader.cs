@@ -12,9 +12,11 @@ namespace UnityEngine
     internal static class PrefabLoader
     {
         /// <summary>One line per object: "[!]path : Component {json}, Component, ..."; "." is the root.</summary>
-        internal static GameObject Load(string file, string rootName)
+        /// <param name="register">Caches the root before references are resolved, so a prefab may name itself.</param>
+        internal static GameObject Load(string file, string rootName, Action<GameObject> register)
         {
             var root = new GameObject(rootName, false, true);
+            register(root);
             var pending = new List<(Component component, JObject json)>();
             foreach (var line in Lines(file))
             {

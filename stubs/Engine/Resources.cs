@@ -77,7 +77,7 @@ namespace UnityEngine
             string text = files.FirstOrDefault(f => f != prefab && f != asset);
             if (prefab != null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
             {
-                var template = (GameObject)Cached(prefab, () => PrefabLoader.Load(prefab, Path.GetFileNameWithoutExtension(prefab)));
+                var template = (GameObject)Cached(prefab, () => PrefabLoader.Load(prefab, Path.GetFileNameWithoutExtension(prefab), go => cache[prefab] = go));
                 return typeof(Component).IsAssignableFrom(type) ? template.GetComponent(type) : template;
             }
             if (asset != null && (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type)))
