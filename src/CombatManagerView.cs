@@ -259,7 +259,7 @@ public class CombatManagerView : BaseView
 		}
 		case GameMode.NEVER_END:
 		{
-			int endlessModeDay = StrategyGameData.Instance.missionConfig.EndlessModeDay;
+			int endlessModeDay = StrategyGameData.Instance.missionConfig.curNeverModeType == NEVERMODETYPE.TOP ? StrategyGameData.Instance.missionConfig.EndlessModeRewardToDay : StrategyGameData.Instance.missionConfig.EndlessModeDay;
 			this.modeText.text = LTLocalization.GetText("32");
 			this.missDayText.gameObject.SetActive(false);
 			this.dayObj.SetActive(false);

@@ -706,12 +706,11 @@ public class MissionConfig
 	}
 
     /// <summary>
-    /// Rounds the reward day down to a multiple of ten, for example 37 to 30. It writes the field
-    /// directly, so the saved preference keeps the old value until the property is next set.
+    /// Rounds the reward day down to a multiple of ten, for example 37 to 30, and saves it.
     /// </summary>
     public void SetEndlessFailStagy()
     {
-        endlessModeRewardToDay = (endlessModeRewardToDay / 10)*10;
+        EndlessModeRewardToDay = (endlessModeRewardToDay / 10)*10;
     }
 
     public int EndlessModeRewardToDay

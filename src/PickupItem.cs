@@ -128,16 +128,14 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[0];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                // At Level0 Attacker maps to slot 0 and Defencer to slot 1; every higher level
-                // swaps them, so the same hero type can show a different icon after ranking up.
                 switch (mheroType)
                 {
                     case HeroType.Attacker:
-                        heroTypeImage.sprite = heroTypeSpriteArray[0];
+                        heroTypeImage.sprite = heroTypeSpriteArray[1];
                         break;
 
                     case HeroType.Defencer:
-                        heroTypeImage.sprite = heroTypeSpriteArray[1];
+                        heroTypeImage.sprite = heroTypeSpriteArray[0];
                         break;
 
                     case HeroType.FarAttacker:
@@ -165,8 +163,6 @@ public class PickupItem : InventoryPickupItem
                 switch (mheroType)
                 {
 
-                    // From Level1 up, Defencer takes slot 0 and Attacker slot 1, the reverse of
-                    // Level0.
                     case HeroType.Defencer:
                         heroTypeImage.sprite = heroTypeSpriteArray[0];
                         break;

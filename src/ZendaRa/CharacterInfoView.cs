@@ -633,9 +633,9 @@ namespace ZendaRa
                         {
                             if (GetLevelByExp(characterData.Exp) < StrategyGameData.Instance.profile.MissionDay)
                             {
-                                // Indexes the threshold table with MissionDay, so MissionDay must
-                                // be below the table's length.
-                                characterData.Exp = StrategyGameData.Instance.levelUpConfig.expToLevelArray[StrategyGameData.Instance.profile.MissionDay].exp;
+                                // Indexes the threshold table with MissionDay - 1, so MissionDay
+                                // must be at least 1 and within the table's length.
+                                characterData.Exp = StrategyGameData.Instance.levelUpConfig.expToLevelArray[StrategyGameData.Instance.profile.MissionDay - 1].exp;
                             }
                         }
 

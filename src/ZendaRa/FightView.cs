@@ -202,6 +202,7 @@ namespace ZendaRa
                 }
             }
 
+            var manualHeroes = CharacterLoader.Instance.PlayerTeamList.FindAll(c => c.BasicAttacks.ManualAttackIndex != -1);
             manualSkillButtonList = new List<ManualSkillButton>();
             Transform ta = transform.Find("SkillArea");
             GameObject gameObjectSkill = Resources.Load(skillPrefabPath) as GameObject;
@@ -212,9 +213,9 @@ namespace ZendaRa
                 go.transform.localScale= Vector3.one;
                 go.name = "ManualSkillButton" + i;
                 // Buttons are filled in reverse order. Button i gets
-                // PlayerTeamList[manualSkillCount - 1 - i], so with 3 skills button 0 takes index
+                // manualHeroes[manualSkillCount - 1 - i], so with 3 skills button 0 takes index
                 // 2 and button 2 takes index 0.
-                go.GetComponent<ManualSkillButton>().Init(CharacterLoader.Instance.PlayerTeamList[manualSkillCount - 1 - i]);
+                go.GetComponent<ManualSkillButton>().Init(manualHeroes[manualSkillCount - 1 - i]);
                 manualSkillButtonList.Add(go.GetComponent<ManualSkillButton>());
             }
 
@@ -861,7 +862,7 @@ namespace ZendaRa
             go.transform.SetParent(transform);
             go.transform.localScale = Vector3.one;
             bloodProgressBarList.Add(bp);
-            for (int i = 0; i < (bloodProgressBarList.Count); i++)
+            for (int i = 0; i < (bloodProgressBarList.Count - 1); i++)
             {
                 if (character.CharacterId == bloodProgressBarList[i].GetCharacter().CharacterId)
                 {

@@ -254,7 +254,7 @@ namespace ZendaRa
             var max = characterDatas.Count;
             int k = 0;
             CharacterData temp;
-            for (int i = 1; i < max; i++)
+            for (int i = 0; i < max; i++)
             {
                 if (characterDatas[i].fromAds)
                 {

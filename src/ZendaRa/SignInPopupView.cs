@@ -196,6 +196,7 @@ namespace ZendaRa
                 SetClaimText("392", true);
                 return;
             }
+            claimButton.enabled = true;
             tempDays = _claimTimer.ContinuePeriods;
             // Next day to claim; e.g. 6 periods gives (6 + 1) % 7 = 0, wrapping back to the first
             // day.

@@ -105,8 +105,8 @@ namespace ZendaRa {
                         (int)Mathf.Round((float)statisticalData[i].totalOutput / ((float)totalOutput + 0.00001f) * 100.0f),
                         statisticalData[i].totalSuffer,
                         (int)Mathf.Round((float)statisticalData[i].totalSuffer / ((float)totalSuffer + 0.00001f) * 100.0f));
-                    totalOP += (int)Mathf.Round((float)statisticalData[i].totalOutput / (float)totalOutput * 100.0f);
-                    totalSP += (int)Mathf.Round((float)statisticalData[i].totalSuffer / (float)totalSuffer * 100.0f);
+                    totalOP += (int)Mathf.Round((float)statisticalData[i].totalOutput / ((float)totalOutput + 0.00001f) * 100.0f);
+                    totalSP += (int)Mathf.Round((float)statisticalData[i].totalSuffer / ((float)totalSuffer + 0.00001f) * 100.0f);
                 } else {
                     // When nothing was counted before the last row and the last member also has no
                     // output, it shows 0% instead of the 100 that the remainder would give.

@@ -249,9 +249,9 @@ namespace ZendaRa
             missionDay = StrategyGameData.Instance.profile.MissionDay;
             //主线
             if ((int)StrategyGameData.Instance.missionConfig.currentGameMode == 0) {
-                // missionDay indexes the stage table directly, so it must be below the table
-                // length.
-                OpponentTeamConfigOneDay oconfig = StrategyGameData.Instance.stageConfig.opponentConfigArray[missionDay];
+                // FightSceneManager.SaveData has already advanced MissionDay, so the stage fought
+                // is the entry before it.
+                OpponentTeamConfigOneDay oconfig = StrategyGameData.Instance.stageConfig.opponentConfigArray[missionDay - 1];
                 goldReward = oconfig.goldReward;
                 silverReward = oconfig.SilverReward;
                 expReward = oconfig.expReward;
