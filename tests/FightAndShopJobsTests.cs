@@ -77,6 +77,8 @@ namespace Tests
             Assert.Contains("Canvas/TipsPopupView/bg/describe: " + LTLocalization.GetText("354"), game.Send("show"));
             Assert.All(InventoryManager.Instance.highLightFrameArray, f => Assert.True(f.gameObject.activeSelf));
             Assert.Equal(new[] { -1, -1, -1, -1 }, Profile.CurrentPlayerTeam);
+            game.Send("click Canvas/TipsPopupView/mask");
+            Assert.DoesNotContain("TipsPopupView", game.Send("show"));
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using ZendaRa;
 namespace Tests
 {
     /// <summary>
-    /// The home scene's jobs (JOBS.md J01-J15, J29, J30), one test each, through the program's own start and typed
+    /// The home scene's jobs (JOBS.md J01-J15, J29, J30, J36), one test each, through the program's own start and typed
     /// commands. J05 (the settings popup) is ViewsTests' job.
     /// </summary>
     public class HomeJobsTests
@@ -105,6 +105,23 @@ namespace Tests
             game.Send("click Canvas/QuitGameView/background/confirm");
 
             Assert.True(game.Finished);
+        }
+
+        [Fact]
+        public void J36TheMailShowsOnANoticeDayIsMarkedReadAndClosesByItsMask()
+        {
+            using var game = new Harness();
+            Assert.DoesNotContain($"[{Menu}/message]", Home(game));
+            Profile.MissionDay = 8;
+
+            Assert.Contains($"[{Menu}/message]", Home(game, true));
+            game.Send($"click {Menu}/message");
+            Assert.Equal(1, PlayerPrefs.GetInt("MessageMail"));
+            Assert.Contains("[Canvas/MessageMailView/mask]", game.Send("show"));
+            game.Send("click Canvas/MessageMailView/mask");
+
+            Assert.Contains($"[{Menu}/message]", game.Send("show"));
+            Assert.DoesNotContain("MessageMailView", game.Send("show"));
         }
 
         [Fact]
