@@ -10,7 +10,7 @@ public class CharacterItem_win : MonoBehaviour
     {
         transform.Find("Photo").GetComponent<Image>().sprite = Resources.Load<Sprite>(characterData.profileSpritePath);
         transform.Find("Name").GetComponent<Text>().text = characterData.name;
-        transform.Find("Level").GetComponent<Text>().text = "Lv." + characterData.Level;
+        transform.Find("Level").GetComponent<Text>().text = "Lv." + (characterData.Level + 1);
         transform.Find("Exp").GetComponent<Text>().text = "+" + expReward;
     }
 }

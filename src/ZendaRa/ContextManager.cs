@@ -29,7 +29,9 @@ namespace ZendaRa
                 }
             }
             stack.Add(next);
-            GetView(next, true).OnEnter(next);
+            BaseView nextView = GetView(next, true);
+            nextView.transform.SetAsLastSibling();
+            nextView.OnEnter(next);
         }
 
         public void Pop()
@@ -68,8 +70,9 @@ namespace ZendaRa
             BaseView view = ui.GetSingleUI(context.ViewType).GetComponent<BaseView>();
             if (!view.initialized)
             {
-                view.InitOnce();
+                // Set first: a view whose InitOnce failed is not set up again on Pop, so it can close.
                 view.initialized = true;
+                view.InitOnce();
             }
             return view;
         }

@@ -423,6 +423,12 @@ namespace UnityEngine
 
         public void SetParent(Transform p) => SetParent(p, true);
 
+        public void SetAsLastSibling()
+        {
+            parentValue?.children.Remove(this);
+            parentValue?.children.Add(this);
+        }
+
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, parentValue))
