@@ -6,7 +6,8 @@ using UnityEngine;
 namespace ZendaRa
 {
     /// <summary>
-    /// Localised texts from Resources/Localization/&lt;EN|CN&gt;.json (a flat {"key": "text"} object).
+    /// Localised texts from Resources/Localization/&lt;EN|CN&gt;.json (a flat {"key": "text"} object), EN when the
+    /// language has no file.
     /// The language comes from the environment setting GAME_LANGUAGE ("CN" or "EN"); English by default.
     /// </summary>
     public static class LTLocalization
@@ -29,7 +30,8 @@ namespace ZendaRa
             string fileName = LanguageType == LanguageType.CN ? "CN" : "EN";
             if (fileName != textsFile)
             {
-                TextAsset file = Resources.Load<TextAsset>("Localization/" + fileName);
+                // A language without its own file (no Chinese texts are shipped) reads the English one.
+                TextAsset file = Resources.Load<TextAsset>("Localization/" + fileName) ?? Resources.Load<TextAsset>("Localization/EN");
                 texts = JsonMapper.ToObject<Dictionary<string, string>>(file.text);
                 textsFile = fileName;
             }
