@@ -26,11 +26,7 @@ namespace Tests
 
         private static void OpenLineup(Harness game)
         {
-            if (game.Send("show").Contains("[Canvas/UIAnimationView/skip]"))
-            {
-                game.Send("click Canvas/UIAnimationView/skip");
-            }
-            game.Send("click Canvas/HomeSceneMainMenuView/arena");
+            game.Home("click Canvas/HomeSceneMainMenuView/arena");
         }
 
         [Fact]

@@ -22,30 +22,7 @@ namespace Tests
         private static AchievementObject Achievement(AchievementType type) =>
             StrategyGameData.Instance.achievementConfig.achievementObjectArray[(int)type];
 
-        /// <summary>Closes the first launch's intro if it shows, then runs the command.</summary>
-        private static string Home(Harness game, string command)
-        {
-            if (game.Send("show").Contains("[Canvas/UIAnimationView/skip]"))
-            {
-                game.Send("click Canvas/UIAnimationView/skip");
-            }
-            return game.Send(command);
-        }
-
         private static string[] Lines(string shown) => shown.Replace("\r", "").Split('\n');
-
-        /// <summary>Runs the game a second at a time until `show` prints text (at most limit seconds).</summary>
-        private static string WaitFor(Harness game, string text, int limit = 200)
-        {
-            string shown = game.Send("show");
-            for (int i = 0; i < limit && !shown.Contains(text); i++)
-            {
-                game.Send("wait 1");
-                shown = game.Send("show");
-            }
-            Assert.Contains(text, shown);
-            return shown;
-        }
 
         /// <summary>From the lineup: starts the fight with the saved team; the start animation is over after 4 s.</summary>
         private static void StartFight(Harness game)
@@ -58,17 +35,17 @@ namespace Tests
         /// <summary>Main mission with the saved team, lost by the K shortcut (heroes to 1 health).</summary>
         private static string LoseMainMission(Harness game)
         {
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
             game.Send("key K");
-            return WaitFor(game, "[Canvas/FailView/Quit]");
+            return game.WaitFor("[Canvas/FailView/Quit]");
         }
 
         [Fact]
         public void J16_AnEmptyTeamCannotStart()
         {
             using var game = new Harness();
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             game.Send($"click {Combat}/bg_up/player_bg/CombatEmptyItem0/PickupItem(Clone)");
             game.Send($"click {Combat}/bg_up/player_bg/CombatEmptyItem1/PickupItem(Clone)");
             game.Send($"click {Combat}/bg_down/start");
@@ -104,7 +81,7 @@ namespace Tests
         {
             using var game = new Harness();
             const string picker = "Canvas/MissionView/MissionViewBG/BGYellow";
-            Home(game, $"click {Menu}/mission");
+            game.Home($"click {Menu}/mission");
             string shown = game.Send("show");
             Assert.Contains($"[{picker}/Bounty] (disabled)", shown);
             Assert.Contains($"[{picker}/Endless] (disabled)", shown);
@@ -129,7 +106,7 @@ namespace Tests
             using var game = new Harness();
             Profile.MissionDay = 9;
             int silver = Profile.Sliver;
-            Home(game, $"click {Menu}/mission");
+            game.Home($"click {Menu}/mission");
             game.Send("click Canvas/MissionView/MissionViewBG/BGYellow/Bounty");
             string shown = game.Send("show");
             Assert.Contains("Canvas/BountyMissionView/MissionViewBG/Easy/Tip: 69", shown);
@@ -138,7 +115,7 @@ namespace Tests
             game.Send("click Canvas/BountyMissionView/MissionViewBG/Easy");
             Assert.Contains($"{Combat}/title_bg/title: " + LTLocalization.GetText("31"), game.Send("show"));
             StartFight(game);
-            shown = WaitFor(game, "[Canvas/WinView/Quit]");
+            shown = game.WaitFor("[Canvas/WinView/Quit]");
 
             Assert.Contains("Canvas/WinView/BG/Silver/Silver: 69", shown);
             Assert.Equal(silver + 69, Profile.Sliver);
@@ -151,14 +128,14 @@ namespace Tests
         {
             using var game = new Harness();
             Profile.MissionDay = 29;
-            Home(game, $"click {Menu}/mission");
+            game.Home($"click {Menu}/mission");
             game.Send("click Canvas/MissionView/MissionViewBG/BGYellow/Endless");
             game.Send("click Canvas/EndlessModeView/MissionViewBG/Restart");
             Assert.Contains($"{Combat}/title_bg/title: " + LTLocalization.GetText("32"), game.Send("show"));
             StartFight(game);
             Assert.Contains($"{Fight}/TopBar/Infinity: ", game.Send("show"));
 
-            WaitFor(game, "[Canvas/CongratulationView_Endless/continue]");
+            game.WaitFor("[Canvas/CongratulationView_Endless/continue]");
             game.Send("click Canvas/CongratulationView_Endless/continue");
             Assert.Equal(1, StrategyGameData.Instance.missionConfig.EndlessModeDay);
             game.Send("wait 6");
@@ -169,9 +146,9 @@ namespace Tests
         public void J21_TheHudCountsDownShowsTheWaveAndTotalsTheTeams()
         {
             using var game = new Harness();
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
-            WaitFor(game, $"{Fight}/Warning/Text: 1", 6);
+            game.WaitFor($"{Fight}/Warning/Text: 1", 6);
             Assert.Contains($"{Fight}/TopBar/Time: 02:5", game.Send("show"));
             game.Send("wait 10");
             Assert.Contains($"{Fight}/TopBar/Time: 02:4", game.Send("show"));
@@ -183,10 +160,10 @@ namespace Tests
         public void J22_AReadyManualSkillFiresAndWaitsForItsCooldown()
         {
             using var game = new Harness();
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
             const string skill = Fight + "/SkillArea/ManualSkillButton0";
-            WaitFor(game, $"[{skill}/Button]", 30);
+            game.WaitFor($"[{skill}/Button]", 30);
 
             game.Send($"click {skill}/Button");
             string shown = game.Send("show");
@@ -204,7 +181,7 @@ namespace Tests
         {
             using var game = new Harness();
             Profile.MissionDay = 9;
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
             string shown = game.Send("show");
             for (int i = 0; i < 120 && !shown.Contains($"[{Fight}/JumpBar/Nomore]"); i++)
@@ -226,7 +203,7 @@ namespace Tests
         public void J24_SpeedOpensTheOfferUntilBoughtThenCycles()
         {
             using var game = new Harness();
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
             game.Send($"click {Fight}/Quick");
             Assert.Contains("[Canvas/UIShopHelpView_SpeedUp/return]", game.Send("show"));
@@ -247,7 +224,7 @@ namespace Tests
         public void J25_PauseSwitchesMusicContinuesAndLeavesWithoutReward()
         {
             using var game = new Harness();
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
             game.Send($"click {Fight}/Stop");
             Assert.Contains("Canvas/PauseView/Music/Switch1/MusicOn: ", game.Send("show"));
@@ -273,9 +250,9 @@ namespace Tests
         {
             using var game = new Harness();
             int gold = Profile.Gold, silver = Profile.Sliver;
-            Home(game, $"click {Menu}/arena");
+            game.Home($"click {Menu}/arena");
             StartFight(game);
-            string shown = WaitFor(game, "[Canvas/WinView/Quit]");
+            string shown = game.WaitFor("[Canvas/WinView/Quit]");
 
             Assert.Contains($"Canvas/WinView/BG/Gold/Gold: {Profile.Gold - gold}", Lines(shown));
             Assert.Contains($"Canvas/WinView/BG/Silver/Silver: {Profile.Sliver - silver}", Lines(shown));
@@ -310,7 +287,7 @@ namespace Tests
         {
             using var game = new Harness();
             const string card = "Canvas/ShopView/ShopViewBG/Tab_Hero/LoopScroll/content/Item_Hero(Clone)";
-            Home(game, $"click {Menu}/shop");
+            game.Home($"click {Menu}/shop");
             CharacterData hero = ShopView.Instance.CharacterDataList[0];
             Profile.Sliver = hero.sliverNeed + 5;
             Assert.Contains($"{card}/Name: {hero.name}", game.Send("show"));
@@ -328,7 +305,7 @@ namespace Tests
             using var game = new Harness();
             PlayerPrefs.SetInt("SecondClaim", 1);
             int silver = Profile.Sliver;
-            Home(game, $"click {Menu}/signin");
+            game.Home($"click {Menu}/signin");
             Assert.Contains("[Canvas/SignInPopupView/bg/claim]", game.Send("show"));
 
             game.Send("click Canvas/SignInPopupView/bg/claim");
@@ -339,7 +316,7 @@ namespace Tests
             Assert.DoesNotContain("[Canvas/SignInPopupView/bg/claim]", game.Send("show"));
 
             game.Reboot();
-            Home(game, $"click {Menu}/signin");
+            game.Home($"click {Menu}/signin");
             Assert.Contains(locked, game.Send("show"));
         }
 
@@ -350,7 +327,7 @@ namespace Tests
             AchievementObject clearance = Achievement(AchievementType.Clearance);
             clearance.AchieveCount = clearance.valueArray[0];
             int gold = Profile.Gold;
-            Home(game, $"click {Menu}/achievement");
+            game.Home($"click {Menu}/achievement");
             string title = Lines(game.Send("show")).First(l => l.EndsWith("/title: " + LTLocalization.GetText("182")));
             string row = title.Substring(0, title.LastIndexOf("/title: "));
 
@@ -370,7 +347,7 @@ namespace Tests
             game.Reboot();
             SpecialRewardInfo pack = ZendaRaData.Instance.SpecialRewardInfoArray[0];
             int gold = Profile.Gold, silver = Profile.Sliver;
-            Home(game, $"click {Menu}/specialreward");
+            game.Home($"click {Menu}/specialreward");
             Assert.Contains("Canvas/SpecialRewardView/bg/bg/buy/Text: " + pack.priceTag, game.Send("show"));
 
             game.Send("click Canvas/SpecialRewardView/bg/bg/buy");

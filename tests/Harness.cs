@@ -63,6 +63,29 @@ namespace Tests
             return output.ToString();
         }
 
+        /// <summary>Closes the first launch's intro if it shows, then runs the command.</summary>
+        public string Home(string command = "show")
+        {
+            if (Send("show").Contains("[Canvas/UIAnimationView/skip]"))
+            {
+                Send("click Canvas/UIAnimationView/skip");
+            }
+            return Send(command);
+        }
+
+        /// <summary>Runs the game a second at a time until `show` prints text (at most limit seconds).</summary>
+        public string WaitFor(string text, int limit = 200)
+        {
+            string shown = Send("show");
+            for (int i = 0; i < limit && !shown.Contains(text); i++)
+            {
+                Send("wait 1");
+                shown = Send("show");
+            }
+            Assert.Contains(text, shown);
+            return shown;
+        }
+
         public void Dispose()
         {
             EngineLoop.Reset();

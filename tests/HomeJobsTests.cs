@@ -32,11 +32,7 @@ namespace Tests
             {
                 game.Reboot();
             }
-            if (game.Send("show").Contains("[Canvas/UIAnimationView/skip]"))
-            {
-                game.Send("click Canvas/UIAnimationView/skip");
-            }
-            return game.Send("show");
+            return game.Home();
         }
 
         /// <summary>Saves these jail candidates, boots again and opens the recruit screen.</summary>

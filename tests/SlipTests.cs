@@ -14,30 +14,9 @@ namespace Tests
 
         private static StrategyGameData Data => StrategyGameData.Instance;
 
-        private static string Home(Harness game, string command)
-        {
-            if (game.Send("show").Contains("[Canvas/UIAnimationView/skip]"))
-            {
-                game.Send("click Canvas/UIAnimationView/skip");
-            }
-            return game.Send(command);
-        }
-
-        private static string WaitFor(Harness game, string text, int limit = 200)
-        {
-            string shown = game.Send("show");
-            for (int i = 0; i < limit && !shown.Contains(text); i++)
-            {
-                game.Send("wait 1");
-                shown = game.Send("show");
-            }
-            Assert.Contains(text, shown);
-            return shown;
-        }
-
         private static void StartFight(Harness game, string from)
         {
-            Home(game, from);
+            game.Home(from);
             game.Send("click Canvas/CombatManagerView/bg_down/start");
             game.Send("wait 4");
         }
@@ -48,7 +27,7 @@ namespace Tests
             using var game = new Harness();
             int silver = Data.profile.Sliver, reward = Data.stageConfig.opponentConfigArray[0].SilverReward;
             StartFight(game, $"click {Menu}/arena");
-            string shown = WaitFor(game, "[Canvas/WinView/Quit]");
+            string shown = game.WaitFor("[Canvas/WinView/Quit]");
 
             Assert.Contains($"Canvas/WinView/BG/Silver/Silver: {reward}\n", shown.Replace("\r", ""));
             Assert.Equal(silver + reward, Data.profile.Sliver);
@@ -66,7 +45,7 @@ namespace Tests
             first.adsNeed = 1;
             first.AdsFinished = 1;
             sela.AdsFinished = sela.adsNeed;
-            Home(game, $"click {Menu}/shop");
+            game.Home($"click {Menu}/shop");
             string[] names = game.Send("show").Replace("\r", "").Split('\n')
                 .Where(l => l.Contains("/content/Item_Hero(Clone)") && l.Contains("/Name: ")).ToArray();
 
@@ -82,7 +61,7 @@ namespace Tests
             Data.profile.MissionDay = 5;
             Data.profile.Gold = 10000;
             CharacterData hilde = Data.characterDataArray[5];
-            Home(game, $"click {Menu}/shop");
+            game.Home($"click {Menu}/shop");
             string line = game.Send("show").Replace("\r", "").Split('\n').First(l => l.EndsWith("/Name: " + hilde.name));
             game.Send($"click {line.Substring(0, line.LastIndexOf("/Name: "))}/Detail");
             game.Send("click Canvas/CharacterInfoView/MainPanel/BG_Details/LinearLayout/Gold");
@@ -99,17 +78,17 @@ namespace Tests
             Data.profile.MissionDay = 29;
             Data.missionConfig.EndlessModeRewardToDay = 37;
             const string endless = "Canvas/EndlessModeView/MissionViewBG";
-            Home(game, $"click {Menu}/mission");
+            game.Home($"click {Menu}/mission");
             game.Send("click Canvas/MissionView/MissionViewBG/BGYellow/Endless");
             StartFight(game, $"click {endless}/Restart");
             game.Send("key K");
-            WaitFor(game, "[Canvas/FailView/Quit]");
+            game.WaitFor("[Canvas/FailView/Quit]");
             Assert.Equal(30, Data.missionConfig.EndlessModeRewardToDay);
 
             game.Reboot();
             Assert.Equal(30, Data.missionConfig.EndlessModeRewardToDay);
             Data.missionConfig.EndlessModeRewardToDay = 29;
-            Home(game, $"click {Menu}/mission");
+            game.Home($"click {Menu}/mission");
             game.Send("click Canvas/MissionView/MissionViewBG/BGYellow/Endless");
             game.Send($"click {endless}/Peak");
             int waves = Data.stageConfig.opponentConfigArray[29].teamArray.Length;
@@ -122,7 +101,7 @@ namespace Tests
             using var game = new Harness();
             PlayerPrefs.SetInt("SecondClaim", 1);
             const string claim = "[Canvas/SignInPopupView/bg/claim]";
-            Home(game, $"click {Menu}/signin");
+            game.Home($"click {Menu}/signin");
             game.Send("click Canvas/SignInPopupView/bg/claim");
             game.Send("click Canvas/CongratulationView/close");
             game.Send("click Canvas/SignInPopupView/return");

@@ -13,27 +13,17 @@ namespace Tests
         private const string Menu = "Canvas/HomeSceneMainMenuView";
         private const string Setting = "Canvas/SettingView";
 
-        /// <summary>Closes the first launch's intro if it shows, then runs the command.</summary>
-        private static string FromMenu(Harness game, string command)
-        {
-            if (game.Send("show").Contains("[Canvas/UIAnimationView/skip]"))
-            {
-                game.Send("click Canvas/UIAnimationView/skip");
-            }
-            return game.Send(command);
-        }
-
         [Fact]
         public void SettingSwitchesPersistAcrossABootAndClearingTheSaveBootsAFreshGame()
         {
             using var game = new Harness();
-            FromMenu(game, $"click {Menu}/setup");
+            game.Home($"click {Menu}/setup");
             Assert.Contains($"{Setting}/Music/Switch1/MusicOn: ", game.Send("show"));
 
             game.Send($"click {Setting}/Music/Switch1/Button");
             game.Send($"click {Setting}/Notification/Switch3/Button");
             game.Reboot();
-            FromMenu(game, $"click {Menu}/setup");
+            game.Home($"click {Menu}/setup");
 
             string shown = game.Send("show");
             Assert.Contains($"{Setting}/Music/Switch1/MusicOff: ", shown);
@@ -61,7 +51,7 @@ namespace Tests
             const string pack0 = "Canvas/ShopView/ShopViewBG/Tab_Gold/LoopScroll/content/Item_Gold(Clone)#4/button_Money";
             StrategyGameProfile profile = StrategyGameData.Instance.profile;
             int gold = profile.Gold;
-            FromMenu(game, $"click {Menu}/Image_gold/Button");
+            game.Home($"click {Menu}/Image_gold/Button");
 
             game.Send($"click {pack0}");
             Assert.Equal(gold, profile.Gold);
@@ -76,7 +66,7 @@ namespace Tests
 
                 game.Reboot();
                 profile = StrategyGameData.Instance.profile;
-                FromMenu(game, $"click {Menu}/Image_gold/Button");
+                game.Home($"click {Menu}/Image_gold/Button");
                 game.Send($"click {pack0}");
                 Assert.Equal(gold + 180, profile.Gold);
                 Assert.Contains("Canvas/CongratulationView/bg/items/item0/count: x60", game.Send("show"));
