@@ -300,17 +300,18 @@ namespace Tests
         }
 
         [Fact]
-        public void J33_TodaysSignInPaysSilverOnceAndTomorrowStaysLocked()
+        public void J33_TheFirstSignInPaysDayOneOnceAndTomorrowStaysLocked()
         {
             using var game = new Harness();
-            PlayerPrefs.SetInt("SecondClaim", 1);
             int silver = Profile.Sliver;
             game.Home($"click {Menu}/signin");
-            Assert.Contains("[Canvas/SignInPopupView/bg/claim]", game.Send("show"));
+            Assert.Null(GameObject.Find("Canvas/SignInPopupView/bg/day1/check"));
 
             game.Send("click Canvas/SignInPopupView/bg/claim");
-            Assert.Equal(silver + ZendaRaData.Instance.DailyGiftInfoArray[1].coinCount, Profile.Sliver);
+            Assert.Equal(silver + ZendaRaData.Instance.DailyGiftInfoArray[0].coinCount, Profile.Sliver);
             game.Send("click Canvas/CongratulationView/close");
+            Assert.NotNull(GameObject.Find("Canvas/SignInPopupView/bg/day1/check"));
+            Assert.Null(GameObject.Find("Canvas/SignInPopupView/bg/day2/check"));
             string locked = "Canvas/SignInPopupView/bg/claim/Text: " + LTLocalization.GetText("392");
             Assert.Contains(locked, game.Send("show"));
             Assert.DoesNotContain("[Canvas/SignInPopupView/bg/claim]", game.Send("show"));

@@ -99,7 +99,6 @@ namespace Tests
         public void ASignInDayThatBecomesReadyCanBeClaimedInTheSameRun()
         {
             using var game = new Harness();
-            PlayerPrefs.SetInt("SecondClaim", 1);
             const string claim = "[Canvas/SignInPopupView/bg/claim]";
             game.Home($"click {Menu}/signin");
             game.Send("click Canvas/SignInPopupView/bg/claim");

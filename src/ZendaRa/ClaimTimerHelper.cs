@@ -64,10 +64,10 @@ namespace ZendaRa
             period = periodSeconds;
         }
 
-        /// <summary>Consecutive periods claimed.</summary>
+        /// <summary>Index of the last consecutive period claimed; -1 before the first claim of a streak.</summary>
         public int ContinuePeriods
         {
-            get { return PlayerPrefs.GetInt(keyPeriods, 0); }
+            get { return PlayerPrefs.GetInt(keyPeriods, -1); }
         }
 
         public bool IsReady
@@ -98,7 +98,7 @@ namespace ZendaRa
         {
             if (PlayerPrefs.HasKey(keyClaimedAt) && Now >= PlayerPrefs.GetInt(keyClaimedAt) + 2 * period)
             {
-                PlayerPrefs.SetInt(keyPeriods, 0);
+                PlayerPrefs.SetInt(keyPeriods, -1);
             }
         }
 
