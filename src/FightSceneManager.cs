@@ -394,7 +394,8 @@ public class FightSceneManager : MonoBehaviour
     IEnumerator DelayShowEndUI( XJEventType type )
     {
         yield return new WaitForSeconds( 1F );
-	    if (Timecontinue!=null)
+	    // An endless round's congratulation pauses nothing: the clock keeps running into the next day.
+	    if (Timecontinue!=null && type != XJEventType.GAME_PAUSE_ENDLESS)
 	    {
 	        StopCoroutine(Timecontinue);
 	    }

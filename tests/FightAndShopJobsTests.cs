@@ -133,13 +133,23 @@ namespace Tests
             game.Send("click Canvas/EndlessModeView/MissionViewBG/Restart");
             Assert.Contains($"{Combat}/title_bg/title: " + LTLocalization.GetText("32"), game.Send("show"));
             StartFight(game);
+            float start = Time.time;
             Assert.Contains($"{Fight}/TopBar/Infinity: ", game.Send("show"));
 
             game.WaitFor("[Canvas/CongratulationView_Endless/continue]");
+            float firstRound = Time.time - start;
             game.Send("click Canvas/CongratulationView_Endless/continue");
             Assert.Equal(1, StrategyGameData.Instance.missionConfig.EndlessModeDay);
             game.Send("wait 6");
             Assert.True(CharacterLoader.Instance.ActiveOpponent > 0);
+
+            game.Send("wait 14");
+            game.Send("key K");
+            game.WaitFor("[Canvas/FailView/Statistical]");
+            game.Send("click Canvas/FailView/Statistical");
+            int longest = Lines(game.Send("show")).Where(l => l.Contains("/Entry1/Data: "))
+                .Max(l => int.Parse(Regex.Match(l, @"Data: (\d+)s").Groups[1].Value));
+            Assert.True(longest > firstRound + 10, $"survived {longest} s, first round {firstRound} s");
         }
 
         [Fact]
