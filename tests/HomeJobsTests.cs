@@ -264,6 +264,7 @@ namespace Tests
             string shown = game.Send("show");
             Assert.Contains($"{Info}/MainPanel/BG_Hero/Property/ATK: 36", shown);
             Assert.Contains($"{Info}/MainPanel/BG_Hero/Property/HP: 300", shown);
+            Assert.Contains($"{Info}/MainPanel/BG_Hero/Property/LevelArea/ExpBar/ExpBarUp: fill ", shown);
             Assert.Contains($"{Info}/MainPanel/BG_Details/SkillArea/SkillView(Clone)/Name: ", shown);
             Assert.Contains($"{Info}/MainPanel/FeatureDetail/Name: " + LTLocalization.GetText((Hero(1).Skill0 + 122).ToString()), shown);
 
