@@ -30,6 +30,7 @@ namespace Tests
             Assert.Contains($"{Setting}/Sound/Switch2/SoundOn: ", shown);
             Assert.Contains($"{Setting}/Notification/Switch3/NotificationOff: ", shown);
             Assert.False(AudioManager.Instance.MusicStatus);
+            Assert.False(ZendaRaFramework.Instance.NotificationSwitch);
 
             int startGold = StrategyGameData.Instance.profile.Gold;
             StrategyGameData.Instance.profile.Gold = startGold + 500;
@@ -41,6 +42,7 @@ namespace Tests
             Assert.Equal(startGold, StrategyGameData.Instance.profile.Gold);
             Assert.False(StrategyGameData.Instance.characterDataArray[3].Employ);
             Assert.True(AudioManager.Instance.MusicStatus);
+            Assert.True(ZendaRaFramework.Instance.NotificationSwitch);
             Assert.Contains("[Canvas/UIAnimationView/skip]", game.Send("show"));
         }
 

@@ -10,8 +10,6 @@ namespace ZendaRa
     /// </summary>
     public class SettingView : BaseView
     {
-        private const string KEY_NOTIFICATION = "notification";
-
         private GameObject musicOn;
         private GameObject musicOff;
         private GameObject soundOn;
@@ -42,7 +40,7 @@ namespace ZendaRa
             });
             AddClick("Notification/Switch3/Button", () =>
             {
-                ZendaRaFramework.Instance.NotificationSwitch = !NotificationOn();
+                ZendaRaFramework.Instance.NotificationSwitch = !ZendaRaFramework.Instance.NotificationSwitch;
                 Refresh();
             });
             AddClick("Clear", () =>
@@ -77,22 +75,14 @@ namespace ZendaRa
             });
         }
 
-        /// <summary>
-        /// Read from PlayerPrefs as the framework stores it: missing counts as on, 0 as off.
-        /// </summary>
-        private static bool NotificationOn()
-        {
-            return PlayerPrefs.GetInt(KEY_NOTIFICATION, 1) != 0;
-        }
-
         private void Refresh()
         {
             musicOn.SetActive(AudioManager.Instance.MusicStatus);
             musicOff.SetActive(!AudioManager.Instance.MusicStatus);
             soundOn.SetActive(AudioManager.Instance.SoundStatus);
             soundOff.SetActive(!AudioManager.Instance.SoundStatus);
-            notificationOn.SetActive(NotificationOn());
-            notificationOff.SetActive(!NotificationOn());
+            notificationOn.SetActive(ZendaRaFramework.Instance.NotificationSwitch);
+            notificationOff.SetActive(!ZendaRaFramework.Instance.NotificationSwitch);
         }
     }
 }

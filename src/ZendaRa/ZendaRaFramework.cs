@@ -103,6 +103,7 @@ namespace ZendaRa
          * */
         public void InitGlobalValue()
         {
+            InitNotificationStatus();
             //立即好評彈窗是否啟用開關
             if (!PlayerPrefs.HasKey(KEY_ALLOW_RATE_US))
             {
