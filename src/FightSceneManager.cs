@@ -394,7 +394,7 @@ public class FightSceneManager : MonoBehaviour
     IEnumerator DelayShowEndUI( XJEventType type )
     {
         yield return new WaitForSeconds( 1F );
-	    // An endless round's congratulation pauses nothing: the clock keeps running into the next day.
+	    // The clock keeps running through an endless round's congratulation into the next day.
 	    if (Timecontinue!=null && type != XJEventType.GAME_PAUSE_ENDLESS)
 	    {
 	        StopCoroutine(Timecontinue);
