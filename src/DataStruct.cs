@@ -400,8 +400,8 @@ public class LevelUpConfig
         character.Exp += exp;
         int level = ExpToLevel(character.Exp);
         int heroType = (int)character.heroType;
-        // The bound is recomputed each pass because LevelUp raises character.Level while i grows.
-        for (int i = 0; i < level - character.Level; ++i)
+        // The bound is fixed at the start, since each LevelUp raises character.Level.
+        for (int i = character.Level; i < level; ++i)
         {
             int newLevel = character.Level + 1;
             foreach (var config in levelUpRewardArray)

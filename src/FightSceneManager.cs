@@ -47,6 +47,7 @@ public class FightSceneManager : MonoBehaviour
 		// calling into this destroyed object.
 		XJEventManager.Instance.RemoveListener( XJEventType.CHARACTER_DEAD, OnCharacterDead );
 		XJEventManager.Instance.RemoveListener( XJEventType.CHARACTER_START_ATTACK, OnCharacterStartAttack );
+		XJEventManager.Instance.RemoveListener( XJEventType.FIGHT_RESULT_NEVER_END, NEVER_ENDCallBack );
 
 		// 销毁实例
 		Instance	= null;

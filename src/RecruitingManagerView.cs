@@ -215,10 +215,11 @@ public class RecruitingManagerView : BaseView
         }
 
         // If the candidate tapped before the pause was hired on the detail screen, the scene now
-        // applies that hire.
+        // applies that hire once.
         if(character != null && character.CharacterData.Employ)
         {
             HomeSceneManager.Instance.Employ(character);
+            character = null;
         }
     }
 

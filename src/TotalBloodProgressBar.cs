@@ -161,4 +161,9 @@ public class TotalBloodProgressBar : MonoBehaviour
         BloodFGImage.material.SetFloat("_Limit", 1);
         BloodFGImage.fillAmount = 0;
     }
+
+    private void OnDestroy()
+    {
+        Destroy(bloodMaterial);
+    }
 }

@@ -124,6 +124,7 @@ namespace ZendaRa
             Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_END_WIN, GotoWinView);
             Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_END_FAIL, GOtoFailView);
             Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_PAUSE_ENDLESS, GotoCongratulationView);
+            Destroy(material);
             Instance = null;
         }
 
