@@ -128,9 +128,15 @@ namespace Tests
         {
             using var game = new Harness();
             Profile.MissionDay = 29;
+            StrategyGameData.Instance.missionConfig.EndlessModeDay = 12;
+            const string endless = "Canvas/EndlessModeView/MissionViewBG";
             game.Home($"click {Menu}/mission");
             game.Send("click Canvas/MissionView/MissionViewBG/BGYellow/Endless");
-            game.Send("click Canvas/EndlessModeView/MissionViewBG/Restart");
+            Assert.Contains($"{endless}/Continue/Text: 12", game.Send("show"));
+            game.Send($"click {endless}/Restart");
+            game.Send($"click {Combat}/return");
+            Assert.Contains($"[{endless}/Continue] (disabled)", game.Send("show"));
+            game.Send($"click {endless}/Restart");
             Assert.Contains($"{Combat}/title_bg/title: " + LTLocalization.GetText("32"), game.Send("show"));
             StartFight(game);
             float start = Time.time;

@@ -288,12 +288,13 @@ namespace ZendaRa
         }
 
         /// <summary>
-        /// Hides the view while another context, such as combat, is pushed above it.
+        /// Destroys the view while another context, such as combat, is pushed above it. The
+        /// context manager makes it again on resume, so InitOnce reads the saved days afresh.
         /// </summary>
         public override void OnPause(BaseContext context)
         {
             base.OnPause(context);
-            gameObject.SetActive(false);
+            Destroy(gameObject);
         }
 
         public override void OnResume(BaseContext context)
