@@ -353,12 +353,12 @@ namespace ZendaRa
                 BasicAttackData energyAttackData = StrategyGameData.Instance.attackDataArray[characterData.EnergyAttackID];
                 range.text = Mathf.Max(normalAttackData.maxDistance, energyAttackData.maxDistance) + string.Empty;
             }
-            else if (characterData.NormalAttackID == -1)
+            else if (characterData.NormalAttackID == -1 && characterData.EnergyAttackID > -1)
             {
                 BasicAttackData energyAttackData = StrategyGameData.Instance.attackDataArray[characterData.EnergyAttackID];
                 range.text = energyAttackData.maxDistance + string.Empty;
             }
-            else if (characterData.EnergyAttackID == -1)
+            else if (characterData.EnergyAttackID == -1 && characterData.NormalAttackID > -1)
             {
                 BasicAttackData normalAttackData = StrategyGameData.Instance.attackDataArray[characterData.NormalAttackID];
                 range.text = normalAttackData.maxDistance + string.Empty;

@@ -167,6 +167,8 @@ namespace ZendaRa
                     }
                     else//广告累计
                     {
+                        videoIcon.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[1];
+                        video_BG.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[2];
                         buttonAdsProgress.progressText.text = StrategyGameData.Instance.profile.AdsCount + "/" + characterData.adsNeed;
                         buttonAdsProgress.progressBar.fillAmount = StrategyGameData.Instance.profile.AdsCount * 1.0f / characterData.adsNeed;
                         

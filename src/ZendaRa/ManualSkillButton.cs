@@ -93,6 +93,11 @@ namespace ZendaRa
 			}
 		}
 
+		private void OnDestroy()
+		{
+			Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.CHARACTER_DEAD, OnCharacterDead);
+		}
+
 		private void LockSkillButton()
 		{
 			skillMask.fillAmount = 0;

@@ -105,8 +105,8 @@ namespace ZendaRa
         private Button tickCheckButton;
 
         /// <summary>
-        /// Listeners are added on every OnEnter with no guard, so after N entries each button runs
-        /// its action N times.
+        /// Listeners are cleared and added again on every OnEnter, so each button runs its action
+        /// once however often the popup is opened.
         /// </summary>
         public override void OnEnter(BaseContext context)
         {
@@ -117,6 +117,10 @@ namespace ZendaRa
             cancelButton = transform.Find("background/cancel").GetComponent<Button>();
             rateButton = transform.Find("background/rate").GetComponent<Button>();
             tickCheckButton = transform.Find("background/tickchoose").GetComponent<Button>();
+            returnButton.onClick.RemoveAllListeners();
+            cancelButton.onClick.RemoveAllListeners();
+            rateButton.onClick.RemoveAllListeners();
+            tickCheckButton.onClick.RemoveAllListeners();
 
             returnButton.onClick.AddListener(delegate ()
             {

@@ -72,8 +72,8 @@ namespace ZendaRa
                     }
                     else
                     {
-                        // Every character flagged fromActivity is employed, and each match pushes
-                        // its own congratulation and calls Claim again.
+                        // The first character flagged fromActivity is employed with one
+                        // congratulation and one Claim.
                         for (int i = 0; i < characterDataArray.Length; i++)
                         {
                             if (characterDataArray[i].fromActivity == true)
@@ -85,6 +85,7 @@ namespace ZendaRa
                                 // Disabling the button blocks a second claim while the popup stays
                                 // open.
                                 claimButton.enabled = false;
+                                break;
                             }
                         }
                     }
@@ -217,8 +218,9 @@ namespace ZendaRa
         public override void OnResume(BaseContext context)
         {
             base.OnResume(context);
-            // On return from the congratulation popup, today's slot is marked as claimed.
-            daysTransformArray[today].Find("check").gameObject.SetActive(true);
+            // On return from the congratulation popup, today's slot is marked as claimed. After the
+            // full-backpack detour the button is still enabled, as nothing was claimed.
+            daysTransformArray[today].Find("check").gameObject.SetActive(!claimButton.enabled);
         }
         
         void MoveToNextDay(int currentDay)
@@ -243,10 +245,7 @@ namespace ZendaRa
                     claimText.color = Color.white;
                     claimText.font = Resources.Load<Font>(pathen);
                     claimText.text = LTLocalization.GetText(textKey);
-                    if (shrinkEnglish)
-                    {
-                        claimText.transform.localScale = Vector3.one * 0.8f;
-                    }
+                    claimText.transform.localScale = Vector3.one * (shrinkEnglish ? 0.8f : 1f);
                     break;
                 case LanguageType.CN:
                     claimText.color = Color.white;

@@ -116,7 +116,7 @@ namespace ZendaRa {
                         statisticalData[i].totalOutput,
                         0,
                         statisticalData[i].totalSuffer,
-                        100 - totalSP);
+                        totalSP <= 0 && statisticalData[i].totalSuffer <= 0 ? 0 : 100 - totalSP);
                     } else if (totalSP <= 0 && statisticalData[i].totalSuffer <= 0) {
                         item.GetComponent<StatisticalItem>().Init(statisticalData[i].characterId,
                         statisticalData[i].survivalTime,

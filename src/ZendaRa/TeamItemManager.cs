@@ -212,6 +212,9 @@ namespace ZendaRa
             box.SetNativeSize();
         }
 
-
+        void OnDestroy()
+        {
+            Destroy(material);
+        }
     }
 }

@@ -7,8 +7,8 @@ namespace ZendaRa
     public class TipsPopupContext : BaseContext
     {
         /// <summary>
-        /// Holds the last context constructed. TipsPopupView reads key and closeEvent from here,
-        /// not from the context passed in.
+        /// Holds the last context constructed. TipsPopupView reads key and closeEvent from the
+        /// context passed in.
         /// </summary>
         public static TipsPopupContext Instance;
         public Action closeEvent;

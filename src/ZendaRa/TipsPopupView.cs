@@ -19,7 +19,7 @@ namespace ZendaRa
             base.OnEnter(context);
             gameObject.SetActive(true);
             // key is a localization key, not display text.
-            describeText.text = LTLocalization.GetText(TipsPopupContext.Instance.key);
+            describeText.text = LTLocalization.GetText(((TipsPopupContext)context).key);
         }
         /// <summary>
         /// closeEvent is optional and runs after the popup is hidden.
@@ -28,8 +28,8 @@ namespace ZendaRa
         {
             base.OnExit(context);
             gameObject.SetActive(false);
-            if(TipsPopupContext.Instance.closeEvent!=null)
-                TipsPopupContext.Instance.closeEvent();
+            if(((TipsPopupContext)context).closeEvent!=null)
+                ((TipsPopupContext)context).closeEvent();
         }
         public override void OnPause(BaseContext context)
         {

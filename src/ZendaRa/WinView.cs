@@ -434,10 +434,10 @@ namespace ZendaRa
         /// </summary>
         private int RangeCeckpointByHard ()
         {
-            // Hard bounties draw from boss stages: Range(1, BossCount) excludes BossCount, so with
-            // MissionDay 35 (three bosses) the result is 9 or 19.
+            // Hard bounties draw from boss stages up to MissionDay, so with MissionDay 35 (three
+            // bosses) the result is 9, 19 or 29.
             int BossCount = StrategyGameData.Instance.profile.MissionDay / 10;
-            return UnityEngine.Random.Range (1, BossCount) * 10 - 1;
+            return UnityEngine.Random.Range (1, BossCount + 1) * 10 - 1;
         }
     }
 }

@@ -235,6 +235,7 @@ namespace ZendaRa
             }
             // 取得timestamp
             var timeModel = JsonUtility.FromJson<WebDataModel.TimestampModel>(target.text);
+            target.Dispose();
             if(timeModel.status)
             {
                 // The server time is used only when status is true.
