@@ -28,8 +28,9 @@ namespace ZendaRa
         {
             base.OnExit(context);
             gameObject.SetActive(false);
-            if(((TipsPopupContext)context).closeEvent!=null)
-                ((TipsPopupContext)context).closeEvent();
+            var tips = (TipsPopupContext)context;
+            if(tips.closeEvent!=null)
+                tips.closeEvent();
         }
         public override void OnPause(BaseContext context)
         {
