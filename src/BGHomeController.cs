@@ -37,17 +37,17 @@ public class BGHomeController : MonoBehaviour
 			// The integer overload excludes the max, so the wait is 3 or 4 seconds.
 			yield return new WaitForSeconds(Random.Range(3, 5));
 
-			var tList	= cloudArray.TransformList;
+			var clouds	= cloudArray.TransformList;
 			Transform target	= null;
-			for (int i = 0; i < tList.Count; i++) 
+			for (int i = 0; i < clouds.Count; i++) 
 			{
 				// Lightning hits the first cloud whose x lies strictly between the two screen
 				// limits. If there is none, the flash is skipped.
-				if (tList[i].position.x > screenLimit.x)
+				if (clouds[i].position.x > screenLimit.x)
 				{
-					if (tList[i].position.x < screenLimit.y)
+					if (clouds[i].position.x < screenLimit.y)
 					{
-						target	= tList[i];
+						target	= clouds[i];
 						break;
 					}
 				}
@@ -59,14 +59,14 @@ public class BGHomeController : MonoBehaviour
 
 				for (var i = 0; i < lightEffects.Length; i++) 
 				{
-					lightEffects[i].gameObject.SetActive(true);
+					lightEffects[i].SetActive(true);
 				}
 				
 				// The light effects stay on for half a second of scaled time.
 				yield return new WaitForSeconds(0.5f);
 				for (var i = 0; i < lightEffects.Length; i++) 
 				{
-					lightEffects[i].gameObject.SetActive(false);
+					lightEffects[i].SetActive(false);
 				}
 			}
 		}

@@ -14,13 +14,13 @@ public class BGHomeLoader : MonoBehaviour
 		string bgPath	= bgArray[(int)StrategyGameData.Instance.currentWeather];
 
 		GameObject prefab		= Resources.Load<GameObject> (bgPath);
-		GameObject obj			= Instantiate (prefab);
+		GameObject background	= Instantiate (prefab);
 
-		obj.transform.SetParent (transform);
-		obj.transform.localScale	= Vector3.one;
-		obj.transform.localPosition	= Vector3.zero;
+		background.transform.SetParent (transform);
+		background.transform.localScale	= Vector3.one;
+		background.transform.localPosition	= Vector3.zero;
 
-		RectTransform rt	= obj.GetComponent<RectTransform> ();
+		RectTransform rt	= background.GetComponent<RectTransform> ();
 		// Stretches the background to fill its parent with zero margins.
 		rt.anchorMin	= Vector3.zero;
 		rt.anchorMax	= Vector3.one;

@@ -33,7 +33,7 @@ public class BasicAttacks : MonoBehaviour
     {
         attacks = new[] { Find(data.ManualAttackID), Find(data.NormalAttackID), Find(data.EnergyAttackID) };
         ManualAttackIndex = attacks[(int)AttackTypeIndex.ManualAttack] != null ? (int)AttackTypeIndex.ManualAttack : -1;
-        CooldownTimers = new[] { CoolDownTimes[0], 0f, CoolDownTimes[2] };
+        CooldownTimers = new[] { CoolDownTimes[(int)AttackTypeIndex.ManualAttack], 0f, CoolDownTimes[(int)AttackTypeIndex.EnergyAttack] };
         manualRequested = false;
     }
 

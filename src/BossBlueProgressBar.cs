@@ -22,7 +22,7 @@ public class BossBlueProgressBar : MonoBehaviour
             return;
         }
         int slot = (int)BasicAttacks.AttackTypeIndex.EnergyAttack;
-        var attacks = instance.BasicAttacks;
-        image.fillAmount = attacks.attacks[slot] == null ? 0f : 1f - attacks.CooldownTimers[slot] / attacks.CoolDownTimes[slot];
+        var basicAttacks = instance.BasicAttacks;
+        image.fillAmount = basicAttacks.attacks[slot] == null ? 0f : 1f - basicAttacks.CooldownTimers[slot] / basicAttacks.CoolDownTimes[slot];
     }
 }

@@ -144,16 +144,16 @@ public class Character : MonoBehaviour
         }
         damage = Mathf.Min(damage, Blood);
         Blood -= damage;
-        var statistics = FightSceneManager.Instance;
-        if (statistics != null)
+        var fightSceneManager = FightSceneManager.Instance;
+        if (fightSceneManager != null)
         {
             if (attacker.CharacterType == CharacterType.Player)
             {
-                statistics.StatisticsData(attacker.CharacterId, damage, statisType.damage);
+                fightSceneManager.StatisticsData(attacker.CharacterId, damage, statisType.damage);
             }
             if (CharacterType == CharacterType.Player)
             {
-                statistics.StatisticsData(CharacterId, damage, statisType.take_damage);
+                fightSceneManager.StatisticsData(CharacterId, damage, statisType.take_damage);
             }
         }
         if (Blood <= 0)

@@ -50,8 +50,8 @@ public class CharacterLoader : MonoBehaviour
     /// <summary>Spawns one character per id (-1 = empty slot); the first opponent with bossId is the boss.</summary>
     public void GenerateOneTeam(int[] ids, float x, CharacterType type, int bossId)
     {
-        bool player = type == CharacterType.Player;
-        var list = player ? playerTeamList : opponentTeamList;
+        bool isPlayer = type == CharacterType.Player;
+        var team = isPlayer ? playerTeamList : opponentTeamList;
         int n = 0;
         foreach (int id in ids)
         {
@@ -60,16 +60,16 @@ public class CharacterLoader : MonoBehaviour
                 continue;
             }
             var prefab = Resources.Load(Character.FindData(type, id).resourcePath) as GameObject;
-            GameObject obj = Instantiate(prefab);
-            obj.transform.position = new Vector3(player ? x - n * SPACING : x + OPPONENT_OFFSET + n * SPACING, 0, 0);
-            Character character = obj.GetComponent<Character>();
+            GameObject characterObject = Instantiate(prefab);
+            characterObject.transform.position = new Vector3(isPlayer ? x - n * SPACING : x + OPPONENT_OFFSET + n * SPACING, 0, 0);
+            Character character = characterObject.GetComponent<Character>();
             character.Initialize(type, id, CharacterMode.FIGHT);
-            if (!player && id == bossId)
+            if (!isPlayer && id == bossId)
             {
                 character.IsBoss = true;
                 bossId = -1;
             }
-            list.Add(character);
+            team.Add(character);
             n++;
         }
         Recount();

@@ -2,7 +2,7 @@ using UnityEngine;
 using ZendaRa;
 
 /// <summary>
-/// <see cref="HomeSceneMenuView"/>
+/// <see cref="HomeSceneMainMenuView"/>
 /// </summary>
 public class HomeSceneMainMenuContext : BaseContext
 {

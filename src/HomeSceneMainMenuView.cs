@@ -36,7 +36,7 @@ public class HomeSceneMainMenuView : BaseView
     Image arenaImage;
     Text specialrewardText;
     Image specialrewardImage;
-    GameObject sliverDisplay;
+    GameObject silverDisplay;
     GameObject goldDisplay;
     GameObject messageParticleObj;
 
@@ -168,7 +168,7 @@ public class HomeSceneMainMenuView : BaseView
         surviveDayText = transform.Find("Image_survive/text").GetComponent<Text>();
         specialRewardTimeText = transform.Find("specialreward/Text").GetComponent<Text>();
         
-        sliverDisplay = transform.Find("Image_silver").gameObject;
+        silverDisplay = transform.Find("Image_silver").gameObject;
         goldDisplay = transform.Find("Image_gold").gameObject;
 
         newsRecruitObj = transform.Find("recruit/new").gameObject;
@@ -391,8 +391,8 @@ public class HomeSceneMainMenuView : BaseView
             PlayerPrefs.SetInt("UserState", 1);
         }
 
-        int userstate = PlayerPrefs.GetInt("UserState");
-        if (userstate == 1)
+        int userState = PlayerPrefs.GetInt("UserState");
+        if (userState == 1)
         {
             ClaimTimerObject rewardPeriodTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimTimerType.SpecialRewardPeriod);
             ClaimTimerObject rewardTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimTimerType.SpecialReward);
@@ -465,11 +465,11 @@ public class HomeSceneMainMenuView : BaseView
 
     void DisplayMessage()
     {
-        int _messageMail = PlayerPrefs.GetInt("MessageMail");
+        int messageMail = PlayerPrefs.GetInt("MessageMail");
 
         // MessageMail is 1 once the mail is opened. It goes back to 0 only the day after the
         // notice ends.
-        if (_messageMail == 1)
+        if (messageMail == 1)
         {
             path = "Texture/MessageProflie/email_over";
             messageButton.image.sprite = Resources.Load<Sprite>(path);
@@ -482,10 +482,10 @@ public class HomeSceneMainMenuView : BaseView
             messageParticleObj.SetActive(true);
         }
 
-        MissionNotice[] notice = StrategyGameData.Instance.missionNoticeConfig.missionNoticeArray;
-        for (int i = 0; i < notice.Length; i++)
+        MissionNotice[] notices = StrategyGameData.Instance.missionNoticeConfig.missionNoticeArray;
+        for (int i = 0; i < notices.Length; i++)
         {
-            if (missionDay >= notice[i].startDay && missionDay <= notice[i].endDay)
+            if (missionDay >= notices[i].startDay && missionDay <= notices[i].endDay)
             {
                 // The button is only ever shown inside a notice's day range. Outside every range
                 // it keeps its prefab state.
@@ -498,7 +498,7 @@ public class HomeSceneMainMenuView : BaseView
         // the last matched notice, or notice 0 on first use. On the day after that notice's endDay
         // the mail flag resets to unread and the button hides. Example: endDay 10, missionDay 11
         // hides it. An empty notice array throws here.
-        if (missionDay == notice[index].endDay + 1)
+        if (missionDay == notices[index].endDay + 1)
         {
             PlayerPrefs.SetInt("MessageMail", 0);
             messageButton.gameObject.SetActive(false);

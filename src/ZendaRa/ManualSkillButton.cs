@@ -10,7 +10,7 @@ namespace ZendaRa
 	{
 		#region UI组件
 		private Image skillMask;
-		private Text time;
+		private Text timeText;
 		private Button button;
 		#endregion
 
@@ -24,7 +24,7 @@ namespace ZendaRa
 			// Expects child 0 to be the mask image with the countdown text as its own first child,
 			// and child 1 to be the button.
 			skillMask = transform.GetChild(0).GetComponent<Image>();
-			time = transform.GetChild(0).GetChild(0).GetComponent<Text>();
+			timeText = transform.GetChild(0).GetChild(0).GetComponent<Text>();
 			button = transform.GetChild(1).GetComponent<Button>();
 			Sprite sprite = Resources.Load<Sprite>(StrategyGameData.Instance.attackDataArray[StrategyGameData.Instance.
 			    characterDataArray[character.CharacterId].ManualAttackID].resourcePath);
@@ -58,7 +58,7 @@ namespace ZendaRa
 				{
 					// Adds one before truncating, so 0.3 seconds left shows "1" and 2.7 shows "3";
 					// it never shows 0 while cooling down.
-					time.text = (int)(coolDownTimers[(int)BasicAttacks.AttackTypeIndex.ManualAttack] + 1) + string.Empty;
+					timeText.text = (int)(coolDownTimers[(int)BasicAttacks.AttackTypeIndex.ManualAttack] + 1) + string.Empty;
 					// With 3 of 10 seconds left the mask fills to 0.7.
 					skillMask.fillAmount = 1 - coolDownTimers[(int)BasicAttacks.AttackTypeIndex.ManualAttack] / 
 						coolDownTimes[(int)BasicAttacks.AttackTypeIndex.ManualAttack];
@@ -66,7 +66,7 @@ namespace ZendaRa
 				}
 				else
 				{
-					time.text = string.Empty;
+					timeText.text = string.Empty;
 					button.gameObject.SetActive(true);
 				}
 				// While the character is in the SPECIAL state the button stays hidden even with
@@ -102,7 +102,7 @@ namespace ZendaRa
 		{
 			skillMask.fillAmount = 0;
 			button.gameObject.SetActive(false);
-			time.text = string.Empty;
+			timeText.text = string.Empty;
 		}
 	}
 }
