@@ -404,11 +404,10 @@ public class LevelUpConfig
         for (int i = character.Level; i < level; ++i)
         {
             int newLevel = character.Level + 1;
-            foreach (var config in levelUpRewardArray)
+            foreach (var reward in levelUpRewardArray)
             {
-                if (config.heroType == character.heroType)
+                if (reward.heroType == character.heroType)
                 {
-                    LevelUpReward reward = config;
                     // Only the first reward entry matching the hero type is applied per level
                     // here. The Exp setter applies every matching entry.
                     character.LevelUp(newLevel, character.MaxBlood + reward.blood[heroType], character.AttackValue + reward.attackValue[heroType]);
@@ -485,35 +484,35 @@ public class RecruitConfig
         {
             buyIncreaseChanceProduct = true;
             float[] levelChanceArray;
-            float per;
+            float boost;
             for (int i = 0; i < primaryPoolChanceArray.Length; ++i)
             {
                 levelChanceArray = primaryPoolChanceArray[i].levelChanceArray;
                 // The last tier gains twice its own chance, taken from the first tier, which is
                 // clamped to 0..1. Example: last 0.05 and first 0.5 become 0.15 and 0.4.
-                per = 2f * levelChanceArray[levelChanceArray.Length - 1];
+                boost = 2f * levelChanceArray[levelChanceArray.Length - 1];
                 // These arrays belong to the config object, so the change is made in memory on
                 // each Init and is not kept in the stored settings.
-                levelChanceArray[levelChanceArray.Length - 1] += per;
-                levelChanceArray[0] = Mathf.Clamp(levelChanceArray[0] - per, 0, 1f);
+                levelChanceArray[levelChanceArray.Length - 1] += boost;
+                levelChanceArray[0] = Mathf.Clamp(levelChanceArray[0] - boost, 0, 1f);
             }
             for (int i = 0; i < secondaryPoolChanceArray.Length; ++i)
             {
                 levelChanceArray = secondaryPoolChanceArray[i].levelChanceArray;
-                per = 2f * levelChanceArray[levelChanceArray.Length - 1];
-                levelChanceArray[levelChanceArray.Length - 1] += per;
-                levelChanceArray[0] = Mathf.Clamp(levelChanceArray[0] - per, 0, 1f);
+                boost = 2f * levelChanceArray[levelChanceArray.Length - 1];
+                levelChanceArray[levelChanceArray.Length - 1] += boost;
+                levelChanceArray[0] = Mathf.Clamp(levelChanceArray[0] - boost, 0, 1f);
             }
         }
 
         // If nothing is saved, the candidate list keeps its previous value and is not emptied.
-        int[] savedRecruitCandiatae = PlayerPrefsX.GetIntArray(CURRENT_RECRUIT_CANDIDATE_KEY);
-        if (savedRecruitCandiatae != null)
+        int[] savedCandidates = PlayerPrefsX.GetIntArray(CURRENT_RECRUIT_CANDIDATE_KEY);
+        if (savedCandidates != null)
         {
             currentRecuitCandidataList = new List<int>();
-            for (int i = 0; i < savedRecruitCandiatae.Length; ++i)
+            for (int i = 0; i < savedCandidates.Length; ++i)
             {
-                currentRecuitCandidataList.Add(savedRecruitCandiatae[i]);
+                currentRecuitCandidataList.Add(savedCandidates[i]);
             }
         }
         // This extra shift applies to the primary pools only. Index 4 is used directly, so each
@@ -955,8 +954,8 @@ public class StrategyGameData : WriteableScriptableObject
 				// Like character ids, the stored type must be a valid index into the achievement
 				// array.
 				int type = reader.GetInt32(reader.GetOrdinal("atype"));
-				AchievementObject achievemet = achievementConfig.achievementObjectArray[type];
-				achievemet.Init(reader.GetInt32(reader.GetOrdinal("count")),
+				AchievementObject achievement = achievementConfig.achievementObjectArray[type];
+				achievement.Init(reader.GetInt32(reader.GetOrdinal("count")),
 						reader.GetInt32(reader.GetOrdinal("level")));
 			}
 		}
@@ -972,8 +971,8 @@ public class StrategyGameData : WriteableScriptableObject
 	{
 		ClearData();
         ZendaRaFramework.ClearData = true;
-        OnlineGameData o = new OnlineGameData();
-        o.ClearServerData();
+        OnlineGameData onlineGameData = new OnlineGameData();
+        onlineGameData.ClearServerData();
 
 	}
 }
@@ -1088,12 +1087,12 @@ public class Recruit
 			if (pool[currentPool].Count > 0)
 			{
 				
-				int indexCurrentPoolCount = UnityEngine.Random.Range(0, pool[currentPool].Count);
-				int candidateId = pool[currentPool][indexCurrentPoolCount];
+				int pickedIndex = UnityEngine.Random.Range(0, pool[currentPool].Count);
+				int candidateId = pool[currentPool][pickedIndex];
 				int lastPoolIndex = pool[currentPool].Count - 1;
 				// Swap with the last entry and remove it. This is constant time, and the chosen
 				// hero cannot be drawn again until the next Refresh.
-				pool[currentPool][indexCurrentPoolCount] = pool[currentPool][lastPoolIndex];
+				pool[currentPool][pickedIndex] = pool[currentPool][lastPoolIndex];
 				pool[currentPool].RemoveAt(lastPoolIndex);
 				return candidateId;
 			}
@@ -1149,14 +1148,13 @@ public class SkillReplace
 	{
 		skillReplaceIdList.Clear();
 
-		CharacterData ownerCharactor = owner;
 		SkillReplaceData[] datas = StrategyGameData.Instance.skillReplaceConfig.skillReplaceDataArray;
 
 		SkillReplaceData data = null;
 		for (int i = 0; i < datas.Length; ++i)
 		{
 			// No break, so when several entries share a hero level, the last one wins.
-			if (datas[i].heroLevel == ownerCharactor.heroLevel)
+			if (datas[i].heroLevel == owner.heroLevel)
 			{
  
                 data = datas[i];
@@ -1187,19 +1185,19 @@ public class SkillReplace
 			}
 			// Skills sharing a group with any other equipped skill are left out, so a hero never
 			// holds two from one group.
-			if (ownerCharactor.Skill0 != -1 && skill.groupId == skillArray[ownerCharactor.Skill0].groupId)
+			if (owner.Skill0 != -1 && skill.groupId == skillArray[owner.Skill0].groupId)
 			{
 				continue;
 			}
-			if (ownerCharactor.Skill1 != -1 && skill.groupId == skillArray[ownerCharactor.Skill1].groupId)
+			if (owner.Skill1 != -1 && skill.groupId == skillArray[owner.Skill1].groupId)
 			{
 				continue;
 			}
-			if (ownerCharactor.Skill2 != -1 && skill.groupId == skillArray[ownerCharactor.Skill2].groupId)
+			if (owner.Skill2 != -1 && skill.groupId == skillArray[owner.Skill2].groupId)
 			{
 				continue;
 			}
-			if (ownerCharactor.Skill3 != -1 && skill.groupId == skillArray[ownerCharactor.Skill3].groupId)
+			if (owner.Skill3 != -1 && skill.groupId == skillArray[owner.Skill3].groupId)
 			{
 				continue;
 			}

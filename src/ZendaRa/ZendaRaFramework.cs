@@ -80,11 +80,11 @@ namespace ZendaRa
                 Instance = null;
             }
 
-            GameObject p = Resources.Load<GameObject>(path);
-            GameObject go = Instantiate(p) as GameObject;
-            DontDestroyOnLoad(go);
+            GameObject prefab = Resources.Load<GameObject>(path);
+            GameObject frameworkObject = Instantiate(prefab);
+            DontDestroyOnLoad(frameworkObject);
             // Returns null if the prefab at path has no ZendaRaFramework component.
-            return go.GetComponent<ZendaRaFramework>();
+            return frameworkObject.GetComponent<ZendaRaFramework>();
         }
 
         void Start()
@@ -119,9 +119,9 @@ namespace ZendaRa
             {
                 // Needs ClaimTimerHelper.Instance, which is only added at the end of
                 // DoInitFramework, so this must run after that.
-                ClaimTimerObject dgo = ClaimTimerHelper.Instance.GetClaimTimer(ClaimTimerType.DailyGift);
+                ClaimTimerObject dailyGiftTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimTimerType.DailyGift);
                 //免費獎勵開啟次數
-                if (dgo.ContinuePeriods >= 4)
+                if (dailyGiftTimer.ContinuePeriods >= 4)
                 {
                     // Turned on only after at least four daily gift periods in a row; below four
                     // the field keeps its value.
@@ -182,10 +182,10 @@ namespace ZendaRa
                 yield return request;
 
                 // Every path must load a WriteableScriptableObject, since a failed load or another
-                // type leaves wso null and stops the coroutine.
-                WriteableScriptableObject wso = request.asset as WriteableScriptableObject;
+                // type leaves dataAsset null and stops the coroutine.
+                WriteableScriptableObject dataAsset = request.asset as WriteableScriptableObject;
                 // Each data file is inited as soon as it loads, in array order.
-                wso.Init();
+                dataAsset.Init();
             }
 
             // 先取得timestamp，與server時間對齊
@@ -194,11 +194,11 @@ namespace ZendaRa
             bool timeOut = false;
 
             // 先new出TimeManager，以免service崩潰時，global參照不到時間機器
-            TimeManager tm = gameObject.AddComponent<TimeManager>();
+            TimeManager timeManager = gameObject.AddComponent<TimeManager>();
             //設定Timestamp
-            var target = WebServerConnecter.Instance.GetTimeStamp();
+            var timeRequest = WebServerConnecter.Instance.GetTimeStamp();
             // Polled once per frame until the request finishes or the timeout is passed.
-            while (!target.isDone)
+            while (!timeRequest.isDone)
             {
                 if (networkTimer > NETWORK_TIMEOUT)
                 {
@@ -212,7 +212,7 @@ namespace ZendaRa
             if(timeOut)
             {
                 // On timeout no service is added and only NETWORK_TIMEOUT is reported.
-                target.Dispose();
+                timeRequest.Dispose();
                 // 回報載入結果
                 if (loadEvent != null)
                 {
@@ -222,9 +222,9 @@ namespace ZendaRa
                 yield break;
             }
             // An empty body is treated like an error, since there is no JSON to parse.
-            if(!string.IsNullOrEmpty(target.error) || string.IsNullOrEmpty(target.text))
+            if(!string.IsNullOrEmpty(timeRequest.error) || string.IsNullOrEmpty(timeRequest.text))
             {
-                target.Dispose();
+                timeRequest.Dispose();
                 // 回報載入結果
                 if (loadEvent != null)
                 {
@@ -234,18 +234,18 @@ namespace ZendaRa
                 yield break;
             }
             // 取得timestamp
-            var timeModel = JsonUtility.FromJson<WebDataModel.TimestampModel>(target.text);
-            target.Dispose();
+            var timeModel = JsonUtility.FromJson<WebDataModel.TimestampModel>(timeRequest.text);
+            timeRequest.Dispose();
             if(timeModel.status)
             {
                 // The server time is used only when status is true.
-                tm.TimeStamp = timeModel.time;
+                timeManager.TimeStamp = timeModel.time;
             }
             // 連線異常 timestamp直接拿device的時間用
             else
             {
                 // Seconds since TimeManager.TimeZeroPoint, based on local device time.
-                tm.TimeStamp = Convert.ToInt32((DateTime.Now - TimeManager.TimeZeroPoint).TotalSeconds);
+                timeManager.TimeStamp = Convert.ToInt32((DateTime.Now - TimeManager.TimeZeroPoint).TotalSeconds);
             }
 
             // Services are added only after the clock is set, so they can read TimeManager when
