@@ -15,11 +15,11 @@ public class FightSceneManager : MonoBehaviour
 	
 	public static FightSceneManager Instance;
 	
-	private Coroutine Timecontinue;
+	private Coroutine timeLoopCoroutine;
 	
 	private int currentBatchIndex;
 	private OpponentTeam[] allBatchTeam;
-	private int LiftTime;
+	private int elapsedTime;
     private int timeLeft;
 
     //统计对象
@@ -154,34 +154,34 @@ public class FightSceneManager : MonoBehaviour
             AudioManager.Instance.PlayMusic(MusicType.BGMusic_EndlessScene);
             ZendaRa.PluginManager.Instance.LogEvent(Utility.VersionNameToVersionCode(Application.version).ToString(), GAMESTATISCSTYPE.YOUXI_SHANGJIN.ToString(), SystemInfo.deviceUniqueIdentifier, 1);
             bgPath = "Prefab/bg/bg_for_gold";
-            var omc = StrategyGameData.Instance.missionConfig;
+            var missionConfig = StrategyGameData.Instance.missionConfig;
             // An unknown difficulty logs a warning and falls back to entry 0.
-            int ForGoldModeAsMissionDay = 0;
-            switch (omc.difficulty)
+            int missionDay = 0;
+            switch (missionConfig.difficulty)
             {
                 case BountyDifficulty.EASY:
-                    ForGoldModeAsMissionDay = omc.forGoldModeAsMissionDay_Easy;
+                    missionDay = missionConfig.forGoldModeAsMissionDay_Easy;
                     break;
                 case BountyDifficulty.NORMAL:
-                    ForGoldModeAsMissionDay = omc.forGoldModeAsMissionDay_Normal;
+                    missionDay = missionConfig.forGoldModeAsMissionDay_Normal;
                     break;
                 case BountyDifficulty.HARD:
-                    ForGoldModeAsMissionDay = omc.forGoldModeAsMissionDay_Hard;
+                    missionDay = missionConfig.forGoldModeAsMissionDay_Hard;
                     break;
                 default:
                     Debug.LogWarning("赏金模式-StrategyGameData.Instance.missionConfig-错误");
                     break;
             }
-            allBatchTeam = StrategyGameData.Instance.stageConfig.opponentConfigArray[ForGoldModeAsMissionDay].teamArray;
+            allBatchTeam = StrategyGameData.Instance.stageConfig.opponentConfigArray[missionDay].teamArray;
             break;
 		case GameMode.NEVER_END://无尽模式
 			AudioManager.Instance.PlayMusic (MusicType.BGMusic_EndlessScene);
 		    ZendaRa.PluginManager.Instance.ShowBanner();	
             ZendaRa.PluginManager.Instance.LogEvent(Utility.VersionNameToVersionCode(Application.version).ToString(), GAMESTATISCSTYPE.YOUXI_WUJIN.ToString(), SystemInfo.deviceUniqueIdentifier, 1);
             bgPath = "Prefab/bg/bg_endless";
-		    var curNNT = StrategyGameData.Instance.missionConfig.curNeverModeType;
+		    var neverModeType = StrategyGameData.Instance.missionConfig.curNeverModeType;
 		    int day;
-            if (curNNT == NEVERMODETYPE.TOP)
+            if (neverModeType == NEVERMODETYPE.TOP)
             {
                 // For the TOP type the run starts at the reward day and writes it back, so later
                 // waves count on from it.
@@ -197,7 +197,7 @@ public class FightSceneManager : MonoBehaviour
 		}
 
         battlefield =Resources.Load (bgPath) as GameObject;
-		newField	= Instantiate (battlefield) as GameObject;
+		newField	= Instantiate (battlefield);
 		newField.transform.position		= Vector3.zero;
 		newField.transform.localScale	= Vector3.one * 0.01f;
 		
@@ -234,15 +234,15 @@ public class FightSceneManager : MonoBehaviour
 		switch (mode)
 		{
 		case GameMode.MAIN_MISSION://主线模式
-			 Timecontinue =StartCoroutine (TimeLoop (GAME_TIME));
+			 timeLoopCoroutine =StartCoroutine (TimeLoop (GAME_TIME));
 			break;
         case GameMode.FOR_GOLD:
-            Timecontinue = StartCoroutine(TimeLoop(GAME_TIME));
+            timeLoopCoroutine = StartCoroutine(TimeLoop(GAME_TIME));
             break;
         case GameMode.NEVER_END://无尽模式
 			 // At one tick per second, int.MaxValue lasts about 68 years, so endless mode never
 			 // runs out of time.
-			 Timecontinue =StartCoroutine (TimeLoop (int.MaxValue));
+			 timeLoopCoroutine =StartCoroutine (TimeLoop (int.MaxValue));
 			break;
 		}
 	    InitStatisticsData();
@@ -259,7 +259,7 @@ public class FightSceneManager : MonoBehaviour
 	    if (character.CharacterType == CharacterType.Player)
 	    {
 	        // Survival time is the number of seconds counted by TimeLoop when the hero died.
-	        StatisticsData(character.CharacterId, LiftTime, statisType.time);
+	        StatisticsData(character.CharacterId, elapsedTime, statisType.time);
 	    }
 	    if (character.CharacterType == CharacterType.Opponent)
 	    {
@@ -277,11 +277,11 @@ public class FightSceneManager : MonoBehaviour
             TimeManager.Instance.UnPause(1);
             //显示结果页面
             StartCoroutine("DelayShowEndUI", XJEventType.GAME_END_FAIL);
-            var omc = StrategyGameData.Instance.missionConfig;
-             if (omc.currentGameMode==GameMode.NEVER_END)
+            var missionConfig = StrategyGameData.Instance.missionConfig;
+             if (missionConfig.currentGameMode==GameMode.NEVER_END)
              {
                  ZendaRa.PluginManager.Instance.HideBanner();
-                omc.SetEndlessFailStagy();
+                missionConfig.SetEndlessFailStagy();
              }
            
           
@@ -302,10 +302,10 @@ public class FightSceneManager : MonoBehaviour
 				
 				for (var i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++) 
 				{
-					var character2 = CharacterLoader.Instance.PlayerTeamList[i];
-					if (character2.State != CharacterState.DEAD)
+					var hero = CharacterLoader.Instance.PlayerTeamList[i];
+					if (hero.State != CharacterState.DEAD)
 					{
-						character2.specialMovementType	= SpecialMovementType.WALKRIGHT;
+						hero.specialMovementType	= SpecialMovementType.WALKRIGHT;
 					}
 				}
 			}
@@ -317,10 +317,10 @@ public class FightSceneManager : MonoBehaviour
 				// survivors are stamped here.
 				for (var i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++) 
 				{
-					var character2 = CharacterLoader.Instance.PlayerTeamList[i];
-					if (character2.State != CharacterState.DEAD)
+					var hero = CharacterLoader.Instance.PlayerTeamList[i];
+					if (hero.State != CharacterState.DEAD)
 					{
-                        StatisticsData(character2.CharacterId, LiftTime, statisType.time);
+                        StatisticsData(hero.CharacterId, elapsedTime, statisType.time);
 					}
 				}
 				
@@ -396,9 +396,9 @@ public class FightSceneManager : MonoBehaviour
     {
         yield return new WaitForSeconds( 1F );
 	    // The clock keeps running through an endless round's congratulation into the next day.
-	    if (Timecontinue!=null && type != XJEventType.GAME_PAUSE_ENDLESS)
+	    if (timeLoopCoroutine!=null && type != XJEventType.GAME_PAUSE_ENDLESS)
 	    {
-	        StopCoroutine(Timecontinue);
+	        StopCoroutine(timeLoopCoroutine);
 	    }
 
 	    // In endless mode the fight goes on, so the death listener is kept.
@@ -483,14 +483,14 @@ public class FightSceneManager : MonoBehaviour
 	/// <param name="time">Time.</param>
 	IEnumerator TimeLoop(int time)
 	{
-	    // timeLeft restarts on each call, but LiftTime keeps counting up. With 180 the view shows
+	    // timeLeft restarts on each call, but elapsedTime keeps counting up. With 180 the view shows
 	    // 180 down to 1, then 0 after 180 s.
 	    timeLeft=time;
         while (timeLeft > 0)
 		{
             FightView.Instance.SetTimeRemain(timeLeft);
             timeLeft--;
-            LiftTime++;
+            elapsedTime++;
 			yield return new WaitForSeconds(1F);
 		}
 		
@@ -509,14 +509,13 @@ public class FightSceneManager : MonoBehaviour
         int day = StrategyGameData.Instance.profile.MissionDay;
         //叠加战斗奖励
         int goldReward = StrategyGameData.Instance.stageConfig.opponentConfigArray[day].goldReward;
-        int barReward = StrategyGameData.Instance.stageConfig.opponentConfigArray[day].SilverReward;
+        int silverReward = StrategyGameData.Instance.stageConfig.opponentConfigArray[day].SilverReward;
         int expReward = StrategyGameData.Instance.stageConfig.opponentConfigArray[day].expReward;
 
         List<Character> players = CharacterLoader.Instance.PlayerTeamList;
         //+1关卡
-        var day1 = StrategyGameData.Instance.profile;
         // The next main-mission fight loads the entry for this new day.
-        day1.MissionDay = day + 1;
+        StrategyGameData.Instance.profile.MissionDay = day + 1;
     }
 
    

@@ -120,9 +120,9 @@ namespace ZendaRa
         /// </summary>
         private void OnDestroy()
         {
-            Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.CHARACTER_AVOID_ATTACK_START,Callback);
+            Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.CHARACTER_AVOID_ATTACK_START,OnAvoidAttackStart);
             Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_END_WIN, GotoWinView);
-            Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_END_FAIL, GOtoFailView);
+            Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_END_FAIL, GotoFailView);
             Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.GAME_PAUSE_ENDLESS, GotoCongratulationView);
             Destroy(material);
             Instance = null;
@@ -205,12 +205,12 @@ namespace ZendaRa
 
             var manualHeroes = CharacterLoader.Instance.PlayerTeamList.FindAll(c => c.BasicAttacks.ManualAttackIndex != -1);
             manualSkillButtonList = new List<ManualSkillButton>();
-            Transform ta = transform.Find("SkillArea");
-            GameObject gameObjectSkill = Resources.Load(skillPrefabPath) as GameObject;
+            Transform skillArea = transform.Find("SkillArea");
+            GameObject skillButtonPrefab = Resources.Load(skillPrefabPath) as GameObject;
             for (int i = 0; i < manualSkillCount; i++)
             {
-                GameObject go = Instantiate(gameObjectSkill, Vector3.zero, Quaternion.identity) as GameObject;
-                go.transform.SetParent(ta);
+                GameObject go = Instantiate(skillButtonPrefab, Vector3.zero, Quaternion.identity);
+                go.transform.SetParent(skillArea);
                 go.transform.localScale= Vector3.one;
                 go.name = "ManualSkillButton" + i;
                 // Buttons are filled in reverse order. Button i gets
@@ -278,7 +278,7 @@ namespace ZendaRa
             crouchImg = crouch.GetComponent<Image>();
 
             Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_END_WIN, GotoWinView);
-            Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_END_FAIL, GOtoFailView);
+            Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_END_FAIL, GotoFailView);
             Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_PAUSE_ENDLESS, GotoCongratulationView);
 
             if (StrategyGameData.Instance.iapConfig.HaveGameSpeedUpX2)
@@ -396,7 +396,7 @@ namespace ZendaRa
 
             RegistButton();
             bloodProgressBarList = new List<BloodProgressBar>();
-            Singleton<XJEventManager>.Instance.AddListener(XJEventType.CHARACTER_AVOID_ATTACK_START, Callback);
+            Singleton<XJEventManager>.Instance.AddListener(XJEventType.CHARACTER_AVOID_ATTACK_START, OnAvoidAttackStart);
         }
 
         IEnumerator CloseTip()
@@ -414,10 +414,10 @@ namespace ZendaRa
         /// Handles the start of a boss attack that must be dodged. It shows the jump bar with the
         /// matching prompt, and shows the first-time tip unless "NeverRemind" has been stored.
         /// </summary>
-        private void Callback(System.Object sender, EventArgs e)
+        private void OnAvoidAttackStart(System.Object sender, EventArgs e)
         {
             var eventArgs = (e as AvoidAttackStartEventArgs);
-            LanguageType lType= LTLocalization.LanguageType;
+            LanguageType languageType= LTLocalization.LanguageType;
 
             jumpBar.SetActive(true);
             AudioManager.Instance.PlayTone(ToneType.UI_Alarm);
@@ -430,7 +430,7 @@ namespace ZendaRa
                     hide.SetActive(false);
                     // The listed languages show localized text in jump_global in place of the
                     // prompt image. Every other language activates the matching image object.
-                    switch (lType)
+                    switch (languageType)
                     {
                         case LanguageType.FR:
                         case LanguageType.GE:
@@ -470,7 +470,7 @@ namespace ZendaRa
                     jump.SetActive(false);
                     crouch.SetActive(false);
                     hide.SetActive(false);
-                    switch (lType)
+                    switch (languageType)
                     {
                         case LanguageType.FR:
                         case LanguageType.GE:
@@ -509,7 +509,7 @@ namespace ZendaRa
                     jump.SetActive(false);
                     crouch.SetActive(false);
                     hide.SetActive(false);
-                    switch (lType)
+                    switch (languageType)
                     {
                         case LanguageType.FR:
                         case LanguageType.GE:
@@ -578,7 +578,7 @@ namespace ZendaRa
             }
         }
 
-        private void GOtoFailView(System.Object sender, EventArgs e)
+        private void GotoFailView(System.Object sender, EventArgs e)
         {
             // Same guard for the opposite case: no fail screen on top of a win or statistics
             // screen.
@@ -596,7 +596,6 @@ namespace ZendaRa
         {
             MissionConfig missionConfig = StrategyGameData.Instance.missionConfig;
             Singleton<ContextManager>.Instance.Push(new CongratulationContext_Endless());
-            int coinReward = StrategyGameData.Instance.missionConfig.EndlessModeDay;
 
             CongratulationView_Endless.Instance.PushItem(string.Empty, Resources.Load<Sprite>("Texture/itemSprite/icon_heal"), (int)ItemType.HEAL_SCORE, 1, true);
             // Experience grows by 100 per endless day on top of 400. Day 3 gives 700.
