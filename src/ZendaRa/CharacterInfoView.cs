@@ -193,8 +193,8 @@ namespace ZendaRa
             mainPanel.localScale = new Vector3(scale, scale, 1);
             // Slides the quit button's x along the same aspect ramp. At 1.78 it sits at -625, and
             // at 1.33 it sits at -625 + 171 = -454. Only x changes; y is kept.
-            var button = -625 - (-171 * (1.78f - Utility.DeviceAspect) / 0.45f);
-            quit.transform.localPosition = new Vector2(button, quit.transform.localPosition.y);
+            var quitX = -625 - (-171 * (1.78f - Utility.DeviceAspect) / 0.45f);
+            quit.transform.localPosition = new Vector2(quitX, quit.transform.localPosition.y);
 
         }
 
@@ -208,12 +208,12 @@ namespace ZendaRa
                 Destroy(skillArea.GetChild(i).gameObject);
             }
 
-            GameObject skillViewObj = Resources.Load(skillViewPath) as GameObject;
+            GameObject skillViewPrefab = Resources.Load(skillViewPath) as GameObject;
 
             // An ID of -1 means no manual attack, so no skill view is added.
             if (characterData.ManualAttackID != -1)
             {
-                GameObject skillView = GameObject.Instantiate(skillViewObj, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject skillView = GameObject.Instantiate(skillViewPrefab, Vector3.zero, Quaternion.identity);
                 skillView.transform.SetParent(skillArea);
                 skillView.transform.localScale = Vector3.one;
                 skillView.GetComponent<SkillView>().Init(StrategyGameData.Instance.attackDataArray[characterData.ManualAttackID]);
@@ -403,10 +403,9 @@ namespace ZendaRa
             namee.text = characterData.name;
             heroPhoto.sprite = Resources.Load<Sprite>(characterData.wholeBodySpritePath);
             story.text =LTLocalization.GetText( characterData.BiagraphyKey);
-            LanguageType LT = LTLocalization.LanguageType;
             // Only English lowers the biography font size. Other languages keep the size set on
             // the Text component.
-            if (LT == LanguageType.ENGLISH)
+            if (LTLocalization.LanguageType == LanguageType.ENGLISH)
             {
                 story.fontSize = 20;
             }

@@ -37,8 +37,7 @@ namespace ZendaRa
                          + '\n' + LTLocalization.GetText("115")
                          + '\n' + LTLocalization.GetText("116") + '\n' + LTLocalization.GetText("117");
 
-            LanguageType languageType = LTLocalization.LanguageType;
-            switch (languageType)
+            switch (LTLocalization.LanguageType)
             {
                 // Chinese text is enlarged by 1.2 and its rect is resized to match.
                 case LanguageType.CN:

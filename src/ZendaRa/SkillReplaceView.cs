@@ -53,7 +53,7 @@ namespace ZendaRa
         private Button quit;
         private Button help;
 
-        private LoopHorizontalScrollRect LHSR;
+        private LoopHorizontalScrollRect heroScrollRect;
         private ScrollPanel scrollPanel;
         private Image scrollMask;
         private GameObject lockIcon;
@@ -86,15 +86,15 @@ namespace ZendaRa
         /// <summary>
         /// 技能替换和解锁存档信息
         /// </summary>
-        private SkillReplaceData[] skillRepalceArray;
+        private SkillReplaceData[] skillReplaceArray;
         private ZendaRaObject[] skillUnLockArray;
         /// <summary>
         /// 技能列表
         /// </summary>
         private Skill[] skillArray;
 
-        private SkillReplaceData SRD;
-        private ZendaRaObject SUA;
+        private SkillReplaceData replaceData;
+        private ZendaRaObject unlockData;
 
         /// <summary>
         /// //技能替换管理
@@ -142,9 +142,9 @@ namespace ZendaRa
             scrollPanel.DoScroll((i) =>
             {
                 Singleton<ContextManager>.Instance.Push(new CongratulationContext());
-                Sprite _icon = Resources.Load<Sprite>(skillArray[newFeatureIndex].resourcePath); 
+                Sprite icon = Resources.Load<Sprite>(skillArray[newFeatureIndex].resourcePath); 
                 // The reward key is the skill index plus 122, so skill 5 is pushed as "127".
-                CongratulationView.Instance.PushItem((newFeatureIndex + 122).ToString(), _icon);
+                CongratulationView.Instance.PushItem((newFeatureIndex + 122).ToString(), icon);
                 // The mask blocks input while the strip spins and is lifted only once the result
                 // is shown.
                 scrollMask.enabled = false;
@@ -173,11 +173,11 @@ namespace ZendaRa
             currentTeam = StrategyGameData.Instance.profile.CurrentPlayerTeam;
             skillArray = StrategyGameData.Instance.skillArray;
             SkillReplaceConfig skillConfig = StrategyGameData.Instance.skillReplaceConfig;
-            skillRepalceArray = skillConfig.skillReplaceDataArray;
+            skillReplaceArray = skillConfig.skillReplaceDataArray;
             skillUnLockArray = skillConfig.herolevelSkillSlotUnlockObject;
             skillReplaceIdList = skillReplace.SkillReplaceIdList;
 
-            LHSR = transform.Find("BG/DownArea/scrollrect").GetComponent<LoopHorizontalScrollRect>();
+            heroScrollRect = transform.Find("BG/DownArea/scrollrect").GetComponent<LoopHorizontalScrollRect>();
             // 中间上方栏
             Transform BG = this.transform.Find("BG/BG");
             Transform BGG = this.transform.Find("BG/BG/BG");
@@ -221,9 +221,9 @@ namespace ZendaRa
             Transform background = transform.Find("BG");
             // Scales the layout for narrower screens. At aspect 1.78 the scale is 1.0; at 1.33 it
             // is 1.0 - 0.45 * 0.12 / 0.45 = 0.88.
-            float _scale = 1.0f - (1.78f - Utility.DeviceAspect) * 0.12f / 0.45f;
-            scrollMask.transform.localScale = new Vector3(_scale, _scale, 1f);
-            background.localScale = new Vector3(_scale, _scale, 1f);
+            float scale = 1.0f - (1.78f - Utility.DeviceAspect) * 0.12f / 0.45f;
+            scrollMask.transform.localScale = new Vector3(scale, scale, 1f);
+            background.localScale = new Vector3(scale, scale, 1f);
             // Pulls the quit button inward as the screen narrows: x is -630 at aspect 1.78 and
             // -454 at 1.33.
             float quitX = -630f - (-176f) * (1.78f - Utility.DeviceAspect) / 0.45f;
@@ -269,21 +269,21 @@ namespace ZendaRa
 
             // Replace and unlock costs are indexed by hero level, so both config arrays must hold
             // an entry for every level.
-            SRD = skillRepalceArray[(int)characterData.heroLevel];
-            SUA = skillUnLockArray[(int)characterData.heroLevel];
+            replaceData = skillReplaceArray[(int)characterData.heroLevel];
+            unlockData = skillUnLockArray[(int)characterData.heroLevel];
 
             silver_replace_btn.onClick.RemoveAllListeners();
             gold_replace_btn.onClick.RemoveAllListeners();
             silver_unlock_btn.onClick.RemoveAllListeners();
             gold_unlock_btn.onClick.RemoveAllListeners();
 
-            if (SRD.fromSliver == true)
+            if (replaceData.fromSliver == true)
             {
-                silver_replace_Text.text = SRD.sliverNeed + string.Empty;
+                silver_replace_Text.text = replaceData.sliverNeed + string.Empty;
                 silver_replace_btn.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayTone(ToneType.UI_Click);
-                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(SRD, GameCashType.SLIVER, 
+                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(replaceData, GameCashType.SLIVER, 
                         new ShopContext(1), () =>
                         {
                             // The order matters: roll first, write the skill into the slot, then
@@ -307,13 +307,13 @@ namespace ZendaRa
                 silver_replace_btn.gameObject.SetActive(false);
             }
 
-            if (SRD.fromGold == true)
+            if (replaceData.fromGold == true)
             {
-                gold_replace_Text.text = SRD.goldNeed + string.Empty;
+                gold_replace_Text.text = replaceData.goldNeed + string.Empty;
                 gold_replace_btn.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayTone(ToneType.UI_Click);
-                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(SRD, GameCashType.GOLD, 
+                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(replaceData, GameCashType.GOLD, 
                         new ShopContext(1), () =>
                         {
                             SelectNewFeature();
@@ -333,11 +333,11 @@ namespace ZendaRa
                 gold_replace_btn.gameObject.SetActive(false);
             }
 
-            if (SRD.fromAds == true)
+            if (replaceData.fromAds == true)
             {
                 // Sprite pairs 0/3 and 1/2 tell ad progress that resets apart from ad progress
                 // that builds up.
-                if (SRD.adsNotAccumulate == true)
+                if (replaceData.adsNotAccumulate == true)
                 {
                     videoIcon_replace.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[0];
                     Video_BG_replace.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[3];
@@ -349,12 +349,12 @@ namespace ZendaRa
                 }
                 // The ad callback refreshes the buttons every time, but only rolls once the
                 // finished count reaches adsNeed, then resets the count to 0.
-                ads_replace.Init(SRD, () =>
+                ads_replace.Init(replaceData, () =>
                     {
                         RefreshButton();
-                        if (SRD.AdsFinished >= SRD.adsNeed)
+                        if (replaceData.AdsFinished >= replaceData.adsNeed)
                         {
-                            SRD.AdsFinished = 0;
+                            replaceData.AdsFinished = 0;
                             SelectNewFeature();
                             ChangeFeature();
                             skillReplace.RefreshSkillReplaceList(characterData, GetSkillIdBySlotIndex());
@@ -370,14 +370,14 @@ namespace ZendaRa
                 ads_replace_btn.gameObject.SetActive(false);
             }
 
-            if (SUA.fromSliver == true)
+            if (unlockData.fromSliver == true)
             {
-                silver_unlock_Text.text = SUA.sliverNeed + string.Empty;
+                silver_unlock_Text.text = unlockData.sliverNeed + string.Empty;
 
                 silver_unlock_btn.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayTone(ToneType.UI_Click);
-                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(SUA, GameCashType.SLIVER,
+                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(unlockData, GameCashType.SLIVER,
                         new ShopContext(1), () =>
                         {
                             SelectNewFeature();
@@ -397,13 +397,13 @@ namespace ZendaRa
                 silver_unlock_btn.gameObject.SetActive(false);
             }
 
-            if (SUA.fromGold == true)
+            if (unlockData.fromGold == true)
             {
-                gold_unlock_Text.text = SUA.goldNeed + string.Empty;
+                gold_unlock_Text.text = unlockData.goldNeed + string.Empty;
                 gold_unlock_btn.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayTone(ToneType.UI_Click);
-                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(SUA, GameCashType.GOLD, 
+                    Singleton<ContextManager>.Instance.Push(new BuyPropConfirmContext(unlockData, GameCashType.GOLD, 
                         new ShopContext(1), () =>
                         {
                             SelectNewFeature();
@@ -423,9 +423,9 @@ namespace ZendaRa
                 gold_unlock_btn.gameObject.SetActive(false);
             }
 
-            if (SUA.fromAds == true)
+            if (unlockData.fromAds == true)
             {
-                if (SUA.adsNotAccumulate == true)
+                if (unlockData.adsNotAccumulate == true)
                 {
                     videoIcon_unlock.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[0];
                     Video_BG_unlock.sprite = ZendaRaData.Instance.UISpriteArray.videoSpriteArray[3];
@@ -437,13 +437,13 @@ namespace ZendaRa
                 }
                 // Unlike the replace path, the candidate list is rebuilt before the buttons on
                 // every ad callback.
-                ads_unlock.Init(SUA, () =>
+                ads_unlock.Init(unlockData, () =>
                     {
                         skillReplace.RefreshSkillReplaceList(characterData, GetSkillIdBySlotIndex());
                         RefreshButton();
-                        if (SUA.AdsFinished >= SUA.adsNeed)
+                        if (unlockData.AdsFinished >= unlockData.adsNeed)
                         {
-                            SUA.AdsFinished = 0;
+                            unlockData.AdsFinished = 0;
                             SelectNewFeature();
                             ChangeFeature();
                             skillReplace.RefreshSkillReplaceList(characterData, GetSkillIdBySlotIndex());
@@ -467,8 +467,7 @@ namespace ZendaRa
         /// </summary>
         private void SelectNewFeature()
         {
-            int count = skillReplaceIdList.Count;
-            int index = Random.Range(0, count);
+            int index = Random.Range(0, skillReplaceIdList.Count);
             newFeatureIndex = skillReplaceIdList[index];
             newFeatureInListIndex = index;
         }
@@ -532,7 +531,7 @@ namespace ZendaRa
         /// </summary>
         public void SetScrollLocation()
         {
-            bool ifFind = false;
+            bool found = false;
             scrollPanel.Init(skillReplace.SkillReplaceIdList.Count);
             if (currentFeature != null)
             {
@@ -541,11 +540,11 @@ namespace ZendaRa
                     if (skillReplaceIdList[i] == currentFeature.skillId)
                     {
                         scrollPanel.SetPosition(i);
-                        ifFind = true;
+                        found = true;
                         break;
                     }
                 }
-                if (ifFind == false)
+                if (found == false)
                 {
                     scrollPanel.SetPosition(0);
                 }
@@ -582,7 +581,7 @@ namespace ZendaRa
             outTeamCharacterList.Sort((CharacterData x, CharacterData y) => y.heroLevel.CompareTo(x.heroLevel));
             unLockCharacterList.AddRange(inTeamCharacterList);
             unLockCharacterList.AddRange(outTeamCharacterList);
-            LHSR.totalCount = unLockCharacterList.Count;
+            heroScrollRect.totalCount = unLockCharacterList.Count;
         }
 
         public CharacterData GetCharacterByIndex(int index)
@@ -694,7 +693,7 @@ namespace ZendaRa
             currentTeam = StrategyGameData.Instance.profile.CurrentPlayerTeam;
             skillArray = StrategyGameData.Instance.skillArray;
             SkillReplaceConfig skillConfig = StrategyGameData.Instance.skillReplaceConfig;
-            skillRepalceArray = skillConfig.skillReplaceDataArray;
+            skillReplaceArray = skillConfig.skillReplaceDataArray;
             skillUnLockArray = skillConfig.herolevelSkillSlotUnlockObject;
             skillReplaceIdList = skillReplace.SkillReplaceIdList;
             GetAllUnLockHero();

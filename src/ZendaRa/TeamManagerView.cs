@@ -21,7 +21,7 @@ namespace ZendaRa
     {
         public static TeamManagerView Instance;
         private Button returnButton;
-        private Button recuitingButton;
+        private Button recruitingButton;
         private Button combatButton;
         private Text numbersText;
         private Button quality;
@@ -41,7 +41,7 @@ namespace ZendaRa
             Instance = this;
             BG = transform.Find("BG");
             returnButton = BG.Find("return").GetComponent<Button>();
-            recuitingButton = BG.Find("recuiting").GetComponent<Button>();
+            recruitingButton = BG.Find("recuiting").GetComponent<Button>();
             combatButton = BG.Find("combat").GetComponent<Button>();
             numbersText = BG.Find("Text").GetComponent<Text>();
             quality = BG.Find("quality").GetComponent<Button>();
@@ -62,14 +62,14 @@ namespace ZendaRa
 
             // The offsets scale linearly from aspect 1.78, where the panel is unchanged. At aspect
             // 1.33 the scale is 0.75, the height is 710 instead of 520, and x moves to -20.
-            float x = 1 - 0.25f * (1.78f - Utility.DeviceAspect) / 0.45f;
-            BG_up.localScale = new Vector3(x, x, 1);
+            float scale = 1 - 0.25f * (1.78f - Utility.DeviceAspect) / 0.45f;
+            BG_up.localScale = new Vector3(scale, scale, 1);
            
-            float y = 520 - (-190) * (1.78f - Utility.DeviceAspect) / 0.45f;
-            BG_up.GetComponent<RectTransform>().sizeDelta = new Vector2(1166, y);
+            float height = 520 - (-190) * (1.78f - Utility.DeviceAspect) / 0.45f;
+            BG_up.GetComponent<RectTransform>().sizeDelta = new Vector2(1166, height);
 
-            float p = -20f * (1.78f - Utility.DeviceAspect) / 0.45f;
-            BG_up.position = new Vector2(p, BG_up.position.y);
+            float posX = -20f * (1.78f - Utility.DeviceAspect) / 0.45f;
+            BG_up.position = new Vector2(posX, BG_up.position.y);
 
         }
 
@@ -86,7 +86,7 @@ namespace ZendaRa
         // Use this for initialization
         void Start()
         {
-            recuitingButton.onClick.AddListener(delegate ()
+            recruitingButton.onClick.AddListener(delegate ()
             {
                 AudioManager.Instance.PlayTone(ToneType.UI_Click);
                 HomeSceneManager.Instance.BuildTilesTransition();
