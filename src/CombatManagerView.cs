@@ -22,7 +22,7 @@ public class CombatManagerView : BaseView
 
 	private GameObject prefab;
 
-	private GameObject obj;
+	private GameObject enemyCard;
 
 	private GridLayoutGroup contentGrid;
 
@@ -65,7 +65,7 @@ public class CombatManagerView : BaseView
 
 	private Text modeText;
 
-	private string path = "Font/C64";
+	private string fontPath = "Font/C64";
 
 	private int sortState;
 
@@ -112,8 +112,8 @@ public class CombatManagerView : BaseView
 			AudioManager.Instance.PlayTone(ToneType.UI_Click);
 			// CreateHeroTeam also writes the selection into the profile, so the team is saved even
 			// when the fight does not start.
-			int num = this.CreateHeroTeam();
-			if (num <= 0)
+			int teamSize = this.CreateHeroTeam();
+			if (teamSize <= 0)
 			{
 				for (int i = 0; i < InventoryManager.Instance.highLightFrameArray.Length; i++)
 				{
@@ -244,7 +244,7 @@ public class CombatManagerView : BaseView
 		case GameMode.MAIN_MISSION:
 		{
 			// Only main mission sets the font path; the other modes reuse whatever path is stored.
-			this.path = "Font/C64";
+			this.fontPath = "Font/C64";
 			int missionDay = StrategyGameData.Instance.profile.MissionDay;
 			this.missDayText.gameObject.SetActive(true);
 			this.dayObj.SetActive(true);
@@ -252,7 +252,7 @@ public class CombatManagerView : BaseView
 			this.modeText.text = LTLocalization.GetText("88");
 			if (LTLocalization.LanguageType == LanguageType.Chinese)
 			{
-				this.modeText.font = Resources.Load<Font>(this.path);
+				this.modeText.font = Resources.Load<Font>(this.fontPath);
 			}
 			this.CreateDefaultEnemy(missionDay);
 			break;
@@ -265,7 +265,7 @@ public class CombatManagerView : BaseView
 			this.dayObj.SetActive(false);
 			if (LTLocalization.LanguageType == LanguageType.Chinese)
 			{
-				this.modeText.font = Resources.Load<Font>(this.path);
+				this.modeText.font = Resources.Load<Font>(this.fontPath);
 			}
 			this.CreateDefaultEnemy(endlessModeDay);
 			break;
@@ -290,7 +290,7 @@ public class CombatManagerView : BaseView
 			this.dayObj.SetActive(false);
 			if (LTLocalization.LanguageType == LanguageType.Chinese)
 			{
-				this.modeText.font = Resources.Load<Font>(this.path);
+				this.modeText.font = Resources.Load<Font>(this.fontPath);
 			}
 			break;
 		}
@@ -302,44 +302,44 @@ public class CombatManagerView : BaseView
 	private void CreateDefaultEnemy(int index)
 	{
 		int id = 0;
-		int num = 0;
-		string path = string.Empty;
-		string path2 = string.Empty;
+		int skillId = 0;
+		string avatarPath = string.Empty;
+		string skillIconPath = string.Empty;
 		CharacterData[] opponentDataArray = StrategyGameData.Instance.opponentDataArray;
 		Skill[] skillArray = StrategyGameData.Instance.skillArray;
 		OpponentTeamConfigOneDay opponentTeamConfigOneDay = StrategyGameData.Instance.stageConfig.opponentConfigArray[index];
 		this.prefab = (Resources.Load("View/HomeScene/CombatEnemy") as GameObject);
 		for (int i = 0; i < opponentTeamConfigOneDay.teamArray.Length; i++)
 		{
-			this.obj = UnityEngine.Object.Instantiate(this.prefab);
-			this.obj.transform.SetParent(this.parentTransform);
-			this.obj.transform.localPosition = Vector3.zero;
-			this.obj.transform.localScale = Vector3.one;
-			this.enemyList.Add(this.obj);
+			this.enemyCard = UnityEngine.Object.Instantiate(this.prefab);
+			this.enemyCard.transform.SetParent(this.parentTransform);
+			this.enemyCard.transform.localPosition = Vector3.zero;
+			this.enemyCard.transform.localScale = Vector3.one;
+			this.enemyList.Add(this.enemyCard);
 			// Only the first id of each batch gets a card, so the grid shows one card per batch.
 			id = opponentTeamConfigOneDay.teamArray[i].oneBatchTeam[0];
 			for (int j = 0; j < opponentDataArray.Length; j++)
 			{
 				if (id == opponentDataArray[j].id)
 				{
-					num = opponentDataArray[j].Skill0;
-					path = opponentDataArray[j].profileSpritePath;
+					skillId = opponentDataArray[j].Skill0;
+					avatarPath = opponentDataArray[j].profileSpritePath;
 					// The loop has no break, so if several skills share an id the last one wins.
-					// If none matches, path2 keeps its earlier value, and can carry over from the
-					// previous enemy.
+					// If none matches, skillIconPath keeps its earlier value, and can carry over from
+					// the previous enemy.
 					for (int k = 0; k < skillArray.Length; k++)
 					{
-						if (num == skillArray[k].skillId)
+						if (skillId == skillArray[k].skillId)
 						{
-							path2 = skillArray[k].resourcePath;
+							skillIconPath = skillArray[k].resourcePath;
 						}
 					}
-					Image component = this.obj.transform.Find("Avatar").GetComponent<Image>();
-					Image component2 = this.obj.transform.Find("skillicon").GetComponent<Image>();
-					component.sprite = Resources.Load<Sprite>(path);
-					component2.sprite = Resources.Load<Sprite>(path2);
-					component.SetNativeSize();
-					component2.SetNativeSize();
+					Image avatarImage = this.enemyCard.transform.Find("Avatar").GetComponent<Image>();
+					Image skillIconImage = this.enemyCard.transform.Find("skillicon").GetComponent<Image>();
+					avatarImage.sprite = Resources.Load<Sprite>(avatarPath);
+					skillIconImage.sprite = Resources.Load<Sprite>(skillIconPath);
+					avatarImage.SetNativeSize();
+					skillIconImage.SetNativeSize();
 					break;
 				}
 			}
@@ -353,10 +353,10 @@ public class CombatManagerView : BaseView
 	private void CombatIdRecode()
 	{
 		this.selectedItemArray = InventoryManager.Instance.selectedItemArray;
-		int[] array = new int[this.selectedItemArray.Length];
-		for (int i = 0; i < array.Length; i++)
+		int[] selectedHeroIds = new int[this.selectedItemArray.Length];
+		for (int i = 0; i < selectedHeroIds.Length; i++)
 		{
-			array[i] = -1;
+			selectedHeroIds[i] = -1;
 		}
 		for (int j = 0; j < this.selectedItemArray.Length; j++)
 		{
@@ -364,7 +364,7 @@ public class CombatManagerView : BaseView
 			{
 				int index = this.selectedItemArray[j].Index;
 				// Index is a position in employedHeroList as it was before this sort.
-				array[j] = this.employedHeroList[index].id;
+				selectedHeroIds[j] = this.employedHeroList[index].id;
 			}
 		}
 		switch (this.stype)
@@ -386,13 +386,13 @@ public class CombatManagerView : BaseView
 		// SelectedItemIDSet holds list positions, so it is rebuilt after the sort. A slot holding
 		// -1 matches no hero id and stays empty.
 		this.inventoryManager.SelectedItemIDSet.Clear();
-		for (int k = 0; k < array.Length; k++)
+		for (int k = 0; k < selectedHeroIds.Length; k++)
 		{
 			for (int l = 0; l < this.employedHeroList.Count; l++)
 			{
-				if (array[k] == this.employedHeroList[l].id)
+				if (selectedHeroIds[k] == this.employedHeroList[l].id)
 				{
-					// Only runs when array[k] is a hero id, so slot k was filled and
+					// Only runs when selectedHeroIds[k] is a hero id, so slot k was filled and
 					// selectedItemArray[k] is set.
 					this.selectedItemArray[k].Init(l);
 					this.selectedItemArray[k].ItemStatus = InventoryItemStatus.IN_TARGET_GROUP;
@@ -416,10 +416,10 @@ public class CombatManagerView : BaseView
 			InventoryManager.Instance.highLightFrameArray[i].gameObject.SetActive(false);
 		}
 		this.currentPlayerTeam = StrategyGameData.Instance.profile.CurrentPlayerTeam;
-		int[] array = new int[this.currentPlayerTeam.Length];
-		for (int j = 0; j < array.Length; j++)
+		int[] teamPositions = new int[this.currentPlayerTeam.Length];
+		for (int j = 0; j < teamPositions.Length; j++)
 		{
-			array[j] = -1;
+			teamPositions[j] = -1;
 		}
 		for (int k = 0; k < this.employedHeroList.Count; k++)
 		{
@@ -427,13 +427,13 @@ public class CombatManagerView : BaseView
 			{
 				if (this.employedHeroList[k].id == this.currentPlayerTeam[l])
 				{
-					// array maps team slot to list position; a hero not employed leaves -1.
+					// teamPositions maps team slot to list position; a hero not employed leaves -1.
 					// Example: team {7,-1,3,-1} with heroes [3,7] gives {1,-1,0,-1}.
-					array[l] = k;
+					teamPositions[l] = k;
 				}
 			}
 		}
-		this.inventoryManager.InitStartSelectItem(array);
+		this.inventoryManager.InitStartSelectItem(teamPositions);
 		for (int m = 0; m < this.enemyList.Count; m++)
 		{
 			// Old enemy cards are destroyed, but the list is not cleared, so Destroy is called
@@ -452,22 +452,22 @@ public class CombatManagerView : BaseView
 	/// </summary>
 	private int CreateHeroTeam()
 	{
-		int num = 0;
-		int[] array = new int[this.selectedItemArray.Length];
-		for (int i = 0; i < array.Length; i++)
+		int filledSlots = 0;
+		int[] team = new int[this.selectedItemArray.Length];
+		for (int i = 0; i < team.Length; i++)
 		{
-			array[i] = -1;
+			team[i] = -1;
 		}
 		for (int j = 0; j < this.selectedItemArray.Length; j++)
 		{
 			if (this.selectedItemArray[j] != null)
 			{
 				int index = this.selectedItemArray[j].Index;
-				array[j] = this.employedHeroList[index].id;
-				num++;
+				team[j] = this.employedHeroList[index].id;
+				filledSlots++;
 			}
 		}
-		StrategyGameData.Instance.profile.CurrentPlayerTeam = array;
-		return num;
+		StrategyGameData.Instance.profile.CurrentPlayerTeam = team;
+		return filledSlots;
 	}
 }

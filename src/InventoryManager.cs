@@ -104,10 +104,10 @@ public class InventoryManager : MonoBehaviour
 
     private void PutInSlot(int position, int slot)
     {
-        GameObject obj = Instantiate(itemPrefab, slotArray[slot]);
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localScale = Vector3.one;
-        InventoryPickupItem item = obj.GetComponent<InventoryPickupItem>();
+        GameObject card = Instantiate(itemPrefab, slotArray[slot]);
+        card.transform.localPosition = Vector3.zero;
+        card.transform.localScale = Vector3.one;
+        InventoryPickupItem item = card.GetComponent<InventoryPickupItem>();
         item.ItemStatus = InventoryItemStatus.IN_TARGET_GROUP;
         item.IndexAtTargetGroup = slot;
         selectedItemArray[slot] = item;

@@ -101,13 +101,13 @@ public class PickupItem : InventoryPickupItem
         employedHeroList = CombatManagerView.Instance.employedHeroList;
         currentPlayerTeam = CombatManagerView.Instance.currentPlayerTeam;
 
-        HeroType mheroType = employedHeroList[Index].heroType;
+        HeroType heroType = employedHeroList[Index].heroType;
 
         frameSpriteArray = uiSpriteArray.frameSpriteArray;
         bgSpriteArray = uiSpriteArray.bgSpriteArray;
         heroTypeSpriteArray = uiSpriteArray.heroTypeSpriteArray;
 
-        HeroLevel mHeroLevel = employedHeroList[Index].heroLevel;
+        HeroLevel heroLevel = employedHeroList[Index].heroLevel;
 
         // path is reused later for the badge sprite, so after Init it no longer holds the portrait
         // path.
@@ -119,7 +119,7 @@ public class PickupItem : InventoryPickupItem
 
         heroTypeImage.gameObject.SetActive(true);
         //初始化图像边框
-        switch (mHeroLevel)
+        switch (heroLevel)
         {
             // A HeroLevel outside Level0..Level4 skips every branch and keeps the prefab's frame
             // and an unset level text.
@@ -128,7 +128,7 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[0];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                switch (mheroType)
+                switch (heroType)
                 {
                     case HeroType.Attacker:
                         heroTypeImage.sprite = heroTypeSpriteArray[1];
@@ -160,7 +160,7 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[1];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                switch (mheroType)
+                switch (heroType)
                 {
 
                     case HeroType.Defencer:
@@ -191,7 +191,7 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[2];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                switch (mheroType)
+                switch (heroType)
                 {
 
                     case HeroType.Defencer:
@@ -222,7 +222,7 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[3];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                switch (mheroType)
+                switch (heroType)
                 {
 
                     case HeroType.Defencer:
@@ -253,7 +253,7 @@ public class PickupItem : InventoryPickupItem
                 backGroundSprite.sprite = bgSpriteArray[4];
                 frameSprite.SetNativeSize();
                 backGroundSprite.SetNativeSize();
-                switch (mheroType)
+                switch (heroType)
                 {
 
                     case HeroType.Defencer:

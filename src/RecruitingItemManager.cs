@@ -9,7 +9,7 @@ using ZendaRa;
 /// </summary>
 public class RecruitingItemManager : LoopScrollRectItem
 {
-    private Button OnClickButton;
+    private Button button;
 
     private Sprite[] frameSpriteArray;
 
@@ -64,9 +64,9 @@ public class RecruitingItemManager : LoopScrollRectItem
         }
 
         // Expects a Button on this object plus "frame", "lock" and "character" children.
-        OnClickButton = GetComponent<Button>();
+        button = GetComponent<Button>();
 
-        OnClickButton.onClick.AddListener(OnClick);
+        button.onClick.AddListener(OnClick);
 
         characterDataArray = StrategyGameData.Instance.characterDataArray;
         frameImage = this.transform.Find("frame").GetComponent<Image>();
@@ -97,7 +97,7 @@ public class RecruitingItemManager : LoopScrollRectItem
         {
             frameImage.sprite = frameSpriteArray[5];
             lockImage.gameObject.SetActive(false);
-            OnClickButton.enabled = false;
+            button.enabled = false;
             avatarImage.gameObject.SetActive(false);
         }
         else if (id >= heroCount && StrategyGameData.Instance.profile.AdsCount>= heroSlotUnlockObjectArray[heroCount].adsNeed)
@@ -112,14 +112,14 @@ public class RecruitingItemManager : LoopScrollRectItem
         // Draw the card as a filled hero first; the checks below then overwrite it for empty,
         // locked and next-to-unlock slots.
         lockImage.gameObject.SetActive(false);
-        OnClickButton.enabled = true;
+        button.enabled = true;
         // characterId stays at its previous value or 0 when id is at or past the hired count, so
         // an empty slot still loads some hero before being hidden.
-        HeroLevel mHeroLevel = characterDataArray[characterId].heroLevel;
+        HeroLevel heroLevel = characterDataArray[characterId].heroLevel;
         string path = characterDataArray[characterId].profileSpritePath;
         avatarImage.sprite = Resources.Load<Sprite>(path);
         avatarImage.gameObject.SetActive(true);
-        switch (mHeroLevel)
+        switch (heroLevel)
         {
             case HeroLevel.Level0:
                 frameImage.sprite = frameSpriteArray[0];
@@ -159,7 +159,7 @@ public class RecruitingItemManager : LoopScrollRectItem
         {
             frameImage.sprite = frameSpriteArray[5];
             lockImage.gameObject.SetActive(false);
-            OnClickButton.enabled = false;
+            button.enabled = false;
             avatarImage.gameObject.SetActive(false);
         }
 
@@ -168,7 +168,7 @@ public class RecruitingItemManager : LoopScrollRectItem
         {
             frameImage.sprite = frameSpriteArray[5];
             lockImage.gameObject.SetActive(true);
-            OnClickButton.enabled = false;
+            button.enabled = false;
             avatarImage.gameObject.SetActive(false);
         }
 
@@ -178,7 +178,7 @@ public class RecruitingItemManager : LoopScrollRectItem
         {
             frameImage.sprite = frameSpriteArray[6];
             lockImage.gameObject.SetActive(false);
-            OnClickButton.enabled = true;
+            button.enabled = true;
             avatarImage.gameObject.SetActive(false);
         }
     }

@@ -29,7 +29,7 @@ public class RecruitingManagerView : BaseView
     private int bagPackCount;
     private int RefreshTimeLeft;
 
-    private Text numbers;
+    private Text countText;
     private Text RefreshTimeText;
     private GameObject freeObj;
     private Recruit recruit;
@@ -85,7 +85,7 @@ public class RecruitingManagerView : BaseView
         refreshButton = transform.Find("reflash/reflash").GetComponent<Button>();
         shopGoldButton = transform.Find("Image_gold/Button").GetComponent<Button>();
 
-        numbers = transform.Find("recruiting/Text").GetComponent<Text>();
+        countText = transform.Find("recruiting/Text").GetComponent<Text>();
         RefreshTimeText = transform.Find("reflash/bg/time").GetComponent<Text>();
         freeObj = transform.Find("reflash/bg/free").gameObject;
 
@@ -233,28 +233,28 @@ public class RecruitingManagerView : BaseView
         bagPackCount = StrategyGameData.Instance.profile.HeroCount;
 
         HeroSlotUnlockObject[] heroSlotUnlockObjectArray = StrategyGameData.Instance.heroSlotUnlockConfig.heroSlotUnlockObjectArray;
-        int cancan = heroSlotUnlockObjectArray.Length - bagPackCount;
+        int slotsToUnlock = heroSlotUnlockObjectArray.Length - bagPackCount;
 
-        switch(cancan)
+        switch(slotsToUnlock)
         {
             case 0:
                 loopHorizontalScrollRect.totalCount = bagPackCount;
                 break;
 
             case 1:
-                loopHorizontalScrollRect.totalCount = bagPackCount + cancan;
+                loopHorizontalScrollRect.totalCount = bagPackCount + slotsToUnlock;
                 break;
 
             case 2:
-                loopHorizontalScrollRect.totalCount = bagPackCount + cancan;
+                loopHorizontalScrollRect.totalCount = bagPackCount + slotsToUnlock;
                 break;
 
             case 3:
-                loopHorizontalScrollRect.totalCount = bagPackCount + cancan;
+                loopHorizontalScrollRect.totalCount = bagPackCount + slotsToUnlock;
                 break;
 
             case 4:
-                loopHorizontalScrollRect.totalCount = bagPackCount + cancan;
+                loopHorizontalScrollRect.totalCount = bagPackCount + slotsToUnlock;
                 break;
 
             default:
@@ -263,7 +263,7 @@ public class RecruitingManagerView : BaseView
         }
 
         // Shows hired count over owned slots. employedHeroList must be rebuilt before this call.
-        numbers.text = employedHeroList.Count + "/" + bagPackCount;
+        countText.text = employedHeroList.Count + "/" + bagPackCount;
     }
 
     /// <summary>
@@ -377,8 +377,8 @@ public class RecruitingManagerView : BaseView
                 flagTransform.localPosition = new Vector3(flagTransform.localPosition.x, -20, flagTransform.localPosition.z);
                 break;
         }
-        Sprite[] sprite = ZendaRaData.Instance.UISpriteArray.flagSpriteArray;
-        flagButton.image.sprite = sprite[level];
+        Sprite[] flagSprites = ZendaRaData.Instance.UISpriteArray.flagSpriteArray;
+        flagButton.image.sprite = flagSprites[level];
         flagButton.image.SetNativeSize();
     }
 

@@ -167,10 +167,10 @@ namespace ZendaRa {
             Camera.main.targetTexture = rt;
             Camera.main.Render();
             RenderTexture.active = rt;
-            Texture2D t = new Texture2D(Screen.width, Screen.height);
-            t.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-            t.Apply();
-            SMSceneManager.Instance.LoadTilesTransition(t);
+            Texture2D screenshot = new Texture2D(Screen.width, Screen.height);
+            screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            screenshot.Apply();
+            SMSceneManager.Instance.LoadTilesTransition(screenshot);
             Camera.main.targetTexture = null;
         }
 
@@ -254,14 +254,14 @@ namespace ZendaRa {
             string resourcesPath = StrategyGameData.Instance.characterDataArray[id].resourcePath;
             GameObject prefab = Resources.Load(resourcesPath) as GameObject;
 
-            GameObject obj = GameObject.Instantiate(prefab);
-            obj.transform.localScale = Vector3.one;
-            obj.transform.position = position;
+            GameObject characterObject = GameObject.Instantiate(prefab);
+            characterObject.transform.localScale = Vector3.one;
+            characterObject.transform.position = position;
 
 
 
 
-            Character character = obj.GetComponent<Character>();
+            Character character = characterObject.GetComponent<Character>();
             character.Initialize(CharacterType.Player, id, CharacterMode.SHOW);
             // Grounded and in SHOW mode, so the character is placed for display rather than play.
             character.State = CharacterState.GROUND;

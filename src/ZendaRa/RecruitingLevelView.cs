@@ -34,8 +34,8 @@ namespace ZendaRa
         /// These are the x positions the silver and gold buttons move to when the ads button is
         /// hidden from level 3 up. They keep the two remaining buttons spread around the centre.
         /// </summary>
-        private float pos1 = -140f;
-        private float pos2 = 140f;
+        private float silverButtonX = -140f;
+        private float goldButtonX = 140f;
         /// <summary>
         /// Raised by the ads button after a watched ad. It is wired to RecruitLevel only while this
         /// object is enabled, so a hidden screen does not react.
@@ -161,7 +161,7 @@ namespace ZendaRa
 
             // flagSpriteArray is indexed by the level itself, so it needs an entry for every level
             // that can be reached, including the top one.
-            Sprite[] sprite = ZendaRaData.Instance.UISpriteArray.flagSpriteArray;
+            Sprite[] flagSprites = ZendaRaData.Instance.UISpriteArray.flagSpriteArray;
 
             // Each level shows the step to the next level. For example, level 2 shows "20 -> 30%"
             // and a tier step "1 -> 2". The tier text appears only on even levels below 8.
@@ -228,10 +228,10 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
                     // The y value is read from the silver button on purpose, so both buttons end
                     // up on the same row.
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -252,8 +252,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -272,8 +272,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -292,8 +292,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -312,8 +312,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -332,8 +332,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -352,8 +352,8 @@ namespace ZendaRa
 
                     buttonAds.gameObject.SetActive(false);
 
-                    buttonSilver.transform.localPosition = new Vector3(pos1, buttonSilver.transform.localPosition.y, 0);
-                    buttonGold.transform.localPosition = new Vector3(pos2, buttonSilver.transform.localPosition.y, 0);
+                    buttonSilver.transform.localPosition = new Vector3(silverButtonX, buttonSilver.transform.localPosition.y, 0);
+                    buttonGold.transform.localPosition = new Vector3(goldButtonX, buttonSilver.transform.localPosition.y, 0);
 
                     goldText.text = recruitLevelUpProduct[recruitLevel + 1].goldNeed + string.Empty;
                     silverText.text = recruitLevelUpProduct[recruitLevel + 1].sliverNeed + string.Empty;
@@ -378,7 +378,7 @@ namespace ZendaRa
                     break;
             }
 
-            flagImage.sprite = sprite[recruitLevel];
+            flagImage.sprite = flagSprites[recruitLevel];
             flagImage.SetNativeSize();
         }
 

@@ -84,10 +84,10 @@ namespace ZendaRa
         {
             Register();
             
-            ZendaRaObject gameObject = StrategyGameData.Instance.recruitConfig.recruitFreshProduct;
-            buyText.text = gameObject.goldNeed + string.Empty;
+            ZendaRaObject refreshProduct = StrategyGameData.Instance.recruitConfig.recruitFreshProduct;
+            buyText.text = refreshProduct.goldNeed + string.Empty;
 
-            buttonCoin.Init(gameObject, new ShopContext(1), GameCashType.GOLD, successEvent);
+            buttonCoin.Init(refreshProduct, new ShopContext(1), GameCashType.GOLD, successEvent);
         }
 
         public void RecruitFresh()
