@@ -33,8 +33,8 @@ namespace ZendaRa
 
     public class BuyConfirm : BaseView
     {
-        const string text1 = "Are you sure you want to buy the <color=#a0e03e>";
-        const string text2 = "</color>?";
+        const string titlePrefix = "Are you sure you want to buy the <color=#a0e03e>";
+        const string titleSuffix = "</color>?";
 
         Text title;
 
@@ -70,7 +70,7 @@ namespace ZendaRa
             context = BuyConfirmContext.Instance.context;
             successEvent = BuyConfirmContext.Instance.successEvent;
 
-            title.text = text1 + characterData.name + text2;
+            title.text = titlePrefix + characterData.name + titleSuffix;
 
             // The confirm dialog is popped before the congratulation screen is pushed. The hero is
             // marked employed before successEvent runs, so the callback already sees Employ set.

@@ -19,9 +19,9 @@ namespace ZendaRa
 
         public Action employCharacterSuccessEvent;
 
-        public Action skillRepalceSuccessEvent;
+        public Action skillReplaceSuccessEvent;
 
-        public Action skillRepalceSlotSuccessEvent;
+        public Action skillReplaceSlotSuccessEvent;
 
         public Action recruitingRefreshSuccessEvent;
 
@@ -43,10 +43,10 @@ namespace ZendaRa
                     employCharacterSuccessEvent = successEvent;
                     break;
                 case ZendaRaObjectType.SKILL_REPLACE:
-                    this.skillRepalceSuccessEvent = successEvent;
+                    this.skillReplaceSuccessEvent = successEvent;
                     break;
                 case ZendaRaObjectType.SKILL_SLOT_UNLOCK:
-                    this.skillRepalceSlotSuccessEvent = successEvent;
+                    this.skillReplaceSlotSuccessEvent = successEvent;
                     break;
                 case ZendaRaObjectType.RECRUIT_REFRESH:
                     this.recruitingRefreshSuccessEvent = successEvent;
@@ -80,7 +80,7 @@ namespace ZendaRa
 
         ZendaRaObject recruitLevelUpProduct;
 
-        SkillReplaceData skillRepalceData;
+        SkillReplaceData skillReplaceData;
 
         ZendaRaObject skillSlotUnlock;
 
@@ -88,13 +88,13 @@ namespace ZendaRa
 
         public Action employCharacterSuccessEvent;
 
-        public Action skillRepalceSuccessEvent;
+        public Action skillReplaceSuccessEvent;
 
-        public Action skillRepalceSlotSuccessEvent;
+        public Action skillReplaceSlotSuccessEvent;
 
         public Action recruitingRefreshSuccessEvent;
-        string path;
-        string pathcn;
+        string enFontPath;
+        string cnFontPath;
 
         /// <summary>
         /// Lookups and the return listener are set up once here. Per-purchase state is loaded in
@@ -133,35 +133,35 @@ namespace ZendaRa
             gameCashType = BuyPropConfirmContext.Instance.gameCashType;
             context = BuyPropConfirmContext.Instance.context;
             employCharacterSuccessEvent = BuyPropConfirmContext.Instance.employCharacterSuccessEvent;
-            skillRepalceSuccessEvent = BuyPropConfirmContext.Instance.skillRepalceSuccessEvent;
-            skillRepalceSlotSuccessEvent = BuyPropConfirmContext.Instance.skillRepalceSlotSuccessEvent;
+            skillReplaceSuccessEvent = BuyPropConfirmContext.Instance.skillReplaceSuccessEvent;
+            skillReplaceSlotSuccessEvent = BuyPropConfirmContext.Instance.skillReplaceSlotSuccessEvent;
             recruitingRefreshSuccessEvent = BuyPropConfirmContext.Instance.recruitingRefreshSuccessEvent;
 
-            path = @"Font/btn_green/btn_green";
-            pathcn = @"Font/btncn/btncn";
+            enFontPath = @"Font/btn_green/btn_green";
+            cnFontPath = @"Font/btncn/btncn";
 
             // goldText is the buy button's label and coinText is the price next to the currency
             // icon. Only EN and CN are styled; other languages keep whatever font, scale and icons
             // the label already had.
-            var type = LTLocalization.LanguageType;
+            var languageType = LTLocalization.LanguageType;
             if (gameCashType == GameCashType.GOLD)
             {
                 // Having exactly the price counts as enough. Only the short-of-funds EN case
                 // shrinks the label to 0.7 and moves it to y 5.
                 if (StrategyGameData.Instance.profile.Gold >= zendaRaObject.goldNeed)
                 {
-                    switch (type)
+                    switch (languageType)
                     {
                         case LanguageType.EN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(path);
+                            goldText.font = Resources.Load<Font>(enFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(true);
                             silverObj.SetActive(false);
                             break;
                         case LanguageType.CN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(pathcn);
+                            goldText.font = Resources.Load<Font>(cnFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(true);
                             silverObj.SetActive(false);
@@ -170,12 +170,12 @@ namespace ZendaRa
                 }
                 else
                 {
-                    switch (type)
+                    switch (languageType)
                     {
                         case LanguageType.EN:
                             //钻石不足
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(path);
+                            goldText.font = Resources.Load<Font>(enFontPath);
                             goldText.transform.localScale = Vector3.one * 0.7f;
                             goldText.transform.localPosition = new Vector3(goldText.transform.localPosition.x, 5, goldText.transform.localPosition.z);
                             goldObj.SetActive(true);
@@ -183,7 +183,7 @@ namespace ZendaRa
                             break;
                         case LanguageType.CN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(pathcn);
+                            goldText.font = Resources.Load<Font>(cnFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(true);
                             silverObj.SetActive(false);
@@ -198,18 +198,18 @@ namespace ZendaRa
             {
                 if (StrategyGameData.Instance.profile.Sliver >= zendaRaObject.sliverNeed)
                 {
-                    switch (type)
+                    switch (languageType)
                     {
                         case LanguageType.EN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(path);
+                            goldText.font = Resources.Load<Font>(enFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(false);
                             silverObj.SetActive(true);
                             break;
                         case LanguageType.CN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(pathcn);
+                            goldText.font = Resources.Load<Font>(cnFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(false);
                             silverObj.SetActive(true);
@@ -218,12 +218,12 @@ namespace ZendaRa
                 }
                 else
                 {
-                    switch (type)
+                    switch (languageType)
                     {
                         case LanguageType.EN:
                             //金币不足
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(path);
+                            goldText.font = Resources.Load<Font>(enFontPath);
                             goldText.transform.localScale = Vector3.one * 0.7f;
                             goldText.transform.localPosition = new Vector3(goldText.transform.localPosition.x, 5, goldText.transform.localPosition.z);
                             goldObj.SetActive(false);
@@ -231,7 +231,7 @@ namespace ZendaRa
                             break;
                         case LanguageType.CN:
                             goldText.color = UnityEngine.Color.white;
-                            goldText.font = Resources.Load<Font>(pathcn);
+                            goldText.font = Resources.Load<Font>(cnFontPath);
                             goldText.transform.localScale = Vector3.one * 0.9f;
                             goldObj.SetActive(false);
                             silverObj.SetActive(true);
@@ -337,24 +337,24 @@ namespace ZendaRa
                 case ZendaRaObjectType.SKILL_REPLACE:
                     describe.text = LTLocalization.GetText("277");
 
-                    skillRepalceData = (SkillReplaceData)BuyPropConfirmContext.Instance.zendaRaObject;
+                    skillReplaceData = (SkillReplaceData)BuyPropConfirmContext.Instance.zendaRaObject;
 
                     if (gameCashType == GameCashType.GOLD)
                     {
-                        coinText.text = skillRepalceData.goldNeed + "";
+                        coinText.text = skillReplaceData.goldNeed + "";
                     }
                     else if (gameCashType == GameCashType.SLIVER)
                     {
-                        coinText.text = skillRepalceData.sliverNeed + "";
+                        coinText.text = skillReplaceData.sliverNeed + "";
                     }
 
                     // This callback, like the slot unlock and refresh ones, does not pop the
                     // dialog itself and only calls its event when one is set.
-                    buttonCoin.Init(skillRepalceData, context, gameCashType, () =>
+                    buttonCoin.Init(skillReplaceData, context, gameCashType, () =>
                     {
-                        if (skillRepalceSuccessEvent != null)
+                        if (skillReplaceSuccessEvent != null)
                         {
-                            skillRepalceSuccessEvent();
+                            skillReplaceSuccessEvent();
                         }
                     });
 
@@ -375,9 +375,9 @@ namespace ZendaRa
 
                     buttonCoin.Init(skillSlotUnlock, context, gameCashType, () =>
                     {
-                        if (skillRepalceSlotSuccessEvent != null)
+                        if (skillReplaceSlotSuccessEvent != null)
                         {
-                            skillRepalceSlotSuccessEvent();
+                            skillReplaceSlotSuccessEvent();
                         }
                     });
 

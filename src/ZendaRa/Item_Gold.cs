@@ -7,7 +7,7 @@ namespace ZendaRa
 {
 	public class Item_Gold : LoopScrollRectItem
 	{
-		private Text namee;
+		private Text amountText;
 
 		private Image photo;
 
@@ -45,7 +45,7 @@ namespace ZendaRa
 			Instance = this;
 			price = base.transform.Find("button_Money/Coin").GetComponent<Text>();
 			goldImg = base.transform.Find("GoldImg").GetComponent<Image>();
-			namee = base.transform.Find("Name").GetComponent<Text>();
+			amountText = base.transform.Find("Name").GetComponent<Text>();
 			photo = base.transform.Find("Photo").GetComponent<Image>();
 			received = base.transform.Find("Received").GetComponent<Image>();
 			detail = base.transform.Find("Photo").GetComponent<Button>();
@@ -68,7 +68,7 @@ namespace ZendaRa
 				name_item.text = LTLocalization.GetText("47");
 				name_item.gameObject.SetActive(true);
 				goldImg.gameObject.SetActive(false);
-				namee.gameObject.SetActive(false);
+				amountText.gameObject.SetActive(false);
 				if (StrategyGameData.Instance.recruitConfig.BuyIncreaseChanceProduct)
 				{
 					received.gameObject.SetActive(true);
@@ -81,7 +81,7 @@ namespace ZendaRa
 				name_item.text = LTLocalization.GetText("49");
 				name_item.gameObject.SetActive(true);
 				goldImg.gameObject.SetActive(false);
-				namee.gameObject.SetActive(false);
+				amountText.gameObject.SetActive(false);
 				if (StrategyGameData.Instance.iapConfig.HaveNewRecruitSameEXP)
 				{
 					received.gameObject.SetActive(true);
@@ -94,7 +94,7 @@ namespace ZendaRa
 				name_item.text = LTLocalization.GetText("51");
 				name_item.gameObject.SetActive(true);
 				goldImg.gameObject.SetActive(false);
-				namee.gameObject.SetActive(false);
+				amountText.gameObject.SetActive(false);
 				if (StrategyGameData.Instance.iapConfig.HaveGameSpeedUpX2)
 				{
 					received.gameObject.SetActive(true);
@@ -107,7 +107,7 @@ namespace ZendaRa
 				name_item.text = LTLocalization.GetText("53");
 				name_item.gameObject.SetActive(true);
 				goldImg.gameObject.SetActive(false);
-				namee.gameObject.SetActive(false);
+				amountText.gameObject.SetActive(false);
 				if (StrategyGameData.Instance.profile.HeroCount >= 95)
 				{
 					received.gameObject.SetActive(true);
@@ -123,8 +123,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK0:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "60";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "60";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[4];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack0)
@@ -135,8 +135,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK1:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "180";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "180";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[5];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack1)
@@ -147,8 +147,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK2:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "300";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "300";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[6];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack2)
@@ -159,8 +159,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK3:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "900";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "900";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[7];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack3)
@@ -171,8 +171,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK4:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "1800";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "1800";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[8];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack4)
@@ -183,8 +183,8 @@ namespace ZendaRa
 			case IapProductType.COIN_PACK5:
 				name_item.gameObject.SetActive(false);
 				goldImg.gameObject.SetActive(true);
-				namee.gameObject.SetActive(true);
-				namee.text = "3000";
+				amountText.gameObject.SetActive(true);
+				amountText.text = "3000";
 				photo.sprite = ZendaRaData.Instance.UISpriteArray.shopSpriteArray[9];
 				photo.GetComponent<Button>().interactable = false;
 				if (!StrategyGameData.Instance.iapConfig.CancelGoldBonus_Pack5)
@@ -195,8 +195,7 @@ namespace ZendaRa
 			}
 			photo.SetNativeSize();
 			price.text = iapProduct.priceTag;
-			LanguageType languageType = LTLocalization.LanguageType;
-			if (languageType == LanguageType.CN)
+			if (LTLocalization.LanguageType == LanguageType.CN)
 			{
 				received.sprite = Resources.Load<Sprite>("Texture/LanguageProfile/cn/icon_recived_cn");
 				name_item.fontSize = 26;

@@ -21,7 +21,7 @@ namespace ZendaRa
 
         private Text silverCoin;
         private Text goldCoin;
-        private Text namee;
+        private Text nameText;
         private Image specialEffect;
         private Image photo;
         private Button photo_btn;
@@ -48,7 +48,7 @@ namespace ZendaRa
             silver = transform.Find("button_Silver").GetComponent<Button>();
             silverCoin = transform.Find("button_Silver/Coin").GetComponent<Text>();
             goldCoin = transform.Find("button_Gold/Coin").GetComponent<Text>();
-            namee = transform.Find("Name").GetComponent<Text>();
+            nameText = transform.Find("Name").GetComponent<Text>();
             specialEffect = transform.Find("SpecialEffect").GetComponent<Image>();
             photo = transform.Find("Photo").GetComponent<Image>();
             received = transform.Find("Received").GetComponent<Image>();
@@ -245,7 +245,7 @@ namespace ZendaRa
                 }
             }
 
-            namee.text = characterData.name;
+            nameText.text = characterData.name;
             photo.sprite = Resources.Load<Sprite>(characterData.wholeBodySpritePath);
         }
 

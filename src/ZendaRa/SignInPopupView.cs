@@ -21,7 +21,7 @@ namespace ZendaRa
         private Transform day6Transform;
         private Transform bgTransform;
         private int maxDailyGiftDay = 7;
-        private int tempDays;
+        private int continuePeriods;
         private int today;
         private ClaimTimerObject claimTimer;
         /// <summary>
@@ -30,11 +30,11 @@ namespace ZendaRa
         /// </summary>
         private int isSecondClaim;//  1 = ture  ..........0=false
         private CharacterData[] characterDataArray;
-        private DailyGiftInfo[] dArray;
+        private DailyGiftInfo[] dailyGiftInfoArray;
         private Text claimText;
-        private string pathcn;
-        private string pathen;
-        private LanguageType lType;
+        private string cnFontPath;
+        private string enFontPath;
+        private LanguageType languageType;
         public override void InitOnce()
         {
             base.InitOnce();
@@ -49,9 +49,9 @@ namespace ZendaRa
             day6Transform = transform.Find("bg/day7");
             bgTransform = transform.Find("bg");
             claimText = transform.Find("bg/claim/Text").GetComponent<Text>();
-            pathcn = "Font/btncn/btncn";
-            pathen = "Font/btn_green/btn_green";
-            lType = LTLocalization.LanguageType;
+            cnFontPath = "Font/btncn/btncn";
+            enFontPath = "Font/btn_green/btn_green";
+            languageType = LTLocalization.LanguageType;
             returnButton.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayTone(ToneType.UI_Click);
@@ -81,7 +81,7 @@ namespace ZendaRa
                                 characterDataArray[i].Employ = true;
                                 ContextManager.Instance.Push(new CongratulationContext());
                                 CongratulationView.Instance.PushItem(characterDataArray[i].name, Resources.Load<Sprite>(characterDataArray[i].profileSpritePath), 0, 1, true);
-                                MoveToNextDay(tempDays);
+                                MoveToNextDay(continuePeriods);
                                 // Disabling the button blocks a second claim while the popup stays
                                 // open.
                                 claimButton.enabled = false;
@@ -92,12 +92,12 @@ namespace ZendaRa
                 }
                 else
                 {
-                    // today indexes dArray, which needs at least maxDailyGiftDay entries; today is
-                    // only set in OnEnter when the timer is ready.
-                    StrategyGameData.Instance.profile.Sliver += dArray[today].coinCount;
+                    // today indexes dailyGiftInfoArray, which needs at least maxDailyGiftDay
+                    // entries; today is only set in OnEnter when the timer is ready.
+                    StrategyGameData.Instance.profile.Sliver += dailyGiftInfoArray[today].coinCount;
                     ContextManager.Instance.Push(new CongratulationContext());
-                    CongratulationView.Instance.PushItem(string.Empty, Resources.Load<Sprite>("Texture/itemSprite/slivery"), 0, dArray[today].coinCount, true);
-                    MoveToNextDay(tempDays);
+                    CongratulationView.Instance.PushItem(string.Empty, Resources.Load<Sprite>("Texture/itemSprite/slivery"), 0, dailyGiftInfoArray[today].coinCount, true);
+                    MoveToNextDay(continuePeriods);
                     claimButton.enabled = false;
                 }
             });
@@ -108,9 +108,8 @@ namespace ZendaRa
             base.OnEnter(context);
             gameObject.SetActive(true);
             // Aspect ratios under 1.46 (iPad-like screens) shrink the background to 90%.
-            float DeviceAspect = ZendaRa.Utility.DeviceAspect;
             //ipad缩放
-            if(DeviceAspect < 1.46f)
+            if(ZendaRa.Utility.DeviceAspect < 1.46f)
             {
                 bgTransform.localScale = Vector3.one * 0.9f;
             }
@@ -130,41 +129,42 @@ namespace ZendaRa
             characterDataArray = StrategyGameData.Instance.characterDataArray;
             ClaimTimerObject _claimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimTimerType.DailyGift);
             _claimTimer.Refresh();
-            int i0;
+            int lastClaimedDay;
             // Claimed days so far; e.g. 9 continuous periods gives 9 % 7 = 2, so days 0 to 2 show
             // as checked.
-            i0 = _claimTimer.ContinuePeriods;
-            i0 %= maxDailyGiftDay;  //显示最初7天
+            lastClaimedDay = _claimTimer.ContinuePeriods;
+            lastClaimedDay %= maxDailyGiftDay;  //显示最初7天
 
             // Once the sixth index is reached the cycle is treated as finished: nothing is shown
             // checked and the second-cycle flag is stored.
-            if (i0 >= 6)
+            if (lastClaimedDay >= 6)
             {
-                i0 = -1;
+                lastClaimedDay = -1;
                 PlayerPrefs.SetInt("SecondClaim", 1);
             }
             isSecondClaim = PlayerPrefs.GetInt("SecondClaim");
 
-            dArray = ZendaRaData.Instance.DailyGiftInfoArray;
+            dailyGiftInfoArray = ZendaRaData.Instance.DailyGiftInfoArray;
             for (int i = 0; i < maxDailyGiftDay; i++)
             {
-                DailyGiftInfo temp = dArray[i];
+                DailyGiftInfo dailyGift = dailyGiftInfoArray[i];
                 // In the second cycle the day-two slot swaps the character for a coin reward.
                 if (i == 1 && isSecondClaim == 1)
                 {
                     daysTransformArray[i].Find("character").gameObject.SetActive(false);
                     daysTransformArray[i].Find("gold").gameObject.SetActive(true);
                     daysTransformArray[i].Find("goldText").gameObject.SetActive(true);
-                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = temp.coinCount.ToString();
+                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = dailyGift.coinCount.ToString();
                 }
-                // Days up to i0 are already claimed: check shown, highlight frame hidden.
-                if (i <= i0)
+                // Days up to lastClaimedDay are already claimed: check shown, highlight frame
+                // hidden.
+                if (i <= lastClaimedDay)
                 {
                     daysTransformArray[i].Find("check").gameObject.SetActive(true);
                     daysTransformArray[i].Find("frame").gameObject.SetActive(false);
-                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = temp.coinCount.ToString();
+                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = dailyGift.coinCount.ToString();
                 }
-                else if (i == i0 + 1)
+                else if (i == lastClaimedDay + 1)
                 {
                     daysTransformArray[i].Find("check").gameObject.SetActive(false);
                     UTools.GrayImage(claimButton.transform, false);
@@ -172,12 +172,12 @@ namespace ZendaRa
                     if (i == 1 && isSecondClaim == 1)
                     {
                         daysTransformArray[i].Find("frame").gameObject.SetActive(false);
-                        daysTransformArray[i].Find("goldText").GetComponent<Text>().text = temp.coinCount.ToString();
+                        daysTransformArray[i].Find("goldText").GetComponent<Text>().text = dailyGift.coinCount.ToString();
                     }
                     else
                     {
                         daysTransformArray[i].Find("frame").gameObject.SetActive(true);
-                        daysTransformArray[i].Find("goldText").GetComponent<Text>().text = temp.coinCount.ToString();
+                        daysTransformArray[i].Find("goldText").GetComponent<Text>().text = dailyGift.coinCount.ToString();
                     }
 
                 }
@@ -185,7 +185,7 @@ namespace ZendaRa
                 {
                     daysTransformArray[i].Find("check").gameObject.SetActive(false);
                     daysTransformArray[i].Find("frame").gameObject.SetActive(false);
-                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = temp.coinCount.ToString();
+                    daysTransformArray[i].Find("goldText").GetComponent<Text>().text = dailyGift.coinCount.ToString();
                 }
             }
             // Not ready: leave the button grey and disabled and skip setting today, which keeps
@@ -198,10 +198,10 @@ namespace ZendaRa
                 return;
             }
             claimButton.enabled = true;
-            tempDays = _claimTimer.ContinuePeriods;
+            continuePeriods = _claimTimer.ContinuePeriods;
             // Next day to claim; e.g. 6 periods gives (6 + 1) % 7 = 0, wrapping back to the first
             // day.
-            today = (tempDays + 1) % maxDailyGiftDay; 
+            today = (continuePeriods + 1) % maxDailyGiftDay; 
         }
 
         public override void OnExit(BaseContext context)
@@ -239,17 +239,17 @@ namespace ZendaRa
         /// </summary>
         void SetClaimText(string textKey, bool shrinkEnglish)
         {
-            switch (lType)
+            switch (languageType)
             {
                 case LanguageType.EN:
                     claimText.color = Color.white;
-                    claimText.font = Resources.Load<Font>(pathen);
+                    claimText.font = Resources.Load<Font>(enFontPath);
                     claimText.text = LTLocalization.GetText(textKey);
                     claimText.transform.localScale = Vector3.one * (shrinkEnglish ? 0.8f : 1f);
                     break;
                 case LanguageType.CN:
                     claimText.color = Color.white;
-                    claimText.font = Resources.Load<Font>(pathcn);
+                    claimText.font = Resources.Load<Font>(cnFontPath);
                     claimText.text = LTLocalization.GetText(textKey);
                     break;
                 default:

@@ -16,8 +16,8 @@ namespace ZendaRa
         private Image silverSprite;
         private Image goldDiscountSprite;
         private Image silverDiscountSprite;
-        private string path;
-        private string pathen;
+        private string cnBadgePath;
+        private string enBadgePath;
         private int SpecialRewardIap;
         private SpecialRewardInfo[] specialRewardPackArray;
         /// <summary>
@@ -112,15 +112,15 @@ namespace ZendaRa
                     iapButton.Init(specialRewardPackArray[0]);
                     if (language == LanguageType.CN)
                     {
-                        path = "Texture/LanguageProfile/cn/discount1";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(path);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(path);
+                        cnBadgePath = "Texture/LanguageProfile/cn/discount1";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
                     }
                     else
                     {
-                        pathen = "Texture/LanguageProfile/en/discount1";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
+                        enBadgePath = "Texture/LanguageProfile/en/discount1";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
                     }
                     break;
                 case 1:
@@ -128,15 +128,15 @@ namespace ZendaRa
                     silverSprite.sprite = silverGoldSpriteArray[1];
                     if (language == LanguageType.CN)
                     {
-                        path = "Texture/LanguageProfile/cn/discount15";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(path);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(path);
+                        cnBadgePath = "Texture/LanguageProfile/cn/discount15";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
                     }
                     else
                     {
-                        pathen = "Texture/LanguageProfile/en/discount15";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
+                        enBadgePath = "Texture/LanguageProfile/en/discount15";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
                     }
                     iapButton.Init(specialRewardPackArray[1]);
                     break;
@@ -145,15 +145,15 @@ namespace ZendaRa
                     silverSprite.sprite = silverGoldSpriteArray[1];
                     if (language == LanguageType.CN)
                     {
-                        path = "Texture/LanguageProfile/cn/discount25";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(path);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(path);
+                        cnBadgePath = "Texture/LanguageProfile/cn/discount25";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
                     }
                     else
                     {
-                        pathen = "Texture/LanguageProfile/en/discount25";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
+                        enBadgePath = "Texture/LanguageProfile/en/discount25";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
                     }
                     iapButton.Init(specialRewardPackArray[2]);
                     break;
@@ -163,15 +163,15 @@ namespace ZendaRa
                     silverSprite.sprite = silverGoldSpriteArray[1];
                     if (language == LanguageType.CN)
                     {
-                        path = "Texture/LanguageProfile/cn/discount25";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(path);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(path);
+                        cnBadgePath = "Texture/LanguageProfile/cn/discount25";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(cnBadgePath);
                     }
                     else
                     {
-                        pathen = "Texture/LanguageProfile/en/discount25";
-                        silverDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
-                        goldDiscountSprite.sprite = Resources.Load<Sprite>(pathen);
+                        enBadgePath = "Texture/LanguageProfile/en/discount25";
+                        silverDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
+                        goldDiscountSprite.sprite = Resources.Load<Sprite>(enBadgePath);
                     }
                     iapButton.Init(specialRewardPackArray[2]);
                     break;
