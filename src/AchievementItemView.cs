@@ -91,12 +91,12 @@ public class AchievementItemView : MonoBehaviour {
         achievementList = AchievementView.Instance.achievementList;
         aTypeId = GetAchievementType();
 
-        int barCount = (achievementList[id].valueArray.Length);
+        int tierCount = achievementList[id].valueArray.Length;
         // With three or more tiers, levels are split into thirds to choose among the three icon
         // sprites; e.g. six tiers give thresholds 2 and 4.
-        float a = barCount / 3f;
+        float tierThird = tierCount / 3f;
 
-        if (a >= 1)
+        if (tierThird >= 1)
         {
             // Every tier has been claimed: show the finished stamp and a progress bar against the
             // last target.
@@ -104,8 +104,7 @@ public class AchievementItemView : MonoBehaviour {
             {
                 #region 处理根据语种资源适配图片的部分
 
-                LanguageType index = LTLocalization.LanguageType;
-                switch (index)
+                switch (LTLocalization.LanguageType)
                 {
                     case LanguageType.CN:
                         recieveImage.gameObject.SetActive(true);
@@ -134,11 +133,11 @@ public class AchievementItemView : MonoBehaviour {
             {
                 recieveImage.gameObject.SetActive(false);
                 recieveButton.gameObject.SetActive(true);
-                if (achievementList[id].Level >= a && achievementList[id].Level < a * 2)
+                if (achievementList[id].Level >= tierThird && achievementList[id].Level < tierThird * 2)
                 {
                     iconImage.sprite = iconSprite[1];
                 }
-                else if (achievementList[id].Level >= a * 2)
+                else if (achievementList[id].Level >= tierThird * 2)
                 {
                     iconImage.sprite = iconSprite[2];
                 }
@@ -181,8 +180,7 @@ public class AchievementItemView : MonoBehaviour {
             {
                 #region 处理根据语种资源适配图片的部分
 
-                LanguageType index = LTLocalization.LanguageType;
-                switch (index)
+                switch (LTLocalization.LanguageType)
                 {
                     case LanguageType.CN:
                         recieveImage.gameObject.SetActive(true);

@@ -91,10 +91,10 @@ namespace ZendaRa
             // Builds a fresh list each time and sorts it by level ascending, so achievements with
             // fewer tiers claimed come first.
             achievementList = new List<AchievementObject>();
-            AchievementObject[] a = StrategyGameData.Instance.achievementConfig.achievementObjectArray;
-            for (int i = 0; i < a.Length; i++)
+            AchievementObject[] achievements = StrategyGameData.Instance.achievementConfig.achievementObjectArray;
+            for (int i = 0; i < achievements.Length; i++)
             {
-                achievementList.Add(a[i]);
+                achievementList.Add(achievements[i]);
             }
             achievementList.Sort(delegate (AchievementObject x, AchievementObject y)
             {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace ZendaRa
 {
     /// <summary>
-    /// <see cref="EndlessModePopupContext"/>
+    /// <see cref="EndlessModeContext"/>
     /// </summary>
     public class EndlessModeView : BaseView
     {

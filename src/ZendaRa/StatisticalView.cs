@@ -82,12 +82,12 @@ namespace ZendaRa {
                 }
             }
 
-            GameObject go = Resources.Load(statisticalItemPath) as GameObject;
-            int totalOP = 0;
-            int totalSP = 0;
+            GameObject itemPrefab = Resources.Load(statisticalItemPath) as GameObject;
+            int outputPercentSum = 0;
+            int sufferPercentSum = 0;
 
             for (int i = 0; i < statisticalData.Count; i++) {
-                GameObject item = Instantiate(go, Vector3.zero, Quaternion.identity);
+                GameObject item = Instantiate(itemPrefab, Vector3.zero, Quaternion.identity);
                 // SetParent keeps world scale by default, which alters local scale under a scaled
                 // canvas, so the scale is reset to one.
                 item.transform.SetParent(linearLayout);
@@ -105,32 +105,32 @@ namespace ZendaRa {
                         (int)Mathf.Round((float)statisticalData[i].totalOutput / ((float)totalOutput + 0.00001f) * 100.0f),
                         statisticalData[i].totalSuffer,
                         (int)Mathf.Round((float)statisticalData[i].totalSuffer / ((float)totalSuffer + 0.00001f) * 100.0f));
-                    totalOP += (int)Mathf.Round((float)statisticalData[i].totalOutput / ((float)totalOutput + 0.00001f) * 100.0f);
-                    totalSP += (int)Mathf.Round((float)statisticalData[i].totalSuffer / ((float)totalSuffer + 0.00001f) * 100.0f);
+                    outputPercentSum += (int)Mathf.Round((float)statisticalData[i].totalOutput / ((float)totalOutput + 0.00001f) * 100.0f);
+                    sufferPercentSum += (int)Mathf.Round((float)statisticalData[i].totalSuffer / ((float)totalSuffer + 0.00001f) * 100.0f);
                 } else {
                     // When nothing was counted before the last row and the last member also has no
                     // output, it shows 0% instead of the 100 that the remainder would give.
-                    if (totalOP <= 0 && statisticalData[i].totalOutput <= 0) {
+                    if (outputPercentSum <= 0 && statisticalData[i].totalOutput <= 0) {
                         item.GetComponent<StatisticalItem>().Init(statisticalData[i].characterId,
                         statisticalData[i].survivalTime,
                         statisticalData[i].totalOutput,
                         0,
                         statisticalData[i].totalSuffer,
-                        totalSP <= 0 && statisticalData[i].totalSuffer <= 0 ? 0 : 100 - totalSP);
-                    } else if (totalSP <= 0 && statisticalData[i].totalSuffer <= 0) {
+                        sufferPercentSum <= 0 && statisticalData[i].totalSuffer <= 0 ? 0 : 100 - sufferPercentSum);
+                    } else if (sufferPercentSum <= 0 && statisticalData[i].totalSuffer <= 0) {
                         item.GetComponent<StatisticalItem>().Init(statisticalData[i].characterId,
                         statisticalData[i].survivalTime,
                         statisticalData[i].totalOutput,
-                        100 - totalOP,
+                        100 - outputPercentSum,
                         statisticalData[i].totalSuffer,
                         0);
                     } else {
                         item.GetComponent<StatisticalItem>().Init(statisticalData[i].characterId,
                         statisticalData[i].survivalTime,
                         statisticalData[i].totalOutput,
-                        100 - totalOP,
+                        100 - outputPercentSum,
                         statisticalData[i].totalSuffer,
-                        100 - totalSP);
+                        100 - sufferPercentSum);
                     }
                 }
 

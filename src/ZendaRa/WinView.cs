@@ -52,7 +52,7 @@ namespace ZendaRa
         private Color gray = new Color32 (126, 100, 67, 255);
 
         private List<StatisticalData> statisticalData;
-        private List<Character> list;
+        private List<Character> playerTeam;
 
         private string characterItem_winPath = "View/FightScene/CharacterItem_win";
         public Sprite[] box;
@@ -109,7 +109,7 @@ namespace ZendaRa
             float resultBGWidth = 795 - 85 * (1.78f - Utility.DeviceAspect) / 0.45f;
             BG.GetComponent<RectTransform> ().sizeDelta = new Vector2 (resultBGWidth, 461);
 
-            list = CharacterLoader.Instance.PlayerTeamList;
+            playerTeam = CharacterLoader.Instance.PlayerTeamList;
             statisticalData = StrategyGameData.Instance.statisticalDataConfig.statisticalData;
             box = ZendaRaData.Instance.UISpriteArray.qualityBoxArray;
 
@@ -138,9 +138,9 @@ namespace ZendaRa
             access2.gameObject.SetActive (false);
             access3.gameObject.SetActive (false);
             quit.gameObject.SetActive (false);
-            // Mode 0 is the main-story stage; its rewards come from the stage table filled in by
+            // The main-story stage's rewards come from the stage table filled in by
             // SaveData.
-            if ((int)StrategyGameData.Instance.missionConfig.currentGameMode == 0) {
+            if (StrategyGameData.Instance.missionConfig.currentGameMode == GameMode.MAIN_MISSION) {
                 // Substring(3) drops the first three characters of the formatted time, so the
                 // string must be at least three long.
                 time.text = Utility.GetFormatTime (fightTime).Substring (3);
@@ -185,13 +185,13 @@ namespace ZendaRa
 
             // Picks the entry with the highest totalOutput; on a tie the earlier entry wins
             // because the comparison is strict.
-            int MVPCaptain = 0;
+            int mvpIndex = 0;
             for (int i = 0; i < statisticalData.Count - 1; i++) {
-                if (statisticalData[i + 1].totalOutput > statisticalData[MVPCaptain].totalOutput) {
-                    MVPCaptain = i + 1;
+                if (statisticalData[i + 1].totalOutput > statisticalData[mvpIndex].totalOutput) {
+                    mvpIndex = i + 1;
                 }
             }
-            GameObject playerPrefab = Resources.Load (StrategyGameData.Instance.characterDataArray[statisticalData[MVPCaptain].characterId].resourcePath) as GameObject;
+            GameObject playerPrefab = Resources.Load (StrategyGameData.Instance.characterDataArray[statisticalData[mvpIndex].characterId].resourcePath) as GameObject;
             GameObject chara = GameObject.Instantiate (playerPrefab, Vector3.zero, Quaternion.identity);
             SkeletonAnimation charaAnimation = chara.GetComponentInChildren<SkeletonAnimation> ();
             chara.GetComponentInChildren<MeshRenderer> ().sortingLayerName = "UI";
@@ -222,19 +222,19 @@ namespace ZendaRa
         void ShowItem ()
         {
 
-            GameObject CharacterItem_winPath = Resources.Load (characterItem_winPath) as GameObject;
+            GameObject itemPrefab = Resources.Load (characterItem_winPath) as GameObject;
             // With two or fewer heroes the layout is narrowed so the few item cards do not spread
             // across the full width.
-            if (list.Count <= 2) {
+            if (playerTeam.Count <= 2) {
                 linearLayout.GetComponent<RectTransform> ().sizeDelta = new Vector2 (-450, 200);
             }
-            for (int i = 0; i < list.Count; i++) {
-                GameObject iten = GameObject.Instantiate (CharacterItem_winPath, Vector3.zero, Quaternion.identity) as GameObject;
-                iten.transform.SetParent (linearLayout);
-                iten.transform.localScale = Vector3.one;
+            for (int i = 0; i < playerTeam.Count; i++) {
+                GameObject item = GameObject.Instantiate (itemPrefab, Vector3.zero, Quaternion.identity);
+                item.transform.SetParent (linearLayout);
+                item.transform.localScale = Vector3.one;
                 // Each card is given expReward, which SaveData set for both modes before this
                 // runs.
-                iten.GetComponent<CharacterItem_win> ().Init (list[i].CharacterData, expReward);
+                item.GetComponent<CharacterItem_win> ().Init (playerTeam[i].CharacterData, expReward);
 
             }
         }
@@ -248,17 +248,17 @@ namespace ZendaRa
             StrategyGameProfile profile = StrategyGameData.Instance.profile;
             missionDay = StrategyGameData.Instance.profile.MissionDay;
             //主线
-            if ((int)StrategyGameData.Instance.missionConfig.currentGameMode == 0) {
+            if (StrategyGameData.Instance.missionConfig.currentGameMode == GameMode.MAIN_MISSION) {
                 // FightSceneManager.SaveData has already advanced MissionDay, so the stage fought
                 // is the entry before it.
-                OpponentTeamConfigOneDay oconfig = StrategyGameData.Instance.stageConfig.opponentConfigArray[missionDay - 1];
-                goldReward = oconfig.goldReward;
-                silverReward = oconfig.SilverReward;
-                expReward = oconfig.expReward;
+                OpponentTeamConfigOneDay opponentConfig = StrategyGameData.Instance.stageConfig.opponentConfigArray[missionDay - 1];
+                goldReward = opponentConfig.goldReward;
+                silverReward = opponentConfig.SilverReward;
+                expReward = opponentConfig.expReward;
                 profile.Gold += goldReward;
                 profile.Sliver += silverReward;
-                for (int i = 0; i < list.Count; i++) {
-                    list[i].CharacterData.Exp += expReward;
+                for (int i = 0; i < playerTeam.Count; i++) {
+                    playerTeam[i].CharacterData.Exp += expReward;
                 }
                 AchievementObject[] achievementObjectArray = StrategyGameData.Instance.achievementConfig.achievementObjectArray;
                 for (int i = 0; i < achievementObjectArray.Length; i++) {
@@ -278,8 +278,8 @@ namespace ZendaRa
                         StrategyGameData.Instance.missionConfig.forGoldModeAsMissionDay_Easy = GetGoldModelRangeCheckpoint (BountyDifficulty.EASY);
                         // Silver per difficulty is 60 plus missionDay times 1, 1.5 or 2, truncated
                         // to int; day 15 on NORMAL gives 82.
-                        profile.Sliver += (int)(60 + missionDay * 1);
-                        silverReward = (int)(60 + missionDay * 1);
+                        profile.Sliver += 60 + missionDay * 1;
+                        silverReward = 60 + missionDay * 1;
                         break;
                     case BountyDifficulty.NORMAL:
                         StrategyGameData.Instance.missionConfig.forGoldModeAsMissionDay_Normal = GetGoldModelRangeCheckpoint (BountyDifficulty.NORMAL);
@@ -290,12 +290,12 @@ namespace ZendaRa
                     case BountyDifficulty.HARD:
                         StrategyGameData.Instance.missionConfig.forGoldModeAsMissionDay_Hard = GetGoldModelRangeCheckpoint (BountyDifficulty.HARD);
                         Debug.Log ("下一次赏金关卡：" + StrategyGameData.Instance.missionConfig.forGoldModeAsMissionDay_Hard);
-                        profile.Sliver += (int)(60 + missionDay * 2);
-                        silverReward = (int)(60 + missionDay * 2);
+                        profile.Sliver += 60 + missionDay * 2;
+                        silverReward = 60 + missionDay * 2;
                         break;
                 }
-                for (int i = 0; i < list.Count; i++) {
-                    list[i].CharacterData.Exp += 100 + missionDay * 10;
+                for (int i = 0; i < playerTeam.Count; i++) {
+                    playerTeam[i].CharacterData.Exp += 100 + missionDay * 10;
                 }
                 AchievementObject[] achievementObjectArray = StrategyGameData.Instance.achievementConfig.achievementObjectArray;
                 for (int i = 0; i < achievementObjectArray.Length; i++) {
@@ -347,8 +347,8 @@ namespace ZendaRa
             access3.gameObject.SetActive (true);
             yield return null;
             int deadCount = 0;
-            for (int i = 0; i < list.Count; i++) {
-                if (list[i].State == CharacterState.DEAD)
+            for (int i = 0; i < playerTeam.Count; i++) {
+                if (playerTeam[i].State == CharacterState.DEAD)
                     deadCount++;
             }
             if (deadCount <= 2) {
@@ -436,8 +436,8 @@ namespace ZendaRa
         {
             // Hard bounties draw from boss stages up to MissionDay, so with MissionDay 35 (three
             // bosses) the result is 9, 19 or 29.
-            int BossCount = StrategyGameData.Instance.profile.MissionDay / 10;
-            return UnityEngine.Random.Range (1, BossCount + 1) * 10 - 1;
+            int bossCount = StrategyGameData.Instance.profile.MissionDay / 10;
+            return UnityEngine.Random.Range (1, bossCount + 1) * 10 - 1;
         }
     }
 }
