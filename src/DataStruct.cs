@@ -437,7 +437,7 @@ public class RecruitConfig
 	public int[] recruitLevelToMaxCountArray;
     private string BUY_PRODUCT_KEY = "buy_recruit_product";
     private string CURRENT_RECRUIT_CANDIDATE_KEY = "recruit_candidate_key";
-    private List<int> currentRecuitCandidataList;
+    private List<int> currentRecruitCandidateList;
 
 	public bool BuyIncreaseChanceProduct
 	{
@@ -455,22 +455,22 @@ public class RecruitConfig
 		}
 	}
 
-    public List<int> CurrentRecuitCandidataList
+    public List<int> CurrentRecruitCandidateList
     {
         get
         {
-            return currentRecuitCandidataList;
+            return currentRecruitCandidateList;
         }
         // The list is mirrored into player preferences on every assignment. Changing the list in
         // place is not saved.
         set
         {
-            currentRecuitCandidataList = value;
+            currentRecruitCandidateList = value;
             // Copied into an array because the preference helper stores int arrays.
-            int[] intArray = new int[currentRecuitCandidataList.Count];
+            int[] intArray = new int[currentRecruitCandidateList.Count];
             for (int i = 0; i < intArray.Length; ++i)
             {
-                intArray[i] = currentRecuitCandidataList[i];
+                intArray[i] = currentRecruitCandidateList[i];
             }
             PlayerPrefsX.SetIntArray(CURRENT_RECRUIT_CANDIDATE_KEY, intArray);
         }
@@ -509,10 +509,10 @@ public class RecruitConfig
         int[] savedCandidates = PlayerPrefsX.GetIntArray(CURRENT_RECRUIT_CANDIDATE_KEY);
         if (savedCandidates != null)
         {
-            currentRecuitCandidataList = new List<int>();
+            currentRecruitCandidateList = new List<int>();
             for (int i = 0; i < savedCandidates.Length; ++i)
             {
-                currentRecuitCandidataList.Add(savedCandidates[i]);
+                currentRecruitCandidateList.Add(savedCandidates[i]);
             }
         }
         // This extra shift applies to the primary pools only. Index 4 is used directly, so each
@@ -707,7 +707,7 @@ public class MissionConfig
     /// <summary>
     /// Rounds the reward day down to a multiple of ten, for example 37 to 30, and saves it.
     /// </summary>
-    public void SetEndlessFailStagy()
+    public void SetEndlessFailStage()
     {
         EndlessModeRewardToDay = (endlessModeRewardToDay / 10)*10;
     }

@@ -281,7 +281,7 @@ public class FightSceneManager : MonoBehaviour
              if (missionConfig.currentGameMode==GameMode.NEVER_END)
              {
                  ZendaRa.PluginManager.Instance.HideBanner();
-                missionConfig.SetEndlessFailStagy();
+                missionConfig.SetEndlessFailStage();
              }
            
           

@@ -65,7 +65,7 @@ public class StatisticalItem : MonoBehaviour
 		// bar; 30 of 60 seconds gives 0.5.
 		entry1Slider.value = ((float)surviveTime) / StatisticalView.Instance.maxTime;
 		entry2Slider.value = ((float)output) / StatisticalView.Instance.maxOutput;
-		entry3Slider.value = ((float)suffer) / StatisticalView.Instance.maxSurffer;
+		entry3Slider.value = ((float)suffer) / StatisticalView.Instance.maxSuffer;
 
 
 		// Medals start hidden; the view calls AddMedal_Output or AddMedal_Suffer for the winning

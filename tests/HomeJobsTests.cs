@@ -38,7 +38,7 @@ namespace Tests
         /// <summary>Saves these jail candidates, boots again and opens the recruit screen.</summary>
         private static string OpenJail(Harness game, params int[] candidates)
         {
-            StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList = new List<int>(candidates);
+            StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList = new List<int>(candidates);
             Home(game, true);
             return game.Send($"click {Menu}/recruit") + game.Send("show");
         }
@@ -55,7 +55,7 @@ namespace Tests
             Assert.Contains($"[{Menu}/recruit]", shown);
             Assert.Contains("{Hero0}", shown);
             Assert.Contains("{Hero1}", shown);
-            foreach (int id in StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList)
+            foreach (int id in StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList)
             {
                 Assert.DoesNotContain("{Hero" + id + "}", shown);
             }
@@ -157,7 +157,7 @@ namespace Tests
             Assert.Contains($"{Jail}/recruiting/Text: 3/4", shown);
             Assert.DoesNotContain("{Hero2}", shown);
             Assert.Equal(150, Profile.Sliver);
-            Assert.Equal(new List<int> { 3, 4 }, StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList);
+            Assert.Equal(new List<int> { 3, 4 }, StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList);
 
             Hero(3).Employ = true;
             game.Send("click Hero4");
@@ -183,7 +183,7 @@ namespace Tests
             string shown = game.Send("show");
             Assert.Equal(45, Profile.Gold);
             Assert.DoesNotContain(Buy, shown);
-            foreach (int id in StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList)
+            foreach (int id in StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList)
             {
                 Assert.Contains("{Hero" + id + "}", shown);
             }

@@ -55,7 +55,7 @@ namespace ZendaRa
 
         private Transform skillArea;
 
-        private Text namee;
+        private Text nameText;
         private Text story;
 
         private Text silverCost;
@@ -161,7 +161,7 @@ namespace ZendaRa
 
             skillArea = mainPanel.Find("BG_Details/SkillArea");
 
-            namee = mainPanel.Find("BG_Story/Name").GetComponent<Text>();
+            nameText = mainPanel.Find("BG_Story/Name").GetComponent<Text>();
             story = mainPanel.Find("BG_Story/Story").GetComponent<Text>();
 
             feature1Level = mainPanel.Find("BG_Details/BG/Feature1/RomaLevel").GetComponent<Image>();
@@ -400,7 +400,7 @@ namespace ZendaRa
             }
 
             expBar.fillAmount =(float)(currentExp) / nextLevelExp;
-            namee.text = characterData.name;
+            nameText.text = characterData.name;
             heroPhoto.sprite = Resources.Load<Sprite>(characterData.wholeBodySpritePath);
             story.text =LTLocalization.GetText( characterData.BiagraphyKey);
             // Only English lowers the biography font size. Other languages keep the size set on

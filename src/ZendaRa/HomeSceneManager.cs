@@ -188,13 +188,13 @@ namespace ZendaRa {
 
             // A stored list is reused, so candidates only change when the stored list is null or
             // on an explicit refresh.
-            if (StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList == null)
+            if (StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList == null)
             {
                 recruitManager.Refresh();
-                StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList = recruitManager.GetCandidateList();
+                StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList = recruitManager.GetCandidateList();
             };
 
-            List<int> candidateList = StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList;
+            List<int> candidateList = StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList;
 
 
             // Candidates start one interval right of -width/4; with width 16 that is -4 + 1.6 =
@@ -221,18 +221,18 @@ namespace ZendaRa {
         public void RefreshRecruitCandidates()
         {
             recruitManager.Refresh();
-            StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList = recruitManager.GetCandidateList();
+            StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList = recruitManager.GetCandidateList();
 
             CreateRecruitCandidates();
         }
 
         public void Employ(Character character)
         {
-            List<int> candidateList = StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList;
+            List<int> candidateList = StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList;
             // Removes only the first entry equal to this id, so a duplicate id stays in the stored
             // list.
             candidateList.Remove(character.CharacterId);
-            StrategyGameData.Instance.recruitConfig.CurrentRecuitCandidataList = candidateList;
+            StrategyGameData.Instance.recruitConfig.CurrentRecruitCandidateList = candidateList;
 
             jailViewCharacterList.Remove(character);
 

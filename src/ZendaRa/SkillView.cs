@@ -6,14 +6,14 @@ namespace ZendaRa
     public class SkillView : MonoBehaviour
     {
         private Image icon;
-        private Text namee;
+        private Text nameText;
         private Text describe;
         private Text type;
 
         private void Awake()
         {
             icon = transform.Find("Icon").GetComponent<Image>();
-            namee = transform.Find("Name").GetComponent<Text>();
+            nameText = transform.Find("Name").GetComponent<Text>();
             describe = transform.Find("Describe").GetComponent<Text>();
             type = transform.Find("BG/SkillCat").GetComponent<Text>();
         }
@@ -22,7 +22,7 @@ namespace ZendaRa
         {
             // Name and description keys are the attack id plus 265 and plus 286, so attack 3 reads
             // "268" and "289".
-            namee.text = LTLocalization.GetText(basicAttackData.attackId + 265 + string.Empty);//265
+            nameText.text = LTLocalization.GetText(basicAttackData.attackId + 265 + string.Empty);//265
             describe.text = LTLocalization.GetText(basicAttackData.attackId + 286 + string.Empty);//286
             icon.sprite = Resources.Load<Sprite>(basicAttackData.resourcePath);
             // Attack types not listed keep the text from the previous Init.

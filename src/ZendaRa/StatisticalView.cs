@@ -22,7 +22,7 @@ namespace ZendaRa {
 
         public int maxTime;//最长生存时间
         public int maxOutput;//最大输出
-        public int maxSurffer;//最大承受伤害
+        public int maxSuffer;//最大承受伤害
 
         public string statisticalItemPath = "View/FightScene/StatisticalItem";
 
@@ -77,8 +77,8 @@ namespace ZendaRa {
                     maxOutput = statisticalData[i].totalOutput;
                 }
 
-                if (statisticalData[i].totalSuffer >= maxSurffer) {
-                    maxSurffer = statisticalData[i].totalSuffer;
+                if (statisticalData[i].totalSuffer >= maxSuffer) {
+                    maxSuffer = statisticalData[i].totalSuffer;
                 }
             }
 
@@ -140,7 +140,7 @@ namespace ZendaRa {
                     item.GetComponent<StatisticalItem>().AddMedal_Output();
                 }
 
-                if (statisticalData[i].totalSuffer == maxSurffer) {
+                if (statisticalData[i].totalSuffer == maxSuffer) {
                     item.GetComponent<StatisticalItem>().AddMedal_Suffer();
                 }
             }

@@ -15,7 +15,7 @@ namespace ZendaRa
         private Image box;
         private Image icon;
         private GameObject video;
-        private GameObject lockk;
+        private GameObject lockObject;
         private GameObject levelGO;
         private Text level;
         private Image bar_up;
@@ -47,7 +47,7 @@ namespace ZendaRa
             box = transform.Find("Box").GetComponent<Image>();
             icon = transform.Find("Icon").GetComponent<Image>();
             video = transform.Find("Video").gameObject;
-            lockk = transform.Find("Lock").gameObject;
+            lockObject = transform.Find("Lock").gameObject;
             levelGO = transform.Find("Level").gameObject;
             level = transform.Find("Level/Text").GetComponent<Text>();
             bar_up = transform.Find("Video/bar_down/bar_up").GetComponent<Image>();
@@ -100,7 +100,7 @@ namespace ZendaRa
             if (TeamManagerView.Instance.isPlusBox(Index))
             {
                 video.SetActive(true);
-                lockk.SetActive(false);
+                lockObject.SetActive(false);
                 character.gameObject.SetActive(false);
                 icon.gameObject.SetActive(false);
                 levelGO.gameObject.SetActive(false);
@@ -141,7 +141,7 @@ namespace ZendaRa
             }
             else if (TeamManagerView.Instance.isLockBox(Index))
             {
-                lockk.SetActive(true);
+                lockObject.SetActive(true);
                 video.SetActive(false);
                 character.gameObject.SetActive(false);
                 icon.gameObject.SetActive(false);
@@ -154,7 +154,7 @@ namespace ZendaRa
             }
             else if (TeamManagerView.Instance.isEmptyBox(Index))
             {
-                lockk.SetActive(false);
+                lockObject.SetActive(false);
                 video.SetActive(false);
                 character.gameObject.SetActive(false);
                 icon.gameObject.SetActive(false);
@@ -171,7 +171,7 @@ namespace ZendaRa
                 if (employed)
                 {
                     video.SetActive(false);
-                    lockk.SetActive(false);
+                    lockObject.SetActive(false);
                     character.gameObject.SetActive(true);
                     icon.gameObject.SetActive(true);
                     levelGO.gameObject.SetActive(true);
@@ -194,7 +194,7 @@ namespace ZendaRa
                 else
                 {
                     video.SetActive(false);
-                    lockk.SetActive(false);
+                    lockObject.SetActive(false);
                     character.gameObject.SetActive(true);
                     icon.gameObject.SetActive(false);
                     levelGO.gameObject.SetActive(false);
