@@ -8,7 +8,7 @@ using ZendaRa;
 namespace Tests
 {
     /// <summary>
-    /// The fight-side and shop-side jobs (J16-J28, J31-J35) not already walked by BattleTests and ViewsTests,
+    /// The fight-side and shop-side jobs not already walked by BattleTests and ViewsTests,
     /// each through the program's own start and typed commands.
     /// </summary>
     public class FightAndShopJobsTests
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_AnEmptyTeamCannotStart()
+        public void AnEmptyTeamCannotStart()
         {
             using var game = new Harness();
             game.Home($"click {Menu}/arena");
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_J27_ALostMainMissionKeepsTheDayAndEachWayHomeOpensItsScreen()
+        public void ALostMainMissionKeepsTheDayAndEachWayHomeOpensItsScreen()
         {
             using var game = new Harness();
             string[] ways = { "Recruit", "Replace", "Quit" };
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_TheMissionPickerUnlocksBountyAtDayNineAndEndlessAtDay29()
+        public void TheMissionPickerUnlocksBountyAtDayNineAndEndlessAtDay29()
         {
             using var game = new Harness();
             const string picker = "Canvas/MissionView/MissionViewBG/BGYellow";
@@ -101,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_ABountyWinPaysItsSilverAndCountsTheBountyHunterOnce()
+        public void ABountyWinPaysItsSilverAndCountsTheBountyHunterOnce()
         {
             using var game = new Harness();
             Profile.MissionDay = 9;
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_AClearedEndlessRoundContinuesToTheNextDay()
+        public void AClearedEndlessRoundContinuesToTheNextDay()
         {
             using var game = new Harness();
             Profile.MissionDay = 29;
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_TheHudCountsDownShowsTheWaveAndTotalsTheTeams()
+        public void TheHudCountsDownShowsTheWaveAndTotalsTheTeams()
         {
             using var game = new Harness();
             game.Home($"click {Menu}/arena");
@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_AReadyManualSkillFiresAndWaitsForItsCooldown()
+        public void AReadyManualSkillFiresAndWaitsForItsCooldown()
         {
             using var game = new Harness();
             game.Home($"click {Menu}/arena");
@@ -193,7 +193,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_ABossAttackShowsTheDodgePromptAndNeverRemindIsKept()
+        public void ABossAttackShowsTheDodgePromptAndNeverRemindIsKept()
         {
             using var game = new Harness();
             Profile.MissionDay = 9;
@@ -216,7 +216,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_SpeedOpensTheOfferUntilBoughtThenCycles()
+        public void SpeedOpensTheOfferUntilBoughtThenCycles()
         {
             using var game = new Harness();
             game.Home($"click {Menu}/arena");
@@ -237,7 +237,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_PauseSwitchesMusicContinuesAndLeavesWithoutReward()
+        public void PauseSwitchesMusicContinuesAndLeavesWithoutReward()
         {
             using var game = new Harness();
             game.Home($"click {Menu}/arena");
@@ -262,7 +262,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_TheWinScreenPaysWhatItShowsOnceAndQuitsToTheLineup()
+        public void TheWinScreenPaysWhatItShowsOnceAndQuitsToTheLineup()
         {
             using var game = new Harness();
             int gold = Profile.Gold, silver = Profile.Sliver;
@@ -285,7 +285,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_StatisticsShowOneRowPerHero()
+        public void StatisticsShowOneRowPerHero()
         {
             using var game = new Harness();
             LoseMainMission(game);
@@ -299,7 +299,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J31_AHeroIsHiredWithSilverFromTheShop()
+        public void AHeroIsHiredWithSilverFromTheShop()
         {
             using var game = new Harness();
             const string card = "Canvas/ShopView/ShopViewBG/Tab_Hero/LoopScroll/content/Item_Hero(Clone)";
@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J33_TheFirstSignInPaysDayOneOnceAndTomorrowStaysLocked()
+        public void TheFirstSignInPaysDayOneOnceAndTomorrowStaysLocked()
         {
             using var game = new Harness();
             int silver = Profile.Sliver;
@@ -338,7 +338,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_ACompleteAchievementPaysItsGoldAndRisesALevel()
+        public void ACompleteAchievementPaysItsGoldAndRisesALevel()
         {
             using var game = new Harness();
             AchievementObject clearance = Achievement(AchievementType.Clearance);
@@ -355,7 +355,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J35_TheTimedOfferOpensAndOnlyAPaidOfferCreditsItsPack()
+        public void TheTimedOfferOpensAndOnlyAPaidOfferCreditsItsPack()
         {
             using var game = new Harness();
             HomeSceneMainMenuView.isBuyOrTimeOut = false;

@@ -6,8 +6,8 @@ using ZendaRa;
 namespace Tests
 {
     /// <summary>
-    /// The home scene's jobs (JOBS.md J01-J15, J29, J30, J36), one test each, through the program's own start and typed
-    /// commands. J05 (the settings popup) is ViewsTests' job.
+    /// The home scene's jobs, one test each, through the program's own start and typed commands. The settings popup
+    /// is ViewsTests' job.
     /// </summary>
     public class HomeJobsTests
     {
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J01TheMenuShowsTheSavedDayWithTheTeamOutsideAndTheCandidatesHidden()
+        public void TheMenuShowsTheSavedDayWithTheTeamOutsideAndTheCandidatesHidden()
         {
             using var game = new Harness();
             Profile.MissionDay = 12;
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J02TheIntroPlaysOnTheFirstLaunchOnly()
+        public void TheIntroPlaysOnTheFirstLaunchOnly()
         {
             using var game = new Harness();
             Assert.Contains("[Canvas/UIAnimationView/skip]", game.Send("show"));
@@ -74,7 +74,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J03RatePromptAfterFourDailyGiftsUntilTheTickSaysNoMore()
+        public void RatePromptAfterFourDailyGiftsUntilTheTickSaysNoMore()
         {
             using var game = new Harness();
             Home(game);
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J04EscapeAsksAndConfirmQuits()
+        public void EscapeAsksAndConfirmQuits()
         {
             using var game = new Harness();
             Home(game);
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J36TheMailShowsOnANoticeDayIsMarkedReadAndClosesByItsMask()
+        public void TheMailShowsOnANoticeDayIsMarkedReadAndClosesByItsMask()
         {
             using var game = new Harness();
             Assert.DoesNotContain($"[{Menu}/message]", Home(game));
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J06TheJailShowsCandidatesAndSlotsAndReturnHidesThem()
+        public void TheJailShowsCandidatesAndSlotsAndReturnHidesThem()
         {
             using var game = new Harness();
             string shown = OpenJail(game, 2, 3, 4);
@@ -139,7 +139,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J07AHireWithSilverWalksToTheKeeperAndAFullRosterOpensTheSlotScreen()
+        public void AHireWithSilverWalksToTheKeeperAndAFullRosterOpensTheSlotScreen()
         {
             using var game = new Harness();
             OpenJail(game, 2, 3, 4);
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J08TheFreeRefreshStartsTheTimerAndThenARefreshCostsGold()
+        public void TheFreeRefreshStartsTheTimerAndThenARefreshCostsGold()
         {
             using var game = new Harness();
             OpenJail(game, 2, 3, 4);
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J09SilverRaisesTheRecruitLevelAndThePricesMoveOn()
+        public void SilverRaisesTheRecruitLevelAndThePricesMoveOn()
         {
             using var game = new Harness();
             OpenJail(game, 2, 3, 4);
@@ -207,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10TheHelpPopupOpensAndCloses()
+        public void TheHelpPopupOpensAndCloses()
         {
             using var game = new Harness();
             OpenJail(game, 2, 3, 4);
@@ -220,7 +220,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11EnoughAdsLetThePlusCellAddASlot()
+        public void EnoughAdsLetThePlusCellAddASlot()
         {
             using var game = new Harness();
             Home(game);
@@ -235,7 +235,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12TheRosterSortsItsHeroesByAttackAndByHealth()
+        public void TheRosterSortsItsHeroesByAttackAndByHealth()
         {
             using var game = new Harness();
             Home(game);
@@ -253,7 +253,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13HeroInfoShowsStatsSkillsAndStory()
+        public void HeroInfoShowsStatsSkillsAndStory()
         {
             using var game = new Harness();
             Home(game);
@@ -274,7 +274,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14AFiredHeroLeavesTheRoster()
+        public void AFiredHeroLeavesTheRoster()
         {
             using var game = new Harness();
             Home(game);
@@ -291,7 +291,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15ASkillIsReplacedAndASlotUnlockedWithSilverAndKept()
+        public void ASkillIsReplacedAndASlotUnlockedWithSilverAndKept()
         {
             using var game = new Harness();
             Home(game);
@@ -317,7 +317,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J29GoldPaysWhenEnoughElseTheShopOpens()
+        public void GoldPaysWhenEnoughElseTheShopOpens()
         {
             using var game = new Harness();
             OpenJail(game, 5, 12);
@@ -341,7 +341,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J30ThirdWatchedAdHiresTheAdHero()
+        public void ThirdWatchedAdHiresTheAdHero()
         {
             using var game = new Harness();
             OpenJail(game, 7);

@@ -6,7 +6,7 @@ using ZendaRa;
 namespace Tests
 {
     /// <summary>
-    /// The mended first-commit slips (JOBS.md 4.1), each seen through the program's own start.
+    /// Slips mended in the game's code, each seen through the program's own start.
     /// </summary>
     public class SlipTests
     {
